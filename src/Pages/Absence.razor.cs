@@ -1,0 +1,74 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.Extensions.Localization;
+using DorlaBex.Dalrevo;
+using DorlaBex.Shared.Components.Router;
+using DorlaBex.Shared.Layouts;
+using DorlaBex.Shared.Models;
+
+namespace DorlaBex.Pages;
+
+/// <summary>
+/// Signed-in users only; the catch-all parameter takes every remaining segment after "/absence/".
+/// </summary>
+[Authorize]
+[Route("/absence/{*selectedPage}")]
+public class Absence : ComponentBase
+{
+    public readonly List<SubNavigationItem> Subnavigation;
+    private readonly List<Route> _routes;
+
+    [Inject]
+    public NavigationManager NavigationManager { get; set; }
+
+    [Inject]
+    private IStringLocalizer<Resource> Localizer { get; set; }
+
+    [Parameter]
+    public string selectedPage { get; set; }
+
+    protected override async Task OnInitializedAsync()
+    {
+        if (string.IsNullOrEmpty(selectedPage))
+        {
+            // An empty catch-all segment (the bare "/absence" address) is sent on to time
+            // tracking; replace: false adds a history entry, and this component instance renders
+            // once before the new address arrives.
+            NavigationManager.NavigateTo("/absence/time-tracking", false, false);
+        }
+
+        await base.OnInitializedAsync();
+    }
+
+    public void OnSelectionChanged(string id)
+    {
+        // Only the local value changes here; the address is untouched, so PathResolver keeps
+        // resolving from the current address.
+        selectedPage = id;
+        StateHasChanged();
+    }
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenComponent<PageLayout>(0);
+        // Sequence numbers 0 to 7 must stay fixed per call site so the renderer can diff frames;
+        // renumbering changes how updates are matched.
+        builder.AddAttribute(1, "SubNavigation", (RenderFragment)(navigationBuilder =>
+        {
+            navigationBuilder.OpenComponent<SubNavigationLayout>(2);
+            // Subnavigation is never assigned in the code shown, so the layout receives null
+            // unless it is set elsewhere.
+            navigationBuilder.AddComponentParameter(3, "Items", (IEnumerable<SubNavigationItem>)Subnavigation);
+            navigationBuilder.AddComponentParameter(4, "Style", "--offset-y: 0px");
+            navigationBuilder.CloseComponent();
+        }));
+        builder.AddAttribute(5, "View", (RenderFragment)(viewBuilder =>
+        {
+            viewBuilder.OpenComponent<PathResolver>(6);
+            viewBuilder.AddComponentParameter(7, "Routes", _routes);
+            viewBuilder.CloseComponent();
+        }));
+        builder.CloseComponent();
+    }
+}

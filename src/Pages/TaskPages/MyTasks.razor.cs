@@ -1,0 +1,328 @@
+using DevExpress.Blazor;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Localization;
+using DorlaBex.Shared.Components;
+using DorlaBex.Shared.Components.Filter;
+using DorlaBex.Shared.Components.Tasks;
+using DorlaBex.Shared.Components.Drawers;
+using DorlaBex.Shared.Enums;
+using DorlaBex.Shared.Extensions;
+using DorlaBex.Shared.Layouts;
+using DorlaBex.Shared.Models;
+using DorlaBex.Shared.Models.Tasks;
+using DorlaBex.Shared.Services;
+
+namespace DorlaBex.Pages.TaskPages;
+
+public partial class MyTasks : ComponentBase
+{
+	[Inject]
+	private IStringLocalizer<Dalrevo.Resource>? Localizer { get; set; }
+	
+	private List<TaskColumnEntry> _taskColumnList = [];
+	private List<TaskColumnEntry> _taskColumnListBackUp = [];
+	
+	private TaskEntry _taskEntry = new();	
+	private TaskEntry? _draggedTask;
+	private TaskEntry? _draggedOverTask;
+
+	public string SearchStringText = string.Empty;
+	private List<Filter<TaskColumnEntry>> _activeFilters = [];
+	private readonly List<Filter<TaskColumnEntry>> _availableFilters = [];
+	
+	protected override async Task OnInitializedAsync()
+	{
+		_taskColumnList = ObjectExtension.GenerateTestData(_taskColumnList, 20, count: 5);
+		// The backup holds the same list object as the view, so in-place changes to column task
+		// lists (add, edit, remove, drag) also show up in the backup; the backup is what search
+		// and filter always start from.
+		_taskColumnListBackUp = _taskColumnList;
+		GenerateFilters();
+		// Groups the generated columns so each status appears once, in enum order, before the
+		// first render.
+		MergeByStatus();
+		StateHasChanged();
+		await base.OnInitializedAsync();
+	}
+
+	public void OnOpenAddDrawer()
+	{
+		UiService.InvokeDrawer(new DrawerOptions
+		{
+			Component = typeof(TasksAddDrawer),
+			Parameters = new Dictionary<string, object>
+			{
+				{ "SelectedEntry", _taskEntry },
+				{ "OnAccept", EventCallback.Factory.Create(this, () => OnAccept()) },
+				{ "OnCancel", EventCallback.Factory.Create(this, OnCancel) }
+			}
+		});
+	}
+	public void OnOpenDetailDrawer(TaskEntry task)
+	{
+		_taskEntry = task;
+		UiService.InvokeDrawer(new DrawerOptions
+		{
+			Component = typeof(TaskDetailDrawer),
+			DrawerSize = EDrawerSize.Medium,
+			Parameters = new Dictionary<string, object>
+			{
+				{ "SelectedEntry", _taskEntry },
+				{ "OnAccept", EventCallback.Factory.Create(this, () => OnAccept(true)) },
+				{ "OnRemove", EventCallback.Factory.Create(this, OnRemove) },
+				{ "OnCancel", EventCallback.Factory.Create(this, OnCancel) }
+			}
+		});
+	}
+
+	private void GenerateFilters()
+	{
+		foreach (ETaskStatus status in Enum.GetValues(typeof(ETaskStatus)))
+		{
+			_availableFilters.Add(new Filter<TaskColumnEntry>
+			{
+				Label = status.ToString(),
+				FilterFunc = t => t.Status == status,
+				IsChecked = false
+			});	
+		}
+	}
+
+	public void OnFiltersChanged(List<Filter<TaskColumnEntry>> activeFilters)
+	{
+		_activeFilters = activeFilters;
+
+		if (string.IsNullOrEmpty(SearchStringText))
+		{
+			_taskColumnList = UiService.Filter(_taskColumnListBackUp, activeFilters);
+		}
+		else
+		{
+			var searched = UiService.Search(_taskColumnListBackUp, SearchStringText);
+			_taskColumnList = UiService.Filter(searched, activeFilters);
+		}
+
+		MergeByStatus();
+	}
+
+	void OnSearch()
+	{
+		if (_activeFilters.Count <= 0)
+		{
+			_taskColumnList = UiService.Search(_taskColumnListBackUp, SearchStringText);
+		}
+		else
+		{
+			var filtered = UiService.Filter(_taskColumnListBackUp, _activeFilters);
+			_taskColumnList = UiService.Search(filtered, SearchStringText);
+		}
+
+		MergeByStatus();
+	}
+
+	public void OnDragStart((DragEventArgs args, TaskEntry draggedTask) dragData)
+	{
+		_draggedTask = dragData.draggedTask;
+
+		Console.WriteLine("Tasks Removed");
+		
+		// Assumes the dragged task's status has a column in the current list; FindIndex returns -1
+		// otherwise and the indexer throws.
+		var draggedTaskColumnIndex = _taskColumnList.FindIndex(t => _draggedTask.Status == t.Status);
+		if (_taskColumnList[draggedTaskColumnIndex].Tasks.Remove(_draggedTask))
+		{
+			Console.WriteLine("Tasks Removed");
+		}
+
+		StateHasChanged();
+	}
+
+	public void OnDrag((DragEventArgs args, TaskEntry draggedTask) dragData)
+	{
+	}
+
+	public void OnDragO(DragEventArgs args)
+	{
+	}
+
+	public void OnDragOver((DragEventArgs args, TaskEntry draggedTask) dragData)
+	{
+		// Drag-over fires repeatedly over the same card; returning early keeps the dragged task
+		// from being inserted more than once.
+		if (_draggedOverTask == dragData.draggedTask) return;
+		
+		Console.WriteLine("_draggedTask: " + _draggedTask.Id);
+		Console.WriteLine("_draggedOverTask: " + _draggedOverTask?.Id);
+		
+		// Reached when the pointer moves onto a different card: the earlier hovered card is looked
+		// up by Id and removed from its column.
+		if (_draggedOverTask != dragData.draggedTask && _draggedOverTask != null)
+		{
+			var droppedTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
+			var droppedTaskColumnEntryIndex = _taskColumnList[droppedTaskStatusIndex].Tasks.FindIndex(t => t.Id == _draggedOverTask.Id);
+			_taskColumnList[droppedTaskStatusIndex].Tasks.RemoveAt(droppedTaskColumnEntryIndex);
+
+			StateHasChanged();
+		}
+		else
+		{
+			// On the first hover, the dragged task is inserted at the hovered card's index, so the
+			// hovered card moves down one place.
+			_draggedOverTask = dragData.draggedTask;
+
+			var draggedOverTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
+			var draggedOverTaskColumnEntryIndex =
+				_taskColumnList[draggedOverTaskStatusIndex].Tasks.FindIndex(t => t.Id == _draggedOverTask.Id);
+
+			_taskColumnList[draggedOverTaskStatusIndex].Tasks
+				.Insert(draggedOverTaskColumnEntryIndex, _draggedTask);
+			StateHasChanged();
+		}
+	}
+
+	public void OnDragEnd((DragEventArgs args, TaskEntry draggedTask) dragData)
+	{
+		Console.WriteLine("_draggedTask End: " + _draggedTask.Id);
+		Console.WriteLine("_draggedOverTask End: " + _draggedOverTask?.Id);
+		// With no hovered card, nothing was inserted, and the dragged task, already removed at
+		// drag start, stays out of every column.
+		if (_draggedOverTask != null)
+		{
+			var droppedTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
+			_taskColumnList[droppedTaskStatusIndex].Tasks.Remove(_draggedTask);
+		}
+			
+			_draggedTask = null;
+			_draggedOverTask = null;
+			StateHasChanged();
+	}
+	
+	private void MergeByStatus()
+	{
+		List<TaskColumnEntry> newList = [];
+		foreach (var taskColumn in _taskColumnList)
+		{
+			var index = newList.FindIndex(t => t.Status == taskColumn.Status);
+			// FindIndex returns -1 when no column with this status exists yet, so the column is
+			// kept as is; later duplicates have their tasks appended to it.
+			if (index <= -1)
+			{
+				newList.Add(taskColumn);
+				continue;
+			}
+
+			// AddRange changes the Tasks list of the first column, which can be shared with the
+			// backup, so repeated merges can add the same tasks again.
+			newList[index].Tasks.AddRange(taskColumn.Tasks);
+		}
+
+		// Sorting by Status follows the enum's declared order, which sets the column order on
+		// screen.
+		_taskColumnList = newList.OrderBy(t => t.Status).ToList();
+	}
+
+	private void SortByOrderId()
+	{
+		List<TaskColumnEntry> newList = [];
+		foreach (var taskColumnEntry in _taskColumnList)
+		{
+			taskColumnEntry.Tasks = taskColumnEntry.Tasks.OrderBy(e => e.OrderId).ToList();
+		}
+
+		// Assigns the new list that was never filled, so calling this empties the board.
+		_taskColumnList = newList;
+	}
+
+	private void OnAccept(bool isEdit = false)
+	{
+		if (isEdit)
+			OnEdit();
+		else
+			OnAdd();
+		_taskEntry = new TaskEntry();
+		UiService.InvokeDrawer();
+		// After an add or edit, the current, possibly filtered view becomes the new base for
+		// search and filter.
+		_taskColumnListBackUp = _taskColumnList;
+		StateHasChanged();
+	}
+	
+	private void OnAdd()
+	{
+		var index = _taskColumnList.FindIndex(t => t.Status == _taskEntry.Status);
+		// A new status gets its own column, added at the end and not sorted until the next merge.
+		if (index <= -1)
+		{
+			_taskColumnList.Add(new TaskColumnEntry
+			{
+				Status = _taskEntry.Status,
+				Tasks = [_taskEntry]
+			});
+		}
+		else
+		{
+			_taskColumnList[index].Tasks.Add(_taskEntry);
+		}
+		
+		UiService.InvokeAlert(new Alert
+		{
+			Message = "Aufgabe wurde erfolgreich hinzugefügt!",
+			Type = EAlertType.Success
+		});
+	}
+
+	private void OnEdit()
+	{
+		// The column is looked up by the entry's status, so if the status was changed in the
+		// drawer the task is not found in its old column and no update happens.
+		var taskColumnIndex = _taskColumnList.FindIndex(t => t.Status == _taskEntry.Status);	
+
+		if (taskColumnIndex > -1)
+		{
+			var taskIndex = _taskColumnList[taskColumnIndex].Tasks.FindIndex(t => t.Id == _taskEntry.Id);	
+
+			if (taskIndex > -1)
+			{
+				_taskColumnList[taskColumnIndex].Tasks[taskIndex] = _taskEntry;
+				
+				UiService.InvokeAlert(new Alert
+				{
+					Message = "Aufgabe wurde erfolgreich bearbeitet!",
+					Type = EAlertType.Success
+				});
+			}
+		}
+
+		StateHasChanged();
+	}
+	
+	private void OnRemove()
+	{
+		// The column is found by Id, but Remove compares by reference equality unless TaskEntry
+		// overrides Equals.
+		var taskColumnIndex = 
+			_taskColumnList.FindIndex(pT => 
+				pT.Tasks.FindIndex(t => 
+					t.Id == _taskEntry.Id) > -1);	
+
+		if (taskColumnIndex > -1)
+		{
+			_taskColumnList[taskColumnIndex].Tasks.Remove(_taskEntry);
+			
+			UiService.InvokeAlert(new Alert
+			{
+				Message = "Aufgabe wurde erfolgreich entfernt!",
+				Type = EAlertType.Success
+			});
+		}
+		
+		_taskEntry = new TaskEntry();
+		UiService.InvokeDrawer();
+	}
+	
+	private void OnCancel()
+	{
+		UiService.InvokeDrawer();
+	}
+}

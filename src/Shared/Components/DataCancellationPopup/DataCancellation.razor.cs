@@ -1,0 +1,9 @@
+using Microsoft.AspNetCore.Components;
+using DorlaBex.Models;
+using pdmBusinessLogicWeb.Models.Mail;
+
+namespace DorlaBex.Shared.Components.DataCancellationPopup;
+
+public partial class DataCancellation
+{
+}

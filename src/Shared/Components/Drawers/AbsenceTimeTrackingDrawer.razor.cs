@@ -1,0 +1,30 @@
+using Microsoft.AspNetCore.Components;
+using DorlaBex.Shared.Layouts;
+using DevExpress.Blazor;
+using Microsoft.AspNetCore.Components.Forms;
+using DorlaBex.Shared.Models.Absence;
+
+namespace DorlaBex.Shared.Components.Drawers;
+
+public partial class AbsenceTimeTrackingDrawer
+{
+    /// <summary>
+    /// Edited in place through two-way bindings; the heading shows "EditEntry" only when Id is
+    /// non-empty, otherwise "AddEntry".
+    /// </summary>
+    [Parameter]
+    public required AbsenceEntry SelectedEntry { get; set; }
+
+    [Parameter]
+    public EventCallback OnCancel { get; set; }
+
+    [Parameter]
+    public EventCallback OnAccept { get; set; }
+
+    /// <summary>
+    /// Null until filled; each combo box binds to these lists as its Data source.
+    /// </summary>
+    private List<Company>? _customers;
+    private List<AbsenceEntry.AbsenceTicket>? _tickets;
+    private List<string>? _projects;
+}

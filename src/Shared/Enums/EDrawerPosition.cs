@@ -1,0 +1,10 @@
+namespace DorlaBex.Shared.Enums;
+
+/// <summary>
+/// Side of the screen a drawer slides in from.
+/// </summary>
+public enum EDrawerPosition
+{
+    Left,
+    Right
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using DorlaBex.Shared.Services.LanguageTool;
+
+namespace DorlaBex.Shared.Interfaces;
+
+/// <summary>
+/// Language defaults to German when none is given.
+/// </summary>
+public interface ISpellCheckerService
+{
+    Task<List<CheckResponse>> CheckText(string text, string language = "de-DE");
+}

@@ -1,0 +1,9 @@
+namespace DorlaBex.Shared.Models;
+
+/// <summary>
+/// Navigation titles; only Home is defined.
+/// </summary>
+public enum ENavigationTitle
+{
+    Home
+}

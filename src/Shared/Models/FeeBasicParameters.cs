@@ -1,0 +1,9 @@
+namespace DorlaBex.Shared.Models;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class FeeBasicParameters
+{
+    
+}

@@ -1,0 +1,11 @@
+namespace DorlaBex.Shared.Models.Tasks;
+
+/// <summary>
+/// Ordered low to high, so numeric comparison ranks priority.
+/// </summary>
+public enum ETaskPriority
+{
+    Low,
+    Medium,
+    High
+}
