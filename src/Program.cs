@@ -47,7 +47,7 @@ namespace DorlaBex
             builder.RootComponents.Add<App>("#app");
             builder.RootComponents.Add<HeadOutlet>("head::after");
 
-            RegisterServices(builder);
+            RegisterServices(builder.Services);
             
             Logger.Info("Register HttpClient");
             // This scoped HttpClient is registered first and the later Graph client is registered
@@ -135,9 +135,8 @@ namespace DorlaBex
             UiService.DrawerService = host.Services.GetRequiredService<DrawerService>();
             UiService.NavigationService = host.Services.GetRequiredService<NavigationService>();
 
-            // InitializeUser is async void and is not awaited, so RunAsync starts before sign-in
-            // setup has finished, and its exceptions are not caught here.
-            InitializeUser(host);
+            // The stored session is back before the first route is checked.
+            await InitializeUser(host);
 
             await host.RunAsync();
         }
@@ -166,31 +165,31 @@ namespace DorlaBex
             
         }
 
-        private static void RegisterServices(WebAssemblyHostBuilder builder)
+        internal static void RegisterServices(IServiceCollection services)
         {
             Logger.Info("Register Services");
 
             // Singletons and scoped services live equally long in WebAssembly, since there is one
             // scope per browser tab.
-            builder.Services.AddSingleton<RouterService>();
-            builder.Services.AddSingleton<SubNavigationService>();
-            builder.Services.AddSingleton<GlobalSearchService>();
-            builder.Services.AddSingleton<NavigationService>();
+            services.AddSingleton<RouterService>();
+            services.AddSingleton<SubNavigationService>();
+            services.AddSingleton<GlobalSearchService>();
+            services.AddSingleton<NavigationService>();
 
 
-            builder.Services.AddSingleton< ProjectService>();
-            builder.Services.AddSingleton< DrawerService>();
-            builder.Services.AddSingleton<FinanceService>();
-            builder.Services.AddSingleton<ContactService>();
-            builder.Services.AddSingleton<IGlobalService, GlobalService>();
-            builder.Services.AddScoped<IAccountService, AccountService>();
-            builder.Services.AddScoped<ISpellCheckerService, SpellCheckerService>();
-            builder.Services.AddScoped<IAlertService, AlertService>();
-            builder.Services.AddScoped<IHttpService, HttpService>();
-            builder.Services.AddScoped<BrowserService>();
-            builder.Services.AddScoped<UiService>();
+            services.AddSingleton< ProjectService>();
+            services.AddSingleton< DrawerService>();
+            services.AddSingleton<FinanceService>();
+            services.AddSingleton<ContactService>();
+            services.AddSingleton<IGlobalService, GlobalService>();
+            services.AddScoped<IAccountService, AccountService>();
+            services.AddScoped<ISpellCheckerService, SpellCheckerService>();
+            services.AddScoped<IAlertService, AlertService>();
+            services.AddScoped<IHttpService, HttpService>();
+            services.AddScoped<BrowserService>();
+            services.AddScoped<UiService>();
 
-            builder.Services.AddScoped<ILocalStorageService, LocalStorageService>();
+            services.AddScoped<ILocalStorageService, LocalStorageService>();
             
         }
        
@@ -211,10 +210,7 @@ namespace DorlaBex
 
         }
 
-        /// <summary>
-        /// async void means callers cannot await this method or observe its failures.
-        /// </summary>
-        private static async void InitializeUser(WebAssemblyHost host)
+        private static async Task InitializeUser(WebAssemblyHost host)
         {
             Logger.Info("Initialize User");
 

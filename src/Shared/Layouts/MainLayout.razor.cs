@@ -24,8 +24,28 @@ namespace DorlaBex.Shared.Layouts
         [Inject] public IAlertService AlertService { get; set; } = null!;
         [Inject] private IStringLocalizer<Resource> Localizer { get; set; } = null!;
         
-        private readonly List<NavigationItem> _navigationItems;
-        private readonly List<NavigationItem> _footerNavigationItems;
+        private readonly List<NavigationItem> _navigationItems =
+        [
+            new() { Title = "Home", IconClass = "ph-thin ph-house", Route = "/" },
+            new() { Title = "KI Search", IconClass = "ph-thin ph-sparkle", Route = "/intergator" },
+            new() { Title = "Projects", IconClass = "ph-thin ph-folders", Route = "/projects" },
+            new() { Title = "Contacts", IconClass = "ph-thin ph-address-book", Route = "/contacts" },
+            new() { Title = "Finance", IconClass = "ph-thin ph-currency-eur", Route = "/finance" },
+            new() { Title = "E-Mails", IconClass = "ph-thin ph-envelope", Route = "/mail" },
+            new() { Title = "Calendar", IconClass = "ph-thin ph-calendar-dots", Route = "/calendar" },
+            new() { Title = "Tasks", IconClass = "ph-thin ph-check-square", Route = "/tasks" },
+            new() { Title = "Absence management", IconClass = "ph-thin ph-clock-countdown", Route = "/absence" },
+            new() { Title = "HR Section", IconClass = "ph-thin ph-user", Route = "/hr" },
+        ];
+        private readonly List<NavigationItem> _footerNavigationItems =
+        [
+            new() { Title = "Updates", IconClass = "ph-thin ph-megaphone", Route = "/updates" },
+            new() { Title = "Service&Support", IconClass = "ph-thin ph-lifebuoy", Route = "/support" },
+            new() { Title = "Account", IconClass = "ph-thin ph-user-circle", Route = "/account" },
+            new() { Title = "Settings", IconClass = "ph-thin ph-gear", Route = "/config" },
+            new() { Title = "Info", IconClass = "ph-thin ph-info", Route = "/info" },
+            new() { Title = "Help", IconClass = "ph-thin ph-question", Route = "/help" },
+        ];
         private bool _isLoginPage;
         private bool _isLoggedIn;
         private bool _navigationSet;
@@ -57,7 +77,7 @@ namespace DorlaBex.Shared.Layouts
         {
             // On the login page, the navigation flag is reset so that the menu is pushed again
             // after the next sign-in.
-            if (NavigationManager.Uri.Contains("/login"))
+            if (NavigationManager.ToBaseRelativePath(NavigationManager.Uri).StartsWith("login"))
             {
                 _isLoginPage = true;
                 _navigationSet = false;
@@ -110,7 +130,7 @@ namespace DorlaBex.Shared.Layouts
                 builder.CloseElement();
                 builder.CloseElement();
 
-                builder.OpenComponent<GlobalSearch>(7);
+                builder.OpenComponent<Components.GlobalSearch>(7);
                 builder.CloseComponent();
                 builder.OpenComponent<Drawer>(8);
                 builder.CloseComponent();

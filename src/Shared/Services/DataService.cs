@@ -357,7 +357,7 @@ namespace DorlaBex.Shared.Services
         /// Builds a query string and expects an OData-style reply of the form {"value":[...]}. On
         /// 401, 404 or 500 it raises an alert and redirects the user.
         /// </summary>
-        public static async Task<T?> GetDataFromWebApiWithParams<T>(string endpoint, DataServiceParameter[] getParameters)
+        public static async Task<T?> GetDataFromWebApiWithParams<T>(string endpoint, params DataServiceParameter[] getParameters)
         {
             Console.WriteLine("GetDataFromWebApiWithParams");
             T? result;

@@ -1,0 +1,74 @@
+using Bunit;
+using DorlaBex.Shared.Interfaces;
+using DorlaBex.Shared.Models;
+using DorlaBex.Shared.Models.Account;
+using DorlaBex.Shared.Services;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
+using WASMLocalLogger;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DorlaBex.Tests;
+
+/// <summary>The stub server, started once in-process on a free loopback port.</summary>
+public static class TestServer
+{
+    private static readonly Lazy<string> _url = new(() =>
+    {
+        var app = PdmServer.StubServer.Create(["--urls", "http://127.0.0.1:0"]);
+        app.StartAsync().GetAwaiter().GetResult();
+        return app.Urls.First();
+    });
+
+    public static string Url => _url.Value;
+}
+
+/// <summary>
+/// A bUnit context with the services registered as Program registers them, pointed at the stub
+/// server, with the static hooks Program sets after Build, and an empty localStorage.
+/// </summary>
+public class AppTestContext : BunitContext
+{
+    public readonly List<Alert> Alerts = [];
+
+    public AppTestContext()
+    {
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        JSInterop.Setup<string>("localStorage.getItem", _ => true)
+            .SetResult(null!);
+        JSInterop.SetupVoid("localStorage.setItem", _ => true);
+        JSInterop.SetupVoid("localStorage.removeItem", _ => true);
+
+        DataService.SWebServerUrl = TestServer.Url;
+        DataService.User = null;
+        Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
+        {
+            ["apiUrl"] = TestServer.Url,
+            ["GraphMailUrl"] = TestServer.Url,
+            ["GraphCalendarUrl"] = TestServer.Url,
+        }).Build());
+        Program.RegisterServices(Services);
+        Services.AddSingleton(new InMemoryLog());
+        Services.AddLocalization();
+        Services.AddDevExpressBlazor(_ => { });
+
+        DataService.NavigationManager = Services.GetRequiredService<Microsoft.AspNetCore.Components.NavigationManager>();
+        DataService.AlertService = Services.GetRequiredService<IAlertService>();
+        UiService.AlertService = DataService.AlertService;
+        UiService.DrawerService = Services.GetRequiredService<DrawerService>();
+        UiService.NavigationService = Services.GetRequiredService<NavigationService>();
+        DataService.AlertService.AlertSubject.Subscribe(new Shared.Reactive.Observer<Alert>(Alerts.Add));
+    }
+
+    public IAccountService Account => Services.GetRequiredService<IAccountService>();
+
+    /// <summary>Logs in through the app's own account service against the stub's users.</summary>
+    public async Task LoginAsync(string username = "mmuster", string password = "Start123!")
+    {
+        await Account.Login(new Login { Username = username, Password = password });
+    }
+}
