@@ -8,7 +8,6 @@ using DorlaBex.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using DorlaBex.Dalrevo;
-using DorlaBex.Shared.Views;
 using Microsoft.AspNetCore.Components.Routing;
 using DorlaBex;
 using Microsoft.JSInterop;

@@ -8,7 +8,6 @@ using DorlaBex.Shared.Enums;
 using DorlaBex.Shared.Interfaces;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Models.Account;
-using DorlaBex.Shared.Models.Validations;
 using System.Globalization;
 using Microsoft.Extensions.Localization;
 

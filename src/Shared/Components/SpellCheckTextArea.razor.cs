@@ -2,7 +2,7 @@ using Microsoft.Extensions.Localization;
 using Newtonsoft.Json;
 using DorlaBex.Dalrevo;
 using DorlaBex.Shared.Interfaces;
-using DorlaBex.Shared.Services.LanguageTool;
+using static DorlaBex.Shared.Services.LanguageTool;
 
 namespace DorlaBex.Shared.Components;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using DorlaBex.Shared.Services.LanguageTool;
+using static DorlaBex.Shared.Services.LanguageTool;
 
 namespace DorlaBex.Shared.Interfaces;
 
