@@ -6,6 +6,13 @@ namespace DorlaBex.Shared.Models
     /// </summary>
     public class Route
     {
+        public Route() { }
+
+        public Route(string path, System.Type component)
+        {
+            Path = path;
+            Component = component;
+        }
         
         /// <summary>
         ///  Url path relative to parentroute or client base if there is no parentroute.

@@ -5,6 +5,18 @@ namespace DorlaBex.Shared.Models
     /// </summary>
     public class SubNavigationItem
     {
+        public SubNavigationItem() { }
+
+        public SubNavigationItem(string route, string id, string title, string group, List<LayoutType> layouts, string iconUrl)
+        {
+            Route = route;
+            Id = id;
+            Title = title;
+            Group = group;
+            Layouts = layouts;
+            IconUrl = iconUrl;
+        }
+
         /// <summary>
         /// Optional identifier. Null is allowed, unlike the other strings, which default to empty.
         /// </summary>
@@ -34,5 +46,14 @@ namespace DorlaBex.Shared.Models
         /// Target route for the item. Empty by default.
         /// </summary>
         public string Route { get; set; } = "";
+
+        /// <summary>The hub the item belongs to.</summary>
+        public string Group { get; set; } = "";
+
+        /// <summary>The layouts that offer the item.</summary>
+        public List<LayoutType> Layouts { get; set; } = [];
+
+        /// <summary>Image of the item, beside its icon class.</summary>
+        public string IconUrl { get; set; } = "";
     }
 }
