@@ -32,15 +32,31 @@ public class Finance : ComponentBase, IDisposable
     [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
     
     private int _activeTabIndex = 0;
-    private readonly List<FinanceTab> _tabs = [];
+    private readonly List<FinanceTab> _tabs =
+    [
+	    new FinanceTab { Name = "Finance", Type = EFinanceTabType.Overview },
+    ];
     
     private readonly List<SubNavigationItem> _subNavigationItems =
     [
 		new (PageRoutes.Finance, "pdm-overview", "Overview", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
+		new ("finance/offers", "finance/offers", "Offers", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
+		new ("finance/invoices", "finance/invoices", "Invoices", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
+		new ("finance/fee-determination", "finance/fee-determination", "FeeDetermination", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
+		new ("finance/costs", "finance/costs", "Costs", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
+		new ("finance/sales", "finance/sales", "Sales", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
+		new ("finance/vat", "finance/vat", "VAT", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
+		new ("finance/vat-summary", "finance/vat-summary", "VAT summary", "Finance", [LayoutType.Sidebar], "/img/ph_invoice.svg"),
     ];
     private readonly List<Route> _routes =
     [
-	    new (PageRoutes.Finance, typeof(Home)),
+	    new ("", typeof(FinancePages.Overview)),
+	    new ("offers", typeof(FinancePages.Offers)),
+	    new ("invoices", typeof(FinancePages.Invoices)),
+	    new ("fee-determination", typeof(FinancePages.FeeDetermination)),
+	    new ("costs", typeof(FinancePages.Costs)),
+	    new ("sales", typeof(FinancePages.Sales)),
+	    new ("vat-summary", typeof(FinancePages.VATSummary)),
     ];
 	
     private string _activeId;
@@ -50,9 +66,10 @@ public class Finance : ComponentBase, IDisposable
     protected override async Task OnInitializedAsync()
     {
 	    Console.WriteLine("Finance.razor.OnInitializedAsync");
-	    // As on the contacts page, tabs only appear when the finance service publishes them.
+	    // The overview tab is there from the start; record tabs come from the finance service, and a
+	    // record already open (same Type and Id) selects its tab instead of opening a second one.
 	    _subscription = FinanceService.FinanceTabSubject.Subscribe(new Observer<FinanceTab>(
-		    tab => TabUtils.OnNext(_tabs, tab, ref _activeTabIndex, StateHasChanged)
+		    tab => TabUtils.OnNext(_tabs, _tabs.Find(t => t.Id != null && t.Id == tab.Id && t.Type == tab.Type) ?? tab, ref _activeTabIndex, StateHasChanged)
 	    ));
 
 	    await base.OnInitializedAsync();
@@ -95,16 +112,11 @@ public class Finance : ComponentBase, IDisposable
 				    builder.AddAttribute(10, "ChildContent", (RenderFragment)RenderOverview);
 				    builder.CloseComponent();
 				    break;
-			    // These four types fall through without output, so such a tab gets no header and
-			    // the tabs after it move down by one.
+			    // Every record tab gets a header, so the list index of a tab is its tab index.
 			    case EFinanceTabType.ExtraCosts:
-				    break;
 			    case EFinanceTabType.Invoices:
-				    break;
 			    case EFinanceTabType.FeeDetermination:
-				    break;
 			    case EFinanceTabType.Sales:
-				    break;
 			    case EFinanceTabType.Offer:
 				    builder.OpenComponent<TabPageLayout>(18);
 				    builder.AddAttribute(19, "Id", tab.TabId);
@@ -146,6 +158,7 @@ public class Finance : ComponentBase, IDisposable
 	    {
 		    view.OpenComponent<PathResolver>(16);
 		    view.AddAttribute(17, "Routes", _routes);
+		    view.AddAttribute(27, "RoutePrefix", "/finance");
 		    view.CloseComponent();
 	    }));
 	    builder.CloseComponent();

@@ -6,7 +6,6 @@ using DevExpress.Blazor.RichEdit;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpressHelper;
-using LeafletForBlazor;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;
@@ -15,7 +14,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using DorlaBex.Dalrevo;
-using pdmBusinessLogicWeb.Views.Base;
 using pdmBusinessLogicWeb.Views.Finance;
 using DorlaBex.Shared.Components;
 using DorlaBex.Shared.Enums;
@@ -281,12 +279,13 @@ public partial class FeeDetermination
     }
 
     /// <summary>
-    /// The InOperator is built from the set flags but stays local, so it reaches no grid.
+    /// The InOperator is built from the set flags and applied to the grid.
     /// </summary>
     private void ApplyOptionFilter(string columnName, EOfferStateOptions options)
     {
         var operands = EnumUtils.GetFilterCriteriaFromEnum(options);
         var filter = new InOperator(columnName, operands);
+        PersonGrid?.SetFilterCriteria(filter);
     }
 
     private async Task NewItem_Click()
@@ -440,14 +439,14 @@ public partial class FeeDetermination
 
         // Batching inside BeginUpdate and EndUpdate groups the four inserts. Both document fields
         // must be assigned before this runs; nothing in this class assigns them.
-        documentAPIHeader.BeginUpdate(validFieldsOnly: true);
+        documentAPIHeader.BeginUpdate(true);
         await documentAPIHeader.AddTextAsync(text: "Dies ist ein im Header addierter Text 1 von Jonas!");
         await documentAPIHeader.AddTextAsync(text: "Dies ist ein im Header addierter Text 2 von Jonas!");
         await documentAPIHeader.AddTextAsync(text: "Dies ist ein im Header addierter Text 3 von Jonas!");
         await documentAPIHeader.AddTextAsync(text: "Dies ist ein im Header addierter Text 4 von Jonas!");
         documentAPIHeader.EndUpdate();
 
-        documentAPIFooter.BeginUpdate(validFieldsOnly: true);
+        documentAPIFooter.BeginUpdate(true);
         await documentAPIFooter.AddTextAsync(text: "Dies ist ein im Footer addierter Text 1 von Jonas!");
         await documentAPIFooter.AddTextAsync(text: "Dies ist ein im Footer addierter Text 2 von Jonas!");
         await documentAPIFooter.AddTextAsync(text: "Dies ist ein im Footer addierter Text 3 von Jonas!");

@@ -373,6 +373,7 @@ namespace DorlaBex.Pages.FinancePages
             // column.
             var values = EnumUtils.GetFilterCriteriaFromEnum(options);
             var states = new InOperator(columnName, values);
+            PersonGrid?.SetFilterCriteria(states);
         }
 
 
@@ -829,6 +830,7 @@ namespace DorlaBex.Pages.FinancePages
                         }));
                         columns.CloseComponent();
                     }));
+                    panel.AddComponentReferenceCapture(114, grid => PersonGrid = (IGrid)grid);
                     panel.CloseComponent();
                 }));
                 body.CloseComponent();

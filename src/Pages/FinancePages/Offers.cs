@@ -202,6 +202,7 @@ namespace DorlaBex.Pages.FinancePages
                     __builder4.CloseComponent();
                 }
                 ));
+                __builder3.AddComponentReferenceCapture(120, grid => PersonGrid = (IGrid)grid);
                 __builder3.CloseComponent();
             }
             ));
@@ -418,6 +419,7 @@ namespace DorlaBex.Pages.FinancePages
         var strings = DorlaBex.Shared.Utils.EnumUtils.GetFilterCriteriaFromEnum<EOfferStateOptions>(options);
 
         var filterCriteria = new DevExpress.Data.Filtering.InOperator(columnName, strings);
+        PersonGrid?.SetFilterCriteria(filterCriteria);
     }
     #endregion
 

@@ -11,8 +11,6 @@ using DorlaBex.Shared.Components.Flyouts;
 using DorlaBex.Shared.Services;
 using DevExpress.Blazor;
 using System.Collections.ObjectModel;
-using DorlaBex.Shared.Services.JSInteropServices;
-using DorlaBex.ProjectManagement;
 using System.Linq.Expressions;
 using System.Net.Http.Json;
 using System.Text.Json;
@@ -297,9 +295,8 @@ namespace DorlaBex.Pages.FinancePages
             // An empty array is passed rather than null, for the call below.
             DataService.DataServiceParameter[] dataServiceParamArr = new DataService.DataServiceParameter[0];
             // The call is made with an empty parameter array, so the whole sales tax list is
-            // requested at once. If the response deserialises to null, the Count access on the
-            // next line throws.
-            SalesTaxData = await DataService.GetDataFromWebApiWithParams<List<SalesTax>>("/finance/salestaxes", dataServiceParamArr);
+            // requested at once. A load that returns nothing leaves an empty list.
+            SalesTaxData = await DataService.GetDataFromWebApiWithParams<List<SalesTax>>("/finance/salestaxes", dataServiceParamArr) ?? new List<SalesTax>();
             Logger.Info("OnFocusedRowChanged SalesTaxData.Count: " + SalesTaxData.Count);
 
 
