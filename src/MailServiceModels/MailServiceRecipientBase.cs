@@ -1,11 +1,11 @@
-namespace DorlaBex.Shared.Models.MailService;
+namespace MailServiceModels;
 
 /// <summary>
 /// Wraps an optional email address. The DTO subtype adds nothing.
 /// </summary>
 public class MailServiceRecipientBase
 {
-    public MailServiceModels.MailServiceEmailAddressBase? EmailAddress { get; set; }
+    public MailServiceEmailAddressBase? EmailAddress { get; set; }
 }
 
 public class MailServiceRecipientDTO : MailServiceRecipientBase
