@@ -13,9 +13,19 @@ namespace DorlaBex.Pages;
 [Route("/account/{*selectedPage}")]
 public class Account : ComponentBase
 {
-    private readonly List<Route> _routes;
+    private readonly List<Route> _routes =
+    [
+        new() { Path = "my-projects", Title = "MyProjects", Component = typeof(AccountPages.MyProjects) },
+        new() { Path = "personal-data", Title = "PersonalData", Component = typeof(AccountPages.PersonalData) },
+        new() { Path = "personal-settings", Title = "PersonalSettings", Component = typeof(AccountPages.PersonalSettings) },
+    ];
 
-    private readonly List<SubNavigationItem> _subNavigationItems;
+    private readonly List<SubNavigationItem> _subNavigationItems =
+    [
+        new() { Id = "account/my-projects", Title = "MyProjects", IconClass = "ph-thin ph-folders", Route = "account/my-projects" },
+        new() { Id = "account/personal-data", Title = "PersonalData", IconClass = "ph-thin ph-user", Route = "account/personal-data" },
+        new() { Id = "account/personal-settings", Title = "PersonalSettings", IconClass = "ph-thin ph-gear", Route = "account/personal-settings" },
+    ];
 
     [Inject]
     private IStringLocalizer<Resource> Localizer { get; set; }
@@ -33,8 +43,6 @@ public class Account : ComponentBase
         builder.AddAttribute(1, "SubNavigation", (RenderFragment)(navigationBuilder =>
         {
             navigationBuilder.OpenComponent<SubNavigationLayout>(2);
-            // _subNavigationItems and _routes are readonly and never assigned in the code shown,
-            // so both parameters pass null unless set elsewhere.
             navigationBuilder.AddComponentParameter(3, "Items", (IEnumerable<SubNavigationItem>)_subNavigationItems);
             // Unlike Absence, this style string ends with a semicolon; both set the offset to
             // zero.
@@ -45,6 +53,7 @@ public class Account : ComponentBase
         {
             viewBuilder.OpenComponent<PathResolver>(6);
             viewBuilder.AddComponentParameter(7, "Routes", _routes);
+            viewBuilder.AddComponentParameter(8, "RoutePrefix", "/account");
             viewBuilder.CloseComponent();
         }));
         builder.CloseComponent();
