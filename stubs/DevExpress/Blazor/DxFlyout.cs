@@ -14,6 +14,7 @@ namespace DevExpress.Blazor;
 public class DxFlyout : ComponentBase
 {
     private bool _open;
+    private bool? _lastIsOpen;
 
     [Parameter] public RenderFragment ChildContent { get; set; }
     [Parameter] public FlyoutCloseMode CloseMode { get; set; }
@@ -32,7 +33,11 @@ public class DxFlyout : ComponentBase
     [Parameter] public string Width { get; set; }
     [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
 
-    protected override void OnParametersSet() => _open = IsOpen;
+    protected override void OnParametersSet()
+    {
+        // Follow the parameter when the caller changes it; the close button changes the state in between.
+        if (IsOpen != _lastIsOpen) _open = (_lastIsOpen = IsOpen).Value;
+    }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

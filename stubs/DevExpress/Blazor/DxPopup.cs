@@ -14,6 +14,7 @@ public class DxPopup : ComponentBase
 {
     private readonly DragMove _drag = new();
     private bool _shown;
+    private bool? _lastVisible;
 
     [Parameter] public bool AllowDrag { get; set; }
     [Parameter] public RenderFragment<IPopupElementInfo> BodyContentTemplate { get; set; }
@@ -48,6 +49,10 @@ public class DxPopup : ComponentBase
 
     protected override void OnParametersSet()
     {
+        // Follow the parameter when the caller changes it; ShowAsync/CloseAsync and the close button
+        // change the state in between.
+        if (Visible == _lastVisible) return;
+        _lastVisible = Visible;
         if (Visible && !_shown) _drag.OffsetX = _drag.OffsetY = 0;
         _shown = Visible;
     }
