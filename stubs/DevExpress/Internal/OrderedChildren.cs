@@ -12,6 +12,8 @@ internal sealed class OrderedChildren<T> where T : class
 
     public IReadOnlyList<T> Items => _items;
 
+    public int IndexOf(T item) => _items.IndexOf(item);
+
     public void Register(T item)
     {
         if (!_items.Contains(item)) _items.Add(item);
