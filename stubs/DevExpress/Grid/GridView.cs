@@ -26,9 +26,7 @@ namespace DevExpress.Blazor
             int last = paged ? Math.Min(rows.Count, first + g.PageSize) : rows.Count;
 
             b.OpenElement(0, "div");
-            b.AddMultipleAttributes(1, g.AdditionalAttributes);
-            b.AddAttribute(2, "class", Css("dxbl-grid", g.CssClass));
-            b.AddAttribute(3, "style", "position: relative;");
+            RootAttributes.Add(b, 1, g.AdditionalAttributes, "dxbl-grid", g.CssClass, "position: relative;");
 
             if (g.ShowGroupPanel)
                 RenderGroupPanel(b, g);
