@@ -1,8 +1,8 @@
 // Stand-in additions for the finance pages (DevExpress is not served here): the report viewer with the
-// report and its parameters, the grid's filter criteria, and the toolbar type of the rich-text editor.
-// Only the members the app calls.
-using System.Collections;
+// report and its parameters, and the grid's filter criteria. Only the members the app calls.
 using System.Collections.ObjectModel;
+using System.Reflection;
+using DevExpress.StandIn;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
@@ -70,10 +70,25 @@ namespace DevExpress.Blazor.Reporting
     }
 }
 
-namespace DevExpress.Blazor.Office
+namespace DevExpress.Blazor
 {
-    /// <summary>The toolbar of the rich-text editor, handed to a toolbar customisation callback.</summary>
-    public interface IToolbar
+    public static class GridFilterCriteriaExtensions
     {
+        /// <summary>
+        /// Filters the grid by criteria (IGrid.SetFilterCriteria): an In criteria keeps the rows whose field
+        /// shows one of its values. The InOperator stand-in keeps its field name and values private, so they
+        /// are read by reflection.
+        /// </summary>
+        public static void SetFilterCriteria(this IGrid grid, InOperator criteria)
+        {
+            if (grid is not DxGrid dxGrid || criteria == null)
+                return;
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var propertyName = (string)typeof(InOperator).GetField("_propertyName", flags)!.GetValue(criteria);
+            var values = (List<object>)typeof(InOperator).GetField("_values", flags)!.GetValue(criteria);
+            foreach (DxGridDataColumn column in dxGrid.DataColumns.Where(c => c.FieldName == propertyName))
+                column.FilterValues = new HashSet<string>(values.Select(v => ValueReader.Format(v, null)));
+            dxGrid.Refresh();
+        }
     }
 }
