@@ -1,0 +1,46 @@
+// Stand-in for the DevExpress DxCalendar<T> component, written from the app's callers (T is DateTime there).
+// A month view; clicking a day sets Value and raises ValueChanged. HeaderCssClass styles the month header.
+using System.Linq.Expressions;
+using DevExpress.Blazor.Internal;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Rendering;
+
+namespace DevExpress.Blazor;
+
+public class DxCalendar<T> : ComponentBase
+{
+    private EditorField _field;
+
+    [CascadingParameter] private EditContext EditContext { get; set; }
+
+    [Parameter] public string CssClass { get; set; }
+    [Parameter] public string HeaderCssClass { get; set; }
+    [Parameter] public T Value { get; set; }
+    [Parameter] public EventCallback<T> ValueChanged { get; set; }
+    [Parameter] public Expression<Func<T>> ValueExpression { get; set; }
+    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
+
+    protected override void OnParametersSet() => _field.Update(EditContext, ValueExpression);
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenElement(0, "div");
+        RenderHelpers.Splat(builder, 1, AdditionalAttributes, RenderHelpers.Classes("dxbl-calendar", _field.CssClass, CssClass), "display:inline-block");
+        builder.OpenComponent<CalendarView>(4);
+        builder.AddComponentParameter(5, nameof(CalendarView.Selected), DateValue<T>.ToDateTime(Value));
+        builder.AddComponentParameter(6, nameof(CalendarView.HeaderCssClass), HeaderCssClass);
+        builder.AddComponentParameter(7, nameof(CalendarView.OnPick), EventCallback.Factory.Create<DateTime>(this, OnPickAsync));
+        builder.CloseComponent();
+        builder.CloseElement();
+    }
+
+    private async Task OnPickAsync(DateTime date)
+    {
+        var current = DateValue<T>.ToDateTime(Value);
+        // A DateTime value keeps its time of day.
+        var picked = current == null ? date : date.Date + current.Value.TimeOfDay;
+        await ValueChanged.InvokeAsync(DateValue<T>.FromDateTime(picked));
+        _field.NotifyChanged();
+    }
+}
