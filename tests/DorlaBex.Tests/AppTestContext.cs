@@ -40,8 +40,7 @@ public class AppTestContext : BunitContext
         JSInterop.Mode = JSRuntimeMode.Loose;
         JSInterop.Setup<string>("localStorage.getItem", _ => true)
             .SetResult(null!);
-        JSInterop.SetupVoid("localStorage.setItem", _ => true);
-        JSInterop.SetupVoid("localStorage.removeItem", _ => true);
+        JSInterop.Setup<BrowserDimension>("getDimensions", _ => true).SetResult(new BrowserDimension { Width = 1400, Height = 900 });
 
         DataService.SWebServerUrl = TestServer.Url;
         DataService.User = null;
@@ -62,6 +61,16 @@ public class AppTestContext : BunitContext
         UiService.DrawerService = Services.GetRequiredService<DrawerService>();
         UiService.NavigationService = Services.GetRequiredService<NavigationService>();
         DataService.AlertService.AlertSubject.Subscribe(new Shared.Reactive.Observer<Alert>(Alerts.Add));
+    }
+
+    /// <summary>Retries an assertion until it passes (for work that ends outside a render, e.g. a navigation).</summary>
+    public static async Task Eventually(Action assertion, int timeoutMs = 5000)
+    {
+        for (var waited = 0; ; waited += 50)
+        {
+            try { assertion(); return; }
+            catch when (waited < timeoutMs) { await Task.Delay(50); }
+        }
     }
 
     public IAccountService Account => Services.GetRequiredService<IAccountService>();

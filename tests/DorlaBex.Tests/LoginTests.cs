@@ -37,14 +37,14 @@ public class LoginTests : AppTestContext
     }
 
     [Fact]
-    public void Right_password_logs_in_and_goes_to_the_return_url()
+    public async Task Right_password_logs_in_and_goes_to_the_return_url()
     {
         Navigation.NavigateTo("/login?returnUrl=%2Fupdates");
         var cut = RenderLogin("mmuster", "Start123!");
 
         cut.Find("button.pdm-login-button").Click();
 
-        cut.WaitForAssertion(() => Assert.EndsWith("/updates", Navigation.Uri));
+        await Eventually(() => Assert.EndsWith("/updates", Navigation.Uri));
         Assert.Equal("Max", Account.User.FirstName);
         Assert.Same(Account.User, DataService.User);
     }
@@ -78,7 +78,7 @@ public class LoginTests : AppTestContext
 
         Assert.Equal("mmuster", reloaded.Account.User.Username);
         Assert.Same(reloaded.Account.User, DataService.User);
-        app.WaitForAssertion(() => Assert.Contains("PersonalData", app.Markup));
+        app.WaitForAssertion(() => Assert.Single(app.FindComponents<Pages.AccountPages.PersonalData>()));
         Assert.EndsWith("/account/personal-data", navigation.Uri);
     }
 
