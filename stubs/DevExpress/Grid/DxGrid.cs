@@ -11,6 +11,7 @@ namespace DevExpress.Blazor
 {
     public class DxGrid : ComponentBase, IGrid
     {
+        // The last SelectedDataItem the parent passed: the selection follows the parameter only when it changes.
         object _selectedDataItemSet;
         bool _selectedDataItemKnown;
 
@@ -170,7 +171,6 @@ namespace DevExpress.Blazor
         internal async Task RaiseSelectionChangedAsync()
         {
             object first = VisibleRows?.FirstOrDefault(r => !r.IsGroup && Selected.Contains(r.DataItem))?.DataItem ?? Selected.FirstOrDefault();
-            _selectedDataItemSet = first;
             await SelectedDataItemChanged.InvokeAsync(first);
         }
 
