@@ -33,7 +33,6 @@ namespace DevExpress.Blazor.RichEdit
 
         internal Document Document { get; }
         internal List<string> AddedParagraphs { get; } = new();
-        internal bool EditingLocked { get; set; }
 
         internal void Refresh() => _ = InvokeAsync(StateHasChanged);
 

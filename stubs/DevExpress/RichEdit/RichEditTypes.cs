@@ -31,11 +31,11 @@ namespace DevExpress.Blazor.RichEdit
 
         internal Document(DxRichEdit owner) => _owner = owner;
 
-        /// <summary>Starts a batch of changes; the editor shows them at the matching EndUpdate.</summary>
+        /// <summary>Starts a batch of changes; the editor shows them at the matching EndUpdate. (The stand-in's
+        /// document is read-only for the user anyway, so lockEditing changes nothing.)</summary>
         public void BeginUpdate(bool lockEditing)
         {
             _updateLevel++;
-            _owner.EditingLocked |= lockEditing;
         }
 
         public void EndUpdate()
@@ -43,10 +43,7 @@ namespace DevExpress.Blazor.RichEdit
             if (_updateLevel == 0)
                 return;
             if (--_updateLevel == 0)
-            {
-                _owner.EditingLocked = false;
                 _owner.Refresh();
-            }
         }
 
         /// <summary>Appends a paragraph with the text to the document.</summary>
