@@ -83,7 +83,7 @@ public class Finance : ComponentBase, IDisposable
 
     private void OnNew()
     {
-	    // No component calls OnNew, because the add tab below is given no OnAddTab handler.
+	    // The add tab below calls OnNew.
 	    TabUtils.OnNew(_tabs, ref _activeTabIndex, StateHasChanged, () => new FinanceTab {Name = "NewFinance", Type = EFinanceTabType.New});
     }
 
@@ -117,6 +117,7 @@ public class Finance : ComponentBase, IDisposable
 			    case EFinanceTabType.Invoices:
 			    case EFinanceTabType.FeeDetermination:
 			    case EFinanceTabType.Sales:
+			    case EFinanceTabType.New:
 			    case EFinanceTabType.Offer:
 				    builder.OpenComponent<TabPageLayout>(18);
 				    builder.AddAttribute(19, "Id", tab.TabId);
@@ -142,6 +143,7 @@ public class Finance : ComponentBase, IDisposable
 	    // Always the last entry, after every real tab.
 	    builder.OpenComponent<TabPageLayout>(25);
 	    builder.AddAttribute(26, "IsAddTab", true);
+	    builder.AddAttribute(28, "OnAddTab", (Action)OnNew);
 	    builder.CloseComponent();
     }
 

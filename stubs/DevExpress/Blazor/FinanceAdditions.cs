@@ -92,3 +92,18 @@ namespace DevExpress.Blazor
         }
     }
 }
+
+namespace DevExpress.Blazor
+{
+    public static class CaptionPositionAdditions
+    {
+        extension(CaptionPosition)
+        {
+            /// <summary>
+            /// CaptionPosition.Vertical (caption above the content), which the enum stand-in lacks; a form layout
+            /// item treats every value other than Horizontal as vertical.
+            /// </summary>
+            public static CaptionPosition Vertical => (CaptionPosition)1;
+        }
+    }
+}
