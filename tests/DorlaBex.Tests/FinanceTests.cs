@@ -40,6 +40,12 @@ public class FinanceTests : AppTestContext
     private static List<string> TabTitles<T>(IRenderedComponent<T> cut) where T : IComponent =>
         cut.FindAll(".pdm-tabs-page-title").Select(t => t.TextContent.Trim()).ToList();
 
+    private static string ActiveTab<T>(IRenderedComponent<T> cut) where T : IComponent =>
+        cut.Find(".dxbl-tabs-item[aria-selected=true]").TextContent.Trim();
+
+    private static void ClickRow<T>(IRenderedComponent<T> cut, string subject) where T : IComponent =>
+        cut.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains(subject)).Click();
+
     // ---- the jobs ----
 
     [Fact]
@@ -99,14 +105,15 @@ public class FinanceTests : AppTestContext
         cut.WaitForAssertion(() => Assert.Equal(8, cut.FindAll("tr.dxbl-grid-data-row").Count), TimeSpan.FromSeconds(5));
         var offerTab = $"{Localizer["Offer"].Value}: Tragwerksplanung Halle 3";
 
-        cut.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("Tragwerksplanung Halle 3")).Click();
+        ClickRow(cut, "Tragwerksplanung Halle 3");
         Assert.Equal(["Finance", offerTab], TabTitles(cut));
-        cut.FindAll(".pdm-tabs-page-title")[0].Click();
-        cut.WaitForAssertion(() => Assert.Equal(8, cut.FindAll("tr.dxbl-grid-data-row").Count));
-        cut.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("Tragwerksplanung Halle 3")).Click();
+        Assert.Equal(offerTab, ActiveTab(cut));
+        cut.FindAll(".dxbl-tabs-item")[0].Click();
+        Assert.Equal("Finance", ActiveTab(cut));
+        ClickRow(cut, "Tragwerksplanung Halle 3");
 
         Assert.Equal(["Finance", offerTab], TabTitles(cut));
-        cut.FindComponent<DorlaBex.Shared.Components.UnderConstruction>();
+        Assert.Equal(offerTab, ActiveTab(cut));
     }
 
 #if VAT_PAGE
@@ -221,10 +228,11 @@ public class FinanceTests : AppTestContext
         var cut = Render<Finance>();
         cut.WaitForAssertion(() => Assert.Equal(8, cut.FindAll("tr.dxbl-grid-data-row").Count), TimeSpan.FromSeconds(5));
 
-        cut.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains("Neubau Kindergarten")).Click();
+        ClickRow(cut, "Neubau Kindergarten");
 
-        Assert.Equal(["Finance", $"{Localizer[prefixKey].Value}: Neubau Kindergarten"], TabTitles(cut));
+        var recordTab = $"{Localizer[prefixKey].Value}: Neubau Kindergarten";
+        Assert.Equal(["Finance", recordTab], TabTitles(cut));
+        Assert.Equal(recordTab, ActiveTab(cut));
         cut.FindComponent<DorlaBex.Shared.Components.UnderConstruction>();
-        Assert.Empty(cut.FindAll("tr.dxbl-grid-data-row"));
     }
 }
