@@ -3253,5 +3253,77 @@ namespace DorlaBex.Dalrevo {
                 return ResourceManager.GetString("ZipCodeAndCityWithColon", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Tasks.
+        /// </summary>
+        public static string macro_tasks {
+            get {
+                return ResourceManager.GetString("macro_tasks", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Tasks.
+        /// </summary>
+        public static string main_page_vtitle_tasks {
+            get {
+                return ResourceManager.GetString("main_page_vtitle_tasks", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Open tasks.
+        /// </summary>
+        public static string tasks_admin_page_title {
+            get {
+                return ResourceManager.GetString("tasks_admin_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Comment backlog.
+        /// </summary>
+        public static string tasks_comment_backlog_page_title {
+            get {
+                return ResourceManager.GetString("tasks_comment_backlog_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Open sprints.
+        /// </summary>
+        public static string tasks_open_sprints_page_title {
+            get {
+                return ResourceManager.GetString("tasks_open_sprints_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create task.
+        /// </summary>
+        public static string tasks_create_page_title {
+            get {
+                return ResourceManager.GetString("tasks_create_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete tasks.
+        /// </summary>
+        public static string tasks_delete_page_title {
+            get {
+                return ResourceManager.GetString("tasks_delete_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Sprint handling.
+        /// </summary>
+        public static string tasks_sprint_page_title {
+            get {
+                return ResourceManager.GetString("tasks_sprint_page_title", resourceCulture);
+            }
+        }
     }
 }

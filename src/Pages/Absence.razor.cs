@@ -6,6 +6,7 @@ using DorlaBex.Dalrevo;
 using DorlaBex.Shared.Components.Router;
 using DorlaBex.Shared.Layouts;
 using DorlaBex.Shared.Models;
+using DorlaBex.Shared.Views.Absence;
 
 namespace DorlaBex.Pages;
 
@@ -16,8 +17,19 @@ namespace DorlaBex.Pages;
 [Route("/absence/{*selectedPage}")]
 public class Absence : ComponentBase
 {
-    public readonly List<SubNavigationItem> Subnavigation;
-    private readonly List<Route> _routes;
+    public readonly List<SubNavigationItem> Subnavigation =
+    [
+        new() { Title = "Time Tracking", Route = "absence/time-tracking", Id = "absence/time-tracking" },
+        new() { Title = "Extra-Costs", Route = "absence/extra-costs", Id = "absence/extra-costs" },
+        new() { Title = "Vacation", Route = "absence/vacation", Id = "absence/vacation" }
+    ];
+
+    private readonly List<Route> _routes =
+    [
+        new() { Component = typeof(AbsenceTimeTrackingView), Path = "time-tracking", Title = "Time Tracking" },
+        new() { Component = typeof(AbsenceExtraCostsView), Path = "extra-costs", Title = "Extra-Costs" },
+        new() { Component = typeof(AbsenceVacationView), Path = "vacation", Title = "Vacation" }
+    ];
 
     [Inject]
     public NavigationManager NavigationManager { get; set; }
@@ -52,13 +64,11 @@ public class Absence : ComponentBase
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<PageLayout>(0);
-        // Sequence numbers 0 to 7 must stay fixed per call site so the renderer can diff frames;
+        // Sequence numbers 0 to 8 must stay fixed per call site so the renderer can diff frames;
         // renumbering changes how updates are matched.
         builder.AddAttribute(1, "SubNavigation", (RenderFragment)(navigationBuilder =>
         {
             navigationBuilder.OpenComponent<SubNavigationLayout>(2);
-            // Subnavigation is never assigned in the code shown, so the layout receives null
-            // unless it is set elsewhere.
             navigationBuilder.AddComponentParameter(3, "Items", (IEnumerable<SubNavigationItem>)Subnavigation);
             navigationBuilder.AddComponentParameter(4, "Style", "--offset-y: 0px");
             navigationBuilder.CloseComponent();
@@ -67,6 +77,7 @@ public class Absence : ComponentBase
         {
             viewBuilder.OpenComponent<PathResolver>(6);
             viewBuilder.AddComponentParameter(7, "Routes", _routes);
+            viewBuilder.AddComponentParameter(8, "RoutePrefix", "/absence");
             viewBuilder.CloseComponent();
         }));
         builder.CloseComponent();

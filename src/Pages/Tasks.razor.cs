@@ -6,6 +6,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
 using DorlaBex.Shared.Components.Router;
+using DorlaBex.Pages.TaskPages;
 
 namespace DorlaBex.Pages;
 
@@ -40,12 +41,17 @@ public class Tasks : ComponentBase
         new()
         {
             Title = nameof(Resource.macro_tasks),
-            Path  = "/tasks"
-        }
+            Route = "tasks",
+            Id    = "tasks"
+        },
+        new() { Title = nameof(Resource.MyTasks), Route = "tasks/my-tasks", Id = "tasks/my-tasks" },
+        new() { Title = nameof(Resource.StatusView), Route = "tasks/by-status", Id = "tasks/by-status" },
+        new() { Title = nameof(Resource.AllPersons), Route = "tasks/by-person", Id = "tasks/by-person" },
+        new() { Title = nameof(Resource.AfterProjects), Route = "tasks/after-projects", Id = "tasks/after-projects" }
     ];
 
     /// <summary>
-    /// Paths are relative to "/tasks". The SprintView title is a literal string, unlike the others,
+    /// Paths are relative to "/tasks" (the RoutePrefix). The SprintView title is a literal string, unlike the others,
     /// which are resource key names.
     /// </summary>
     private readonly List<Route> _routes =
@@ -54,51 +60,54 @@ public class Tasks : ComponentBase
         {
             // Hub for the bare "/tasks" path.
             Component = typeof(TasksHub),
-            Path = "/",
+            Path = "",
             Title = nameof(Resource.main_page_vtitle_tasks)
         },
+        new() { Component = typeof(MyTasks), Path = "my-tasks", Title = nameof(Resource.MyTasks) },
+        new() { Component = typeof(StatusView), Path = "by-status", Title = nameof(Resource.StatusView) },
+        new() { Component = typeof(AllPersons), Path = "by-person", Title = nameof(Resource.AllPersons) },
                 
         new()
         {
             Component = typeof(SprintView),
-            Path = "/sprints/{sprintId:int}",
+            Path = "sprints/{sprintId:int}",
             Title = "SprintView"
         },
         new()
         {
             Component = typeof(OpenTasks),
-            Path = "/admin",
+            Path = "admin",
             Title = nameof(Resource.tasks_admin_page_title)
         },
         new()
         {
             Component = typeof(CommentBacklog),
-            Path = "/support/hintlist",
+            Path = "support/hintlist",
             Title = nameof(Resource.tasks_comment_backlog_page_title)
         },
 
         new()
         {
             Component = typeof(AllOpenSprints),
-            Path = "/support/open-sprints",
+            Path = "support/open-sprints",
             Title = nameof(Resource.tasks_open_sprints_page_title)
         },
         new()
         {
             Component = typeof(CreateTask),
-            Path = "/issues/create",
+            Path = "issues/create",
             Title = nameof(Resource.tasks_create_page_title)
         },
         new()
         {
             Component = typeof(DeleteTasks),
-            Path = "/issues/delete-task",
+            Path = "issues/delete-task",
             Title = nameof(Resource.tasks_delete_page_title)
         },
         new()
         {
             Component = typeof(SprintHandling),
-            Path = "/support/sprint-handling",
+            Path = "support/sprint-handling",
             Title = nameof(Resource.tasks_sprint_page_title)
         }
     ];
@@ -115,7 +124,7 @@ public class Tasks : ComponentBase
     }
 
     /// <summary>
-    /// Sequence numbers 0 to 7 must stay fixed and unique for render diffing.
+    /// Sequence numbers 0 to 8 must stay fixed and unique for render diffing.
     /// </summary>
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
     {
@@ -132,6 +141,7 @@ public class Tasks : ComponentBase
         {
             __builder2.OpenComponent<PathResolver>(6);
             __builder2.AddComponentParameter(7, "Routes", _routes);
+            __builder2.AddComponentParameter(8, "RoutePrefix", "/tasks");
             __builder2.CloseComponent();
         });
         __builder.CloseComponent();

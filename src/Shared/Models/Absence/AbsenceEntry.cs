@@ -46,6 +46,7 @@ namespace DorlaBex.Shared.Models.Absence
 
         public class AbsenceTicket
         {
+            public string Id { get; set; } = string.Empty;
             public string Title { get; set; } = string.Empty;
             public string Link { get; set; } = string.Empty;
         }

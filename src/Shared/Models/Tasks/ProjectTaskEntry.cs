@@ -14,7 +14,7 @@ public class ProjectTaskEntry
     /// <summary>
     /// Gets or sets the project.
     /// </summary>
-    public Project Project { get; set; }
+    public Absence.Project Project { get; set; }
 
     /// <summary>
     /// Gets or sets the list of tasks for the given project.
