@@ -145,34 +145,33 @@ public partial class AfterProjects : ComponentBase
 
 		_taskEntry = new TaskEntry();
 		UiService.InvokeDrawer(null);
-		// The list currently shown, which may be searched or filtered, becomes the base for every
-		// later search and filter.
-		_projectTaskEntriesBackUp = _projectTaskEntries;
+		// The add or edit went into the backup; search and filter are applied to it again.
+		OnSearch();
 
 		StateHasChanged();
 	}
 
-	private void OnAdd()
+	private void OnAdd(string message = "Aufgabe wurde erfolgreich hinzugefügt!")
 	{
 		// Tasks are grouped by project name, not by project instance. An unknown name opens a new
 		// group.
-		var index = _projectTaskEntries.FindIndex(t => t.Project.Name == _taskEntry.Project.Name);
+		var index = _projectTaskEntriesBackUp.FindIndex(t => t.Project.Name == _taskEntry.Project.Name);
 
 		if (index <= -1)
 		{
-			_projectTaskEntries.Add(
+			_projectTaskEntriesBackUp.Add(
 				new ProjectTaskEntry { Project = _taskEntry.Project, Tasks = [_taskEntry] }
 			);
 		}
 		else
 		{
-			_projectTaskEntries[index].Tasks.Add(_taskEntry);
+			_projectTaskEntriesBackUp[index].Tasks.Add(_taskEntry);
 		}
 
 		UiService.InvokeAlert(
 			new Alert
 			{
-				Message = "Aufgabe wurde erfolgreich hinzugefügt!",
+				Message = message,
 				Type = EAlertType.Success
 			}
 		);
@@ -180,23 +179,17 @@ public partial class AfterProjects : ComponentBase
 
 	private void OnEdit()
 	{
-		var index = _projectTaskEntries.FindIndex(t => t.Project.Name == _taskEntry.Project.Name);
+		var index = _projectTaskEntriesBackUp.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
 		if (index > -1)
 		{
-			// The task is matched by Id within its project's group. If the project was changed in
-			// the drawer, the old group is not searched.
-			var target = _projectTaskEntries[index].Tasks.FindIndex(t => t.Id == _taskEntry.Id);
+			// The task is matched by Id in the group holding it. If the project was changed in
+			// the drawer, it is added to the group of its new project.
+			var target = _projectTaskEntriesBackUp[index].Tasks.FindIndex(t => t.Id == _taskEntry.Id);
 
 			if (target > -1)
 			{
-				_projectTaskEntries[index].Tasks[target] = _taskEntry;
-				UiService.InvokeAlert(
-					new Alert
-					{
-						Message = "Aufgabe wurde erfolgreich bearbeitet!",
-						Type = EAlertType.Success
-					}
-				);
+				_projectTaskEntriesBackUp[index].Tasks.RemoveAt(target);
+				OnAdd("Aufgabe wurde erfolgreich bearbeitet!");
 			}
 		}
 
@@ -205,13 +198,12 @@ public partial class AfterProjects : ComponentBase
 
 	private void OnRemove()
 	{
-		// The group is found by Id, but List.Remove matches by Equals, so an equal instance must
-		// be present for the task to be removed.
-		var index = _projectTaskEntries.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
+		// The group is found by Id and the task removed by Id (a searched view shows copies).
+		var index = _projectTaskEntriesBackUp.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
 
 		if (index > -1)
 		{
-			_projectTaskEntries[index].Tasks.Remove(_taskEntry);
+			_projectTaskEntriesBackUp[index].Tasks.RemoveAll(t => t.Id == _taskEntry.Id);
 			UiService.InvokeAlert(
 				new Alert
 				{
@@ -223,6 +215,7 @@ public partial class AfterProjects : ComponentBase
 
 		_taskEntry = new TaskEntry();
 		UiService.InvokeDrawer(null);
+		OnSearch();
 	}
 
 	private void OnCancel()

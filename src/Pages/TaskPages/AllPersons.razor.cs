@@ -139,20 +139,20 @@ public partial class AllPersons
         _taskEntry = new TaskEntry();
         UiService.InvokeDrawer(null);
 
-        // The list shown now becomes the base for later searches and filters.
-        _userTaskEntriesBackUp = _userTaskEntries;
+        // The add or edit went into the backup; search and filter are applied to it again.
+        OnSearch();
 
         StateHasChanged();
     }
 
-    private void OnAdd()
+    private void OnAdd(string message = "Aufgabe wurde erfolgreich hinzugefügt!")
     {
         // A task whose AssignedTo matches no existing group starts a new group for that user.
-        int index = _userTaskEntries.FindIndex(t => t.User == _taskEntry.AssignedTo);
+        int index = _userTaskEntriesBackUp.FindIndex(t => t.User == _taskEntry.AssignedTo);
 
         if (index <= -1)
         {
-            _userTaskEntries.Add(new()
+            _userTaskEntriesBackUp.Add(new()
             {
                 User = _taskEntry.AssignedTo,
                 Tasks = [_taskEntry]
@@ -160,35 +160,30 @@ public partial class AllPersons
         }
         else
         {
-            _userTaskEntries[index].Tasks.Add(_taskEntry);
+            _userTaskEntriesBackUp[index].Tasks.Add(_taskEntry);
         }
 
         UiService.InvokeAlert(new()
         {
-            Message = "Aufgabe wurde erfolgreich hinzugefügt!",
+            Message = message,
             Type = EAlertType.Success
         });
     }
 
     private void OnEdit()
     {
-        // The task is replaced only if it is found by Id in the group of its current AssignedTo;
-        // otherwise nothing changes and no alert is shown.
-        int index = _userTaskEntries.FindIndex(t => t.User == _taskEntry.AssignedTo);
+        // The task is found by Id in the group holding it and moved to the group of its current
+        // AssignedTo; otherwise nothing changes and no alert is shown.
+        int index = _userTaskEntriesBackUp.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
 
         if (index > -1)
         {
-            int idx = _userTaskEntries[index].Tasks.FindIndex(t => t.Id == _taskEntry.Id);
+            int idx = _userTaskEntriesBackUp[index].Tasks.FindIndex(t => t.Id == _taskEntry.Id);
 
             if (idx > -1)
             {
-                _userTaskEntries[index].Tasks[idx] = _taskEntry;
-
-                UiService.InvokeAlert(new()
-                {
-                    Message = "Aufgabe wurde erfolgreich bearbeitet!",
-                    Type = EAlertType.Success
-                });
+                _userTaskEntriesBackUp[index].Tasks.RemoveAt(idx);
+                OnAdd("Aufgabe wurde erfolgreich bearbeitet!");
             }
         }
 
@@ -198,11 +193,11 @@ public partial class AllPersons
     private void OnRemove()
     {
         // Finds the group holding a task with the same Id, whatever user it is assigned to.
-        int li = _userTaskEntries.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
+        int li = _userTaskEntriesBackUp.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
 
         if (li > -1)
         {
-            _userTaskEntries[li].Tasks.Remove(_taskEntry);
+            _userTaskEntriesBackUp[li].Tasks.RemoveAll(t => t.Id == _taskEntry.Id);
 
             UiService.InvokeAlert(new()
             {
@@ -214,6 +209,7 @@ public partial class AllPersons
 
         _taskEntry = new TaskEntry();
         UiService.InvokeDrawer(null);
+        OnSearch();
     }
 
     private void OnCancel()

@@ -33,15 +33,15 @@ public partial class MyTasks : ComponentBase
 	
 	protected override async Task OnInitializedAsync()
 	{
-		_taskColumnList = ObjectExtension.GenerateTestData(_taskColumnList, 20, count: 5);
-		// The backup holds the same list object as the view, so in-place changes to column task
-		// lists (add, edit, remove, drag) also show up in the backup; the backup is what search
-		// and filter always start from.
-		_taskColumnListBackUp = _taskColumnList;
+		_taskColumnList = ObjectExtension.GenerateTestData(_taskColumnList, 20, maxCollectionSize: 5);
 		GenerateFilters();
 		// Groups the generated columns so each status appears once, in enum order, before the
 		// first render.
 		MergeByStatus();
+		// The backup holds the merged columns of the view, so in-place changes to column task
+		// lists (drag) also show up in the backup; the backup is what search and filter always
+		// start from.
+		_taskColumnListBackUp = _taskColumnList;
 		StateHasChanged();
 		await base.OnInitializedAsync();
 	}
@@ -148,28 +148,26 @@ public partial class MyTasks : ComponentBase
 
 	public void OnDragOver((DragEventArgs args, TaskEntry draggedTask) dragData)
 	{
-		// Drag-over fires repeatedly over the same card; returning early keeps the dragged task
-		// from being inserted more than once.
-		if (_draggedOverTask == dragData.draggedTask) return;
+		// Drag-over fires repeatedly over the same card (and over the inserted dragged task);
+		// returning early keeps the dragged task from being inserted more than once.
+		if (_draggedOverTask == dragData.draggedTask || _draggedTask == dragData.draggedTask) return;
 		
 		Console.WriteLine("_draggedTask: " + _draggedTask.Id);
 		Console.WriteLine("_draggedOverTask: " + _draggedOverTask?.Id);
 		
-		// Reached when the pointer moves onto a different card: the earlier hovered card is looked
-		// up by Id and removed from its column.
+		// Reached when the pointer moves onto a different card: the dragged task, inserted at the
+		// earlier hovered card, is taken out of that column again.
 		if (_draggedOverTask != dragData.draggedTask && _draggedOverTask != null)
 		{
 			var droppedTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
-			var droppedTaskColumnEntryIndex = _taskColumnList[droppedTaskStatusIndex].Tasks.FindIndex(t => t.Id == _draggedOverTask.Id);
-			_taskColumnList[droppedTaskStatusIndex].Tasks.RemoveAt(droppedTaskColumnEntryIndex);
-
-			StateHasChanged();
+			_taskColumnList[droppedTaskStatusIndex].Tasks.Remove(_draggedTask);
 		}
-		else
+
 		{
-			// On the first hover, the dragged task is inserted at the hovered card's index, so the
-			// hovered card moves down one place.
+			// The dragged task is inserted at the hovered card's index, so the hovered card moves
+			// down one place, and takes the status of that card's column.
 			_draggedOverTask = dragData.draggedTask;
+			_draggedTask.Status = _draggedOverTask.Status;
 
 			var draggedOverTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
 			var draggedOverTaskColumnEntryIndex =
@@ -185,12 +183,11 @@ public partial class MyTasks : ComponentBase
 	{
 		Console.WriteLine("_draggedTask End: " + _draggedTask.Id);
 		Console.WriteLine("_draggedOverTask End: " + _draggedOverTask?.Id);
-		// With no hovered card, nothing was inserted, and the dragged task, already removed at
-		// drag start, stays out of every column.
-		if (_draggedOverTask != null)
+		// With no hovered card, nothing was inserted, and the dragged task, removed at drag
+		// start, goes back to the column of its status.
+		if (_draggedOverTask == null)
 		{
-			var droppedTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
-			_taskColumnList[droppedTaskStatusIndex].Tasks.Remove(_draggedTask);
+			_taskColumnList.Find(t => t.Status == _draggedTask.Status)?.Tasks.Add(_draggedTask);
 		}
 			
 			_draggedTask = null;
@@ -241,20 +238,19 @@ public partial class MyTasks : ComponentBase
 		else
 			OnAdd();
 		_taskEntry = new TaskEntry();
-		UiService.InvokeDrawer();
-		// After an add or edit, the current, possibly filtered view becomes the new base for
-		// search and filter.
-		_taskColumnListBackUp = _taskColumnList;
+		UiService.InvokeDrawer(null);
+		// The add or edit went into the backup; search and filter are applied to it again.
+		OnSearch();
 		StateHasChanged();
 	}
 	
-	private void OnAdd()
+	private void OnAdd(string message = "Aufgabe wurde erfolgreich hinzugefügt!")
 	{
-		var index = _taskColumnList.FindIndex(t => t.Status == _taskEntry.Status);
+		var index = _taskColumnListBackUp.FindIndex(t => t.Status == _taskEntry.Status);
 		// A new status gets its own column, added at the end and not sorted until the next merge.
 		if (index <= -1)
 		{
-			_taskColumnList.Add(new TaskColumnEntry
+			_taskColumnListBackUp.Add(new TaskColumnEntry
 			{
 				Status = _taskEntry.Status,
 				Tasks = [_taskEntry]
@@ -262,35 +258,30 @@ public partial class MyTasks : ComponentBase
 		}
 		else
 		{
-			_taskColumnList[index].Tasks.Add(_taskEntry);
+			_taskColumnListBackUp[index].Tasks.Add(_taskEntry);
 		}
 		
 		UiService.InvokeAlert(new Alert
 		{
-			Message = "Aufgabe wurde erfolgreich hinzugefügt!",
+			Message = message,
 			Type = EAlertType.Success
 		});
 	}
 
 	private void OnEdit()
 	{
-		// The column is looked up by the entry's status, so if the status was changed in the
-		// drawer the task is not found in its old column and no update happens.
-		var taskColumnIndex = _taskColumnList.FindIndex(t => t.Status == _taskEntry.Status);	
+		// The column is looked up by the task's Id, so a task whose status was changed in the
+		// drawer is taken out of its old column and added to the column of its status.
+		var taskColumnIndex = _taskColumnListBackUp.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
 
 		if (taskColumnIndex > -1)
 		{
-			var taskIndex = _taskColumnList[taskColumnIndex].Tasks.FindIndex(t => t.Id == _taskEntry.Id);	
+			var taskIndex = _taskColumnListBackUp[taskColumnIndex].Tasks.FindIndex(t => t.Id == _taskEntry.Id);	
 
 			if (taskIndex > -1)
 			{
-				_taskColumnList[taskColumnIndex].Tasks[taskIndex] = _taskEntry;
-				
-				UiService.InvokeAlert(new Alert
-				{
-					Message = "Aufgabe wurde erfolgreich bearbeitet!",
-					Type = EAlertType.Success
-				});
+				_taskColumnListBackUp[taskColumnIndex].Tasks.RemoveAt(taskIndex);
+				OnAdd("Aufgabe wurde erfolgreich bearbeitet!");
 			}
 		}
 
@@ -299,16 +290,15 @@ public partial class MyTasks : ComponentBase
 	
 	private void OnRemove()
 	{
-		// The column is found by Id, but Remove compares by reference equality unless TaskEntry
-		// overrides Equals.
+		// The column is found by Id, and the task is removed by Id (a searched view shows copies).
 		var taskColumnIndex = 
-			_taskColumnList.FindIndex(pT => 
+			_taskColumnListBackUp.FindIndex(pT => 
 				pT.Tasks.FindIndex(t => 
 					t.Id == _taskEntry.Id) > -1);	
 
 		if (taskColumnIndex > -1)
 		{
-			_taskColumnList[taskColumnIndex].Tasks.Remove(_taskEntry);
+			_taskColumnListBackUp[taskColumnIndex].Tasks.RemoveAll(t => t.Id == _taskEntry.Id);
 			
 			UiService.InvokeAlert(new Alert
 			{
@@ -318,11 +308,12 @@ public partial class MyTasks : ComponentBase
 		}
 		
 		_taskEntry = new TaskEntry();
-		UiService.InvokeDrawer();
+		UiService.InvokeDrawer(null);
+		OnSearch();
 	}
 	
 	private void OnCancel()
 	{
-		UiService.InvokeDrawer();
+		UiService.InvokeDrawer(null);
 	}
 }

@@ -158,17 +158,17 @@ namespace DorlaBex.Pages.TaskPages
 			// A fresh entry keeps the next add drawer from reusing the accepted one.
 			_taskEntry = new TaskEntry();
 			UiService.InvokeDrawer(null);
-			// The changed list becomes the base for later search and filter calls.
-			_taskColumnListBackUp = _taskColumnList;
+			// The add or edit went into the backup; search and filter are applied to it again.
+			OnSearch();
 			StateHasChanged();
 		}
 
-		private void OnAdd()
+		private void OnAdd(string message = "Aufgabe wurde erfolgreich hinzugefügt!")
 		{
-			int index = _taskColumnList.FindIndex(t => t.Status == _taskEntry.Status);
+			int index = _taskColumnListBackUp.FindIndex(t => t.Status == _taskEntry.Status);
 			if (index <= -1)
 			{
-				_taskColumnList.Add(new TaskColumnEntry
+				_taskColumnListBackUp.Add(new TaskColumnEntry
 				{
 					Status = _taskEntry.Status,
 					Tasks = [_taskEntry]
@@ -176,27 +176,24 @@ namespace DorlaBex.Pages.TaskPages
 			}
 			else
 			{
-				_taskColumnList[index].Tasks.Add(_taskEntry);
+				_taskColumnListBackUp[index].Tasks.Add(_taskEntry);
 			}
-			UiService.InvokeAlert(new Alert{Message = "Aufgabe wurde erfolgreich hinzugefügt!", Type = Shared.Enums.EAlertType.Success});
+			UiService.InvokeAlert(new Alert{Message = message, Type = Shared.Enums.EAlertType.Success});
 		}
 
 		private void OnEdit()
 		{
-			// Looks only in the column of the entry's current status; if no column or task
+			// Looks for the column holding the task's Id, so a task whose status was changed is
+			// taken out of its old column and added to the column of its status; if no task
 			// matches, nothing changes and no alert is shown.
-			int index = _taskColumnList.FindIndex(t => t.Status == _taskEntry.Status);
+			int index = _taskColumnListBackUp.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
 			if (index > -1)
 			{
-				int taskIndex = _taskColumnList[index].Tasks.FindIndex(t => t.Id == _taskEntry.Id);
+				int taskIndex = _taskColumnListBackUp[index].Tasks.FindIndex(t => t.Id == _taskEntry.Id);
 				if (taskIndex > -1)
 				{
-					_taskColumnList[index].Tasks[taskIndex] = _taskEntry;
-					UiService.InvokeAlert(new Alert
-					{
-						Message = "Aufgabe wurde erfolgreich bearbeitet!",
-						Type = Shared.Enums.EAlertType.Success
-					});
+					_taskColumnListBackUp[index].Tasks.RemoveAt(taskIndex);
+					OnAdd("Aufgabe wurde erfolgreich bearbeitet!");
 				}
 			}
 			StateHasChanged();
@@ -204,15 +201,16 @@ namespace DorlaBex.Pages.TaskPages
 
 		private void OnRemove()
 		{
-			// Finds the column by task Id, but removes by reference.
-			int taskColumnIndex = _taskColumnList.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
+			// Finds the column by task Id and removes by Id (a searched view shows copies).
+			int taskColumnIndex = _taskColumnListBackUp.FindIndex(pT => pT.Tasks.FindIndex(t => t.Id == _taskEntry.Id) > -1);
 			if (taskColumnIndex > -1)
 			{
-				_taskColumnList[taskColumnIndex].Tasks.Remove(_taskEntry);
+				_taskColumnListBackUp[taskColumnIndex].Tasks.RemoveAll(t => t.Id == _taskEntry.Id);
 				UiService.InvokeAlert(new Alert{Message = "Aufgabe wurde erfolgreich entfernt!", Type = Shared.Enums.EAlertType.Success});
 			}
 			_taskEntry = new TaskEntry();
 			UiService.InvokeDrawer(null);
+			OnSearch();
 		}
 
 		private void OnCancel()

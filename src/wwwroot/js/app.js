@@ -55,7 +55,7 @@ window.writeFile = (fileName, fileContent) => {
 // Copies the link to an entry of a page (e.g. a task) and tells whether it worked.
 window.copyToClipboard = async (page, id) => {
     try {
-        await navigator.clipboard.writeText(`${window.location.origin}/tasks/${page}/${id}`);
+        await navigator.clipboard.writeText(`${window.location.origin}/tasks/${page}?task=${id}`);
         return true;
     } catch {
         return false;

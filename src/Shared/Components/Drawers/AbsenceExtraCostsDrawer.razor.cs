@@ -23,6 +23,10 @@ namespace DorlaBex.Shared.Components.Drawers
         /// </summary>
         [Parameter] public required AbsenceExtraCost SelectedEntry { get; set; }
 
+        [Parameter] public EventCallback OnAccept { get; set; }
+
+        [Parameter] public EventCallback OnCancel { get; set; }
+
         [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
 
         /// <summary>
@@ -49,7 +53,7 @@ namespace DorlaBex.Shared.Components.Drawers
         /// </summary>
         private void OnAdd()
         {
-            Console.WriteLine("Add");
+            OnAccept.InvokeAsync();
         }
 
         /// <summary>
@@ -57,7 +61,7 @@ namespace DorlaBex.Shared.Components.Drawers
         /// </summary>
         private void OnEdit()
         {
-            Console.WriteLine("Edit");
+            OnAccept.InvokeAsync();
         }
 
         /// <summary>
@@ -332,6 +336,7 @@ namespace DorlaBex.Shared.Components.Drawers
                 footer.AddAttribute(162, "CssClass", "w-100");
                 footer.AddAttribute(163, "RenderStyle", ButtonRenderStyle.Secondary);
                 footer.AddAttribute(164, "Text", Localizer["Discard"].Value);
+                footer.AddAttribute(165, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnCancel.InvokeAsync()));
                 footer.CloseComponent();
 
                 footer.OpenComponent<DxButton>(166);

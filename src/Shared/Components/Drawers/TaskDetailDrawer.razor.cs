@@ -59,12 +59,12 @@ public class TaskDetailDrawer : ComponentBase {
         var menuItems = new List<MenuItem>();
 
         // One entry per ETaskStatus value, in enum declaration order. Titles use the raw enum
-        // name, not the Localizer text shown on the status button. Every entry invokes the same
-        // OnAccept with no status argument.
+        // name, not the Localizer text shown on the status button. Every entry sets its status
+        // and invokes the same OnAccept.
         menuItems.AddRange(Enum.GetValues(typeof(ETaskStatus))
             .Cast<ETaskStatus>()
             .Select(status => new MenuItem {
-                OnClick = () => OnAccept.InvokeAsync(),
+                OnClick = () => { SelectedEntry.Status = status; OnAccept.InvokeAsync(); },
                 Title = $"{status}",
             }));
 
@@ -176,7 +176,8 @@ public class TaskDetailDrawer : ComponentBase {
                 { 
                     nameof(TasksAddDrawer.OnCancel), 
                     EventCallback.Factory.Create(this, OnCancel)
-                }
+                },
+                { nameof(TasksAddDrawer.IsEdit), true }
             }
         });
     }
@@ -386,9 +387,9 @@ public class TaskDetailDrawer : ComponentBase {
                 card.AddAttribute(128, "class", "pdm-user");
                 card.OpenElement(129, "div");
                 card.AddAttribute(130, "class", "pdm-user-avatar");
-                // AssignedBy is not null-checked here, and its first two characters are taken for
-                // the avatar. A name shorter than two characters throws.
-                card.AddContent(131, SelectedEntry.AssignedBy.Substring(0, 2));
+                // AssignedBy is not null-checked here; up to its first two characters are taken
+                // for the avatar (a new task has none).
+                card.AddContent(131, SelectedEntry.AssignedBy[..Math.Min(2, SelectedEntry.AssignedBy.Length)]);
                 card.CloseElement();
                 card.AddMarkupContent(132, "\n");
                 card.OpenElement(133, "div");

@@ -18,6 +18,10 @@ public partial class TasksAddDrawer : ComponentBase
 	#endregion
 	#region [VARIABLES]
 	private Dictionary<string, object> _options = default!;
+	/// <summary>
+	/// The entry as it was when the drawer opened; Discard writes it back.
+	/// </summary>
+	private string _backup = default!;
 	#endregion
 	#region [PARAMETERS]
 	[Parameter]
@@ -28,6 +32,12 @@ public partial class TasksAddDrawer : ComponentBase
 
 	[Parameter]
 	public EventCallback OnCancel { get; set; }
+
+	/// <summary>
+	/// Set when the drawer edits an existing task; the header then says "EditTask".
+	/// </summary>
+	[Parameter]
+	public bool IsEdit { get; set; }
 	#endregion
 	
 	/// <summary>
@@ -69,6 +79,7 @@ public partial class TasksAddDrawer : ComponentBase
 			{ "OnAccept", OnAccept },
 			{ "OnCancel", OnCancel }
 		};
+		_backup = Newtonsoft.Json.JsonConvert.SerializeObject(SelectedEntry);
 
 		return base.OnInitializedAsync();
 	}

@@ -9,6 +9,7 @@ using DorlaBex.Shared.Layouts;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Components.Drawers;
+using Newtonsoft.Json;
 
 namespace DorlaBex.Shared.Views.Absence
 {
@@ -35,8 +36,8 @@ namespace DorlaBex.Shared.Views.Absence
         }
 
         /// <summary>
-        /// A null args value comes from the add button and leaves a blank entry selected. A row
-        /// click selects the matching entry and opens the drawer.
+        /// A null args value comes from the add button and opens the drawer on a blank entry. A row
+        /// click opens it on a copy of the matching entry, which OnAccept writes back.
         /// </summary>
         private void OpenExtraCostDrawer (GridRowClickEventArgs args = null)
         {
@@ -51,22 +52,23 @@ namespace DorlaBex.Shared.Views.Absence
                 // If no entry has that Id, a blank entry is used so the drawer always gets a
                 // non-null SelectedEntry.
                 extraCost = ExtraCosts.Find(cost => cost.Id == extraCostId) ?? new AbsenceExtraCost();
-
-                _selectedExtraCost = extraCost;
-
-                // The drawer gets the same instance that is stored in _selectedExtraCost, which
-                // OnAccept later writes back into the list.
-                DrawerService.DrawerSubject.Next(new DrawerOptions
-                {
-                    Component = typeof(AbsenceExtraCostsDrawer),
-                    Parameters = new Dictionary<string, object>
-                        {
-                            { "SelectedEntry", _selectedExtraCost }
-                        }
-                });
+                extraCost = JsonConvert.DeserializeObject<AbsenceExtraCost>(JsonConvert.SerializeObject(extraCost));
             }
 
             _selectedExtraCost = extraCost;
+
+            // The drawer gets the same instance that is stored in _selectedExtraCost, which
+            // OnAccept later writes back into the list.
+            DrawerService.DrawerSubject.Next(new DrawerOptions
+            {
+                Component = typeof(AbsenceExtraCostsDrawer),
+                Parameters = new Dictionary<string, object>
+                    {
+                        { "SelectedEntry", _selectedExtraCost },
+                        { "OnAccept", EventCallback.Factory.Create(this, OnAccept) },
+                        { "OnCancel", EventCallback.Factory.Create(this, () => DrawerService.DrawerSubject.Next(null)) }
+                    }
+            });
         }
 
         private void OnAccept ()
@@ -90,6 +92,7 @@ namespace DorlaBex.Shared.Views.Absence
             // The selection is cleared once it has been stored, so the next call starts from a new
             // selection.
             _selectedExtraCost = null;
+            DrawerService.DrawerSubject.Next(null);
         }
 
         protected override void BuildRenderTree (RenderTreeBuilder builder)

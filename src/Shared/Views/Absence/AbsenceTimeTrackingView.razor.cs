@@ -12,6 +12,7 @@ using DorlaBex.Shared.Services;
 using DxButton = DevExpress.Blazor.DxButton;
 using ButtonRenderStyle = DevExpress.Blazor.ButtonRenderStyle;
 using ButtonRenderStyleMode = DevExpress.Blazor.ButtonRenderStyleMode;
+using Project = DorlaBex.Shared.Models.Absence.Project;
 
 namespace DorlaBex.Shared.Views.Absence
 {
@@ -57,6 +58,7 @@ namespace DorlaBex.Shared.Views.Absence
         private DateTime _selectedDate;
         protected override async Task OnInitializedAsync()
         {
+            _currentDate = DateTime.Today;
             _selectedDate = DateTime.Now;
             UpdateDates();
             // The filter needs _entries and _dates, which UpdateDates creates.
@@ -79,6 +81,8 @@ namespace DorlaBex.Shared.Views.Absence
                 OnClick = () =>
                 {
                     _selectedEntry = entry;
+                    // A copy of the entry as it was, so Discard can put it back.
+                    _backupSelectedEntry = Newtonsoft.Json.JsonConvert.DeserializeObject<AbsenceEntry>(Newtonsoft.Json.JsonConvert.SerializeObject(entry));
                     DrawerService.DrawerSubject.Next(new DrawerOptions()
                     {
                         Component = typeof(AbsenceTimeTrackingDrawer),
@@ -192,18 +196,19 @@ namespace DorlaBex.Shared.Views.Absence
         ];
 
         /// <summary>
-        /// Removes only from the filtered list, where pauses added by OnAddPause are kept. The id
-        /// must be present, because a -1 index throws.
+        /// Removes the pause from the full list and from the filtered list. The id must be present
+        /// in the filtered list, because a -1 index throws.
         /// </summary>
         private void OnCancelPause(string id)
         {
             var index = _selectedDatePauseEntries.FindIndex(item => item.Id == id);
+            _pauseEntries.Remove(_selectedDatePauseEntries[index]);
             _selectedDatePauseEntries.Remove(_selectedDatePauseEntries[index]);
         }
 
         /// <summary>
-        /// Only sets _selectedEntry with a null Id; OnAccept relies on that null to append instead
-        /// of replace.
+        /// Sets _selectedEntry with a null Id and opens the drawer on it; OnAccept relies on that
+        /// null to append instead of replace.
         /// </summary>
         private void OpenAddDrawer()
         {
@@ -216,6 +221,16 @@ namespace DorlaBex.Shared.Views.Absence
                 WorkedHours = 0,
                 WorkedMinutes = 0
             };
+            DrawerService.DrawerSubject.Next(new DrawerOptions()
+            {
+                Component = typeof(AbsenceTimeTrackingDrawer),
+                Parameters = new Dictionary<string, object>()
+                {
+                    { nameof(AbsenceTimeTrackingDrawer.SelectedEntry), _selectedEntry },
+                    { nameof(AbsenceTimeTrackingDrawer.OnAccept), EventCallback.Factory.Create(this, OnAccept) },
+                    { nameof(AbsenceTimeTrackingDrawer.OnCancel), EventCallback.Factory.Create(this, OnDrawerClose) }
+                }
+            });
             StateHasChanged();
         }
 
@@ -240,7 +255,7 @@ namespace DorlaBex.Shared.Views.Absence
 
         /// <summary>
         /// An entry with an Id replaces the stored one at the same position; an entry without an Id
-        /// is appended.
+        /// gets one and is appended.
         /// </summary>
         private void OnAccept()
         {
@@ -251,6 +266,7 @@ namespace DorlaBex.Shared.Views.Absence
             }
             else
             {
+                _selectedEntry.Id = Guid.NewGuid().ToString();
                 _entries.Add(_selectedEntry);
             }
             // Clearing the selection and then sending null to the drawer subject closes the drawer
@@ -262,12 +278,12 @@ namespace DorlaBex.Shared.Views.Absence
         }
 
         /// <summary>
-        /// The new pause goes only into the filtered list, not into _pauseEntries, so it is kept
-        /// only until the next FilterEntriesByDate.
+        /// The new pause goes into _pauseEntries, and the filtered list is rebuilt from it.
         /// </summary>
         private void OnAddPause()
         {
-            _selectedDatePauseEntries.Add(new AbsencePauseEntry{Id = Guid.NewGuid().ToString(), Title = "", Date = _selectedDate, IsAdd = true, PauseMinutes = 0, PauseHours = 0});
+            _pauseEntries.Add(new AbsencePauseEntry{Id = Guid.NewGuid().ToString(), Title = "", Date = _selectedDate, IsAdd = true, PauseMinutes = 0, PauseHours = 0});
+            FilterEntriesByDate();
         }
         private DateTime StartOfWeek()
         {
@@ -417,12 +433,9 @@ namespace DorlaBex.Shared.Views.Absence
                 totalMinutes += entry.WorkedMinutes;
             }
         
-            // With no entries the day keeps its previous totals instead of being set to zero.
-            if (entries.Count > 0)
-            {
-                dateEntity.WorkedHours = totalHours + (int)Math.Floor(totalMinutes / 60.0);
-                dateEntity.WorkedMinutes = totalMinutes % 60;
-            }
+            // With no entries the day's totals become zero.
+            dateEntity.WorkedHours = totalHours + (int)Math.Floor(totalMinutes / 60.0);
+            dateEntity.WorkedMinutes = totalMinutes % 60;
         
             // The cap applies only from 24 full hours on; 23:59 itself passes unchanged.
             if (dateEntity.WorkedHours < 24) return;
@@ -497,9 +510,8 @@ namespace DorlaBex.Shared.Views.Absence
         {
             builder.OpenElement(0, "div");
             builder.AddAttribute(1, "class", "pdm-date-btn-text");
-            // The end label is StartOfWeek plus 14 days, which is the Monday after the last shown
-            // day.
-            builder.AddContent(2, StartOfWeek().ToString("dd. MMMM") + " - " + StartOfWeek().AddDays(Days).ToString("dd. MMMM"));
+            // The end label is StartOfWeek plus 13 days, the last shown day.
+            builder.AddContent(2, StartOfWeek().ToString("dd. MMMM") + " - " + StartOfWeek().AddDays(Days - 1).ToString("dd. MMMM"));
             builder.CloseElement();
         }
 
