@@ -1,6 +1,7 @@
 // Stand-in additions for the DevExpress members the Tasks and Absence areas call and the shared stand-in
-// does not offer yet: DxMemo, DxSpinEdit<T>, DxDateEdit<T> and the scheduler types AbsenceVacationView
-// names. Written from those callers only (plain inputs bound to their value); not DevExpress code.
+// does not offer yet: DxMemo, DxSpinEdit<T>, DxDateEdit<T>, DxCheckBox<T> (the shared FilterMenu the task
+// pages use) and the scheduler types AbsenceVacationView names. Written from those callers only (plain
+// inputs bound to their value); not DevExpress code.
 // Drop a class here once the shared stand-in brings its own.
 using System.Globalization;
 using System.Linq.Expressions;
@@ -137,6 +138,40 @@ public class DxDateEdit<T> : ComponentBase
             value = type == typeof(DateOnly) ? DateOnly.FromDateTime(date) : date;
         await DateChanged.InvokeAsync(value is T typed ? typed : default);
         _field.NotifyChanged();
+    }
+}
+
+public class DxCheckBox<T> : ComponentBase
+{
+    private EditorField _field;
+
+    [CascadingParameter] private EditContext EditContext { get; set; }
+
+    [Parameter] public T Checked { get; set; }
+    [Parameter] public EventCallback<T> CheckedChanged { get; set; }
+    [Parameter] public Expression<Func<T>> CheckedExpression { get; set; }
+    [Parameter] public RenderFragment ChildContent { get; set; }
+    [Parameter] public string CssClass { get; set; }
+    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
+
+    protected override void OnParametersSet() => _field.Update(EditContext, CheckedExpression);
+
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
+    {
+        builder.OpenElement(0, "label");
+        builder.AddMultipleAttributes(1, AdditionalAttributes);
+        builder.AddAttribute(2, "class", $"dxbl-checkbox {CssClass} {_field.CssClass}".Trim());
+        builder.OpenElement(3, "input");
+        builder.AddAttribute(4, "type", "checkbox");
+        builder.AddAttribute(5, "checked", Checked is true);
+        builder.AddAttribute(6, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, async e =>
+        {
+            if (e.Value is bool value && value is T typed) await CheckedChanged.InvokeAsync(typed);
+            _field.NotifyChanged();
+        }));
+        builder.CloseElement();
+        builder.AddContent(7, ChildContent);
+        builder.CloseElement();
     }
 }
 
