@@ -1,0 +1,207 @@
+using Bunit;
+using DorlaBex.Pages;
+using DorlaBex.Pages.TaskPages;
+using DorlaBex.Shared.Components;
+using DorlaBex.Shared.Components.Drawers;
+using DorlaBex.Shared.Models.Tasks;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace DorlaBex.Tests;
+
+public class TasksTests : AppTestContext
+{
+    private NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
+
+    private static int CardCount(IRenderedComponent<MyTasks> board) => board.FindAll(".pdm-task").Count;
+
+    private static string[] Headlines(IRenderedComponent<MyTasks> board, int column) =>
+        board.FindAll(".pdm-task-column")[column].QuerySelectorAll(".pdm-task-title").Select(e => e.TextContent.Trim()).ToArray();
+
+    [Fact]
+    public async Task Tasks_hub_shows_its_sub_navigation_and_each_view_opens_with_its_tasks()
+    {
+        await LoginAsync();
+        Navigation.NavigateTo("/tasks");
+        var hub = Render<Tasks>();
+        Assert.Contains("tasks/my-tasks", hub.Markup);
+        Assert.Contains("tasks/after-projects", hub.Markup);
+        Assert.Contains("pdm-view", hub.Markup);
+
+        Navigation.NavigateTo("/tasks/my-tasks");
+        hub.WaitForAssertion(() => Assert.NotEmpty(hub.FindAll(".pdm-task")));
+        Navigation.NavigateTo("/tasks/by-status");
+        hub.WaitForAssertion(() => Assert.NotEmpty(hub.FindAll(".pdm-task")));
+        Navigation.NavigateTo("/tasks/by-person");
+        hub.WaitForAssertion(() => Assert.NotEmpty(hub.FindAll(".pdm-task-group-container .pdm-user-avatar")));
+
+        var afterProjects = Render<AfterProjects>();
+        Assert.NotEmpty(afterProjects.FindAll(".pdm-task-group-container .pdm-task-cell"));
+    }
+
+    [Fact]
+    public async Task My_tasks_create_edit_drag_status_and_delete_a_task()
+    {
+        await LoginAsync();
+        var board = Render<MyTasks>();
+        var drawer = Render<Drawer>();
+        var before = CardCount(board);
+
+        // Create: required fields empty -> not accepted.
+        board.FindAll("button").First(b => b.TextContent.Contains("CreateNewTask")).Click();
+        Assert.Contains("NewTask", drawer.Markup);
+        drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
+        Assert.DoesNotContain(Alerts, a => a.Message.Contains("hinzugefügt"));
+        drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Neue Aufgabe");
+        drawer.Find(".pdm-drawer textarea").Change("Beschreibung");
+        drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
+        Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich hinzugefügt!");
+        Assert.Equal(before + 1, CardCount(board));
+        Assert.Contains("Neue Aufgabe", Headlines(board, 0)); // NotStarted column
+
+        // Edit: open details, Edit, change headline, Accept.
+        board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Neue Aufgabe")).Click();
+        var detail = drawer.FindComponent<TaskDetailDrawer>();
+        detail.Instance.OnOpenEditDrawer();
+        drawer.WaitForAssertion(() => Assert.Contains("EditTask", drawer.Markup));
+        drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Geaenderte Aufgabe");
+        drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
+        Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich bearbeitet!");
+        Assert.Contains("Geaenderte Aufgabe", Headlines(board, 0));
+
+        // Drag it onto a card of the Done column: status changes, it is there once.
+        board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).DragStart();
+        board.FindAll(".pdm-task-column")[3].QuerySelector(".pdm-task")!.DragOver();
+        board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).DragEnd();
+        Assert.Equal(before + 1, CardCount(board));
+        Assert.Single(Headlines(board, 3), h => h == "Geaenderte Aufgabe");
+        Assert.DoesNotContain("Geaenderte Aufgabe", Headlines(board, 0));
+
+        // Change the status from the detail drawer's status menu.
+        board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).Click();
+        drawer.FindAll(".pdm-drawer .pdm-menu-item")
+            .First(i => i.TextContent.Trim() == "InReview").Click();
+        Assert.Single(Headlines(board, 2), h => h == "Geaenderte Aufgabe");
+        Assert.Equal(before + 1, CardCount(board));
+
+        // Delete it.
+        board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).Click();
+        await board.InvokeAsync(() => drawer.FindComponent<TaskDetailDrawer>().Instance.OnRemove.InvokeAsync());
+        Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich entfernt!");
+        Assert.Equal(before, CardCount(board));
+    }
+
+    [Fact]
+    public async Task Search_narrows_and_clearing_restores_all_tasks_without_duplicates_and_a_status_filter_narrows()
+    {
+        await LoginAsync();
+        var board = Render<MyTasks>();
+        var all = CardCount(board);
+        var inReview = board.FindAll(".pdm-task-column")[2].QuerySelectorAll(".pdm-task").Length;
+
+        for (var i = 0; i < 3; i++)
+        {
+            board.Find("input.dxbl-text-edit-input").Input("InReview");
+            Assert.Equal(inReview, CardCount(board));
+            board.Find("input.dxbl-text-edit-input").Input("");
+            Assert.Equal(all, CardCount(board));
+        }
+
+        board.Find(".pdm-filter-btn").Click();
+        board.FindAll(".pdm-filter-item input")[3].Change(true); // Done
+        var done = board.FindAll(".pdm-task-column").Single();
+        Assert.Contains("Done", done.TextContent);
+        board.FindAll(".pdm-filter-item input")[3].Change(false);
+        Assert.Equal(all, CardCount(board));
+    }
+
+    [Fact]
+    public async Task Search_then_add_keeps_the_hidden_tasks()
+    {
+        await LoginAsync();
+        var view = Render<StatusView>();
+        var drawer = Render<Drawer>();
+        var all = view.FindAll(".pdm-task").Count;
+        view.Find("input.dxbl-text-edit-input").Input("InReview");
+
+        view.FindAll("button").First(b => b.TextContent.Contains("CreateNewTask")).Click();
+        drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Neue Aufgabe");
+        drawer.Find(".pdm-drawer textarea").Change("Beschreibung");
+        drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
+        view.Find("input.dxbl-text-edit-input").Input("");
+
+        Assert.Equal(all + 1, view.FindAll(".pdm-task").Count);
+    }
+
+    [Fact]
+    public async Task Task_details_add_a_comment_copy_the_link_and_open_the_attachments_drawer()
+    {
+        await LoginAsync();
+        JSInterop.Setup<bool>("copyToClipboard", _ => true).SetResult(true);
+        var board = Render<MyTasks>();
+        var drawer = Render<Drawer>();
+        var task = board.FindComponents<Shared.Components.Tasks.TaskCard>()[0].Instance.Task;
+
+        board.FindAll(".pdm-task")[0].Click();
+        var comments = task.Comments.Count;
+        drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Erster Kommentar");
+        drawer.Find(".pdm-drawer .pdm-search-btn").Click();
+        Assert.Equal(comments + 1, task.Comments.Count);
+        Assert.Contains("Erster Kommentar", drawer.Markup);
+        Assert.Contains("mm", drawer.Find(".pdm-drawer .pdm-user-avatar").TextContent);
+
+        drawer.Find(".pdm-drawer .ph-link").ParentElement!.Click();
+        drawer.WaitForAssertion(() => Assert.Contains(Alerts, a => a.Message == "Task-Link was copied"));
+        Assert.Equal(["after-projects", task.Id.ToString()], JSInterop.Invocations["copyToClipboard"].Last().Arguments);
+
+        board.FindAll("button").First(b => b.TextContent.Contains("CreateNewTask")).Click();
+        drawer.Find(".pdm-drag-drop-text").Click();
+        Assert.Contains("AddAttachment", drawer.Markup);
+        drawer.FindAll(".pdm-upload-option")[1].Click();
+        Assert.Equal("true", drawer.FindAll(".pdm-upload-option")[1].GetAttribute("data-selected"));
+        drawer.FindAll("button").First(b => b.TextContent.Contains("Proceed")).Click();
+        drawer.FindAll("button").First(b => b.TextContent.Contains("Discard")).Click();
+        Assert.Contains("NewTask", drawer.Markup);
+    }
+
+    [Fact]
+    public async Task Discard_in_the_edit_drawer_keeps_the_task_as_it_was()
+    {
+        await LoginAsync();
+        var board = Render<MyTasks>();
+        var drawer = Render<Drawer>();
+        var task = board.FindComponents<Shared.Components.Tasks.TaskCard>()[0].Instance.Task;
+        var headline = task.Headline;
+
+        board.FindAll(".pdm-task")[0].Click();
+        drawer.FindComponent<TaskDetailDrawer>().Instance.OnOpenEditDrawer();
+        drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Verworfen");
+        drawer.FindAll("button").First(b => b.TextContent.Contains("Discard")).Click();
+
+        Assert.Equal(headline, task.Headline);
+    }
+
+    [Fact]
+    public async Task Editing_the_assignee_or_project_moves_the_task_to_its_new_group()
+    {
+        await LoginAsync();
+        var persons = Render<AllPersons>();
+        var drawer = Render<Drawer>();
+        var grid = persons.FindAll(".pdm-task-group-container tbody tr");
+        grid[0].Click();
+        var entry = drawer.FindComponent<TaskDetailDrawer>().Instance.SelectedEntry;
+        entry.AssignedTo = "Zora Neu";
+        await persons.InvokeAsync(() => drawer.FindComponent<TaskDetailDrawer>().Instance.OnAccept.InvokeAsync());
+
+        Assert.Contains("Zora Neu", persons.Markup);
+
+        var projects = Render<AfterProjects>();
+        projects.FindAll(".pdm-task-group-container tbody tr")[0].Click();
+        var task = drawer.FindComponent<TaskDetailDrawer>().Instance.SelectedEntry;
+        task.Project = new() { Name = "Projekt Neu" };
+        await projects.InvokeAsync(() => drawer.FindComponent<TaskDetailDrawer>().Instance.OnAccept.InvokeAsync());
+        Assert.Contains("Projekt Neu", projects.Markup);
+    }
+}
