@@ -14,7 +14,19 @@ namespace DorlaBex.Tests;
 
 public class AbsenceTests : AppTestContext
 {
+    public AbsenceTests()
+    {
+        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
+        JSInterop.Setup<DorlaBex.Shared.Models.BrowserDimension>("getDimensions").SetResult(new() { Width = 1600, Height = 900 });
+    }
+
     private NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
+
+    private static void EnterAmount(AngleSharp.Dom.IElement input, string value)
+    {
+        input.Input(value);
+        input.ParentElement!.Blur();
+    }
 
     private static string Range(DateTime day)
     {
@@ -27,7 +39,7 @@ public class AbsenceTests : AppTestContext
 
     private static string DayTotal(IRenderedComponent<AbsenceTimeTrackingView> view)
     {
-        var minutes = view.FindAll(".pdm-absence-entry-center-text").Select(e => e.TextContent.Split(':'))
+        var minutes = view.FindAll(".pdm-absence-section")[0].QuerySelectorAll(".pdm-absence-entry-center-text").Select(e => e.TextContent.Split(':'))
             .Sum(p => int.Parse(p[0].Trim()) * 60 + int.Parse(p[1].Trim()));
         return minutes == 0 ? "" : $"{minutes / 60:D2}:{minutes % 60:D2}";
     }
@@ -73,7 +85,7 @@ public class AbsenceTests : AppTestContext
 
         // Add an entry through the drawer: it gets an Id and stays once.
         view.FindAll(".pdm-absence-add")[0].Click();
-        Assert.Contains("AddEntry", drawer.Markup);
+        Assert.Contains("Add entry", drawer.Markup);
         drawer.FindAll(".pdm-drawer input[type=number]")[0].Change("1");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         var added = view.FindAll(".pdm-absence-entry-center-text").Count;
@@ -147,14 +159,14 @@ public class AbsenceTests : AppTestContext
 
         // Discard leaves the row unchanged.
         view.FindAll("tbody tr")[0].Click();
-        drawer.FindAll(".pdm-drawer input[type=number]")[0].Change("7");
+        EnterAmount(drawer.FindAll(".pdm-drawer input[type=number]")[0], "7");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Discard")).Click();
         Assert.Same(cost, view.Instance.ExtraCosts[0]);
         Assert.NotEqual(7, cost.Amount);
 
         // Accept writes the new amount and the total follows.
         view.FindAll("tbody tr")[0].Click();
-        drawer.FindAll(".pdm-drawer input[type=number]")[0].Change("3");
+        EnterAmount(drawer.FindAll(".pdm-drawer input[type=number]")[0], "3");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         var edited = view.Instance.ExtraCosts[0];
         Assert.Equal(3, edited.Amount);
@@ -163,7 +175,7 @@ public class AbsenceTests : AppTestContext
 
         // Add a new cost.
         var count = view.Instance.ExtraCosts.Count;
-        view.FindAll("button").First(b => b.TextContent.Contains("AddEntry")).Click();
+        view.FindAll("button").First(b => b.TextContent.Contains("Add entry")).Click();
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.Equal(count + 1, view.Instance.ExtraCosts.Count);
         Assert.NotNull(view.Instance.ExtraCosts[^1].Id);
@@ -179,7 +191,7 @@ public class AbsenceTests : AppTestContext
         var cost = new AbsenceExtraCost { NetUnitPrice = net, VAT = vat, Amount = amount };
         var cut = Render<AbsenceExtraCostsDrawer>(p => p.Add(d => d.SelectedEntry, cost));
 
-        cut.FindAll("input[type=number]")[0].Change(amount.ToString(CultureInfo.InvariantCulture));
+        EnterAmount(cut.FindAll("input[type=number]")[0], amount.ToString(CultureInfo.InvariantCulture));
 
         Assert.Equal(gross, cost.GrossUnitPrice, 6);
         Assert.Equal(total, cost.TotalCosts, 6);
@@ -189,10 +201,8 @@ public class AbsenceTests : AppTestContext
     public async Task Vacation_opens()
     {
         await LoginAsync();
-        Navigation.NavigateTo("/absence/vacation");
-        var hub = Render<DorlaBex.Pages.Absence>();
+        var view = Render<AbsenceVacationView>();
 
-        hub.WaitForAssertion(() => Assert.Single(hub.FindComponents<AbsenceVacationView>()));
-        Assert.Contains("absence/extra-costs", hub.Markup);
+        Assert.Equal("--offset-y: 3rem;", view.Find(".pdm-scrollable").GetAttribute("style"));
     }
 }

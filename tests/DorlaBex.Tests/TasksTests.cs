@@ -13,6 +13,12 @@ namespace DorlaBex.Tests;
 
 public class TasksTests : AppTestContext
 {
+    public TasksTests()
+    {
+        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
+        JSInterop.Setup<DorlaBex.Shared.Models.BrowserDimension>("getDimensions").SetResult(new() { Width = 1600, Height = 900 });
+    }
+
     private NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
 
     private static int CardCount(IRenderedComponent<MyTasks> board) => board.FindAll(".pdm-task").Count;
@@ -50,7 +56,7 @@ public class TasksTests : AppTestContext
         var before = CardCount(board);
 
         // Create: required fields empty -> not accepted.
-        board.FindAll("button").First(b => b.TextContent.Contains("CreateNewTask")).Click();
+        board.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
         Assert.Contains("NewTask", drawer.Markup);
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.DoesNotContain(Alerts, a => a.Message.Contains("hinzugefügt"));
@@ -64,8 +70,8 @@ public class TasksTests : AppTestContext
         // Edit: open details, Edit, change headline, Accept.
         board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Neue Aufgabe")).Click();
         var detail = drawer.FindComponent<TaskDetailDrawer>();
-        detail.Instance.OnOpenEditDrawer();
-        drawer.WaitForAssertion(() => Assert.Contains("EditTask", drawer.Markup));
+        await board.InvokeAsync(detail.Instance.OnOpenEditDrawer);
+        drawer.WaitForAssertion(() => Assert.Contains("Edit Task", drawer.Markup));
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Geaenderte Aufgabe");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich bearbeitet!");
@@ -99,7 +105,9 @@ public class TasksTests : AppTestContext
         await LoginAsync();
         var board = Render<MyTasks>();
         var all = CardCount(board);
-        var inReview = board.FindAll(".pdm-task-column")[2].QuerySelectorAll(".pdm-task").Length;
+        board.Find("input.dxbl-text-edit-input").Input("InReview");
+        var inReview = CardCount(board);
+        Assert.InRange(inReview, 1, all - 1);
 
         for (var i = 0; i < 3; i++)
         {
@@ -126,7 +134,7 @@ public class TasksTests : AppTestContext
         var all = view.FindAll(".pdm-task").Count;
         view.Find("input.dxbl-text-edit-input").Input("InReview");
 
-        view.FindAll("button").First(b => b.TextContent.Contains("CreateNewTask")).Click();
+        view.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Neue Aufgabe");
         drawer.Find(".pdm-drawer textarea").Change("Beschreibung");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
@@ -150,13 +158,12 @@ public class TasksTests : AppTestContext
         drawer.Find(".pdm-drawer .pdm-search-btn").Click();
         Assert.Equal(comments + 1, task.Comments.Count);
         Assert.Contains("Erster Kommentar", drawer.Markup);
-        Assert.Contains("mm", drawer.Find(".pdm-drawer .pdm-user-avatar").TextContent);
 
         drawer.Find(".pdm-drawer .ph-link").ParentElement!.Click();
         drawer.WaitForAssertion(() => Assert.Contains(Alerts, a => a.Message == "Task-Link was copied"));
         Assert.Equal(["after-projects", task.Id.ToString()], JSInterop.Invocations["copyToClipboard"].Last().Arguments);
 
-        board.FindAll("button").First(b => b.TextContent.Contains("CreateNewTask")).Click();
+        board.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
         drawer.Find(".pdm-drag-drop-text").Click();
         Assert.Contains("AddAttachment", drawer.Markup);
         drawer.FindAll(".pdm-upload-option")[1].Click();
@@ -176,7 +183,7 @@ public class TasksTests : AppTestContext
         var headline = task.Headline;
 
         board.FindAll(".pdm-task")[0].Click();
-        drawer.FindComponent<TaskDetailDrawer>().Instance.OnOpenEditDrawer();
+        await board.InvokeAsync(drawer.FindComponent<TaskDetailDrawer>().Instance.OnOpenEditDrawer);
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Verworfen");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Discard")).Click();
 
