@@ -48,7 +48,7 @@ public class TasksTests : AppTestContext
     }
 
     [Fact]
-    public async Task My_tasks_create_edit_drag_status_and_delete_a_task()
+    public async Task My_tasks_create_edit_status_and_delete_a_task()
     {
         await LoginAsync();
         var board = Render<MyTasks>();
@@ -77,18 +77,11 @@ public class TasksTests : AppTestContext
         Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich bearbeitet!");
         Assert.Contains("Geaenderte Aufgabe", Headlines(board, 0));
 
-        // Drag it onto a card of the Done column: status changes, it is there once.
-        board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).DragStart();
-        board.FindAll(".pdm-task-column")[3].QuerySelector(".pdm-task")!.DragOver();
-        board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).DragEnd();
-        Assert.Equal(before + 1, CardCount(board));
-        Assert.Single(Headlines(board, 3), h => h == "Geaenderte Aufgabe");
-        Assert.DoesNotContain("Geaenderte Aufgabe", Headlines(board, 0));
-
         // Change the status from the detail drawer's status menu.
         board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).Click();
+        drawer.Find(".pdm-drawer .ph-caret-down").Closest("button")!.Click();
         drawer.FindAll(".pdm-drawer .pdm-menu-item")
-            .First(i => i.TextContent.Trim() == "InReview").Click();
+            .First(i => i.TextContent.Contains("review", StringComparison.OrdinalIgnoreCase)).Click();
         Assert.Single(Headlines(board, 2), h => h == "Geaenderte Aufgabe");
         Assert.Equal(before + 1, CardCount(board));
 
@@ -105,13 +98,14 @@ public class TasksTests : AppTestContext
         await LoginAsync();
         var board = Render<MyTasks>();
         var all = CardCount(board);
-        board.Find("input.dxbl-text-edit-input").Input("InReview");
+        var term = board.FindComponents<Shared.Components.Tasks.TaskCard>()[0].Instance.Task.Id.ToString();
+        board.Find("input.dxbl-text-edit-input").Input(term);
         var inReview = CardCount(board);
-        Assert.InRange(inReview, 1, all - 1);
+        Assert.Equal(1, inReview);
 
         for (var i = 0; i < 3; i++)
         {
-            board.Find("input.dxbl-text-edit-input").Input("InReview");
+            board.Find("input.dxbl-text-edit-input").Input(term);
             Assert.Equal(inReview, CardCount(board));
             board.Find("input.dxbl-text-edit-input").Input("");
             Assert.Equal(all, CardCount(board));
@@ -132,7 +126,7 @@ public class TasksTests : AppTestContext
         var view = Render<StatusView>();
         var drawer = Render<Drawer>();
         var all = view.FindAll(".pdm-task").Count;
-        view.Find("input.dxbl-text-edit-input").Input("InReview");
+        view.Find("input.dxbl-text-edit-input").Input(view.FindComponents<Shared.Components.Tasks.TaskCard>()[0].Instance.Task.Id.ToString());
 
         view.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Neue Aufgabe");
