@@ -13,9 +13,12 @@ public class DxFormLayoutTabPage : ComponentBase, ITabItem, IDisposable
     [Parameter] public string Caption { get; set; }
     [Parameter] public RenderFragment ChildContent { get; set; }
 
+    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
+
     bool ITabItem.IsVisible => true;
     string ITabItem.HeaderCssClass => null;
     string ITabItem.IconCssClass => null;
+    IReadOnlyDictionary<string, object> ITabItem.HeaderAttributes => null;
     RenderFragment ITabItem.Header => b => b.AddContent(0, Caption);
     bool ITabItem.HasPage => true;
     Task ITabItem.OnHeaderClickAsync() => Task.CompletedTask;
@@ -29,10 +32,9 @@ public class DxFormLayoutTabPage : ComponentBase, ITabItem, IDisposable
     {
         if (Owner != null && !Owner.IsActive(this)) return;
         builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", "dxbl-fl-tab-page");
-        builder.AddAttribute(2, "role", "tabpanel");
-        builder.AddAttribute(3, "style", RenderHelpers.Styles(DxFormLayout.GridStyle, "padding-top:.5rem"));
-        builder.AddContent(4, ChildContent);
+        RenderHelpers.Splat(builder, 1, AdditionalAttributes, "dxbl-fl-tab-page", RenderHelpers.Styles(DxFormLayout.GridStyle, "padding-top:.5rem"));
+        builder.AddAttribute(4, "role", "tabpanel");
+        builder.AddContent(5, ChildContent);
         builder.CloseElement();
     }
 

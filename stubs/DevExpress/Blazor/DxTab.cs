@@ -14,9 +14,12 @@ public class DxTab : ComponentBase, ITabItem, IDisposable
     [Parameter] public string TabIconCssClass { get; set; }
     [Parameter] public bool Visible { get; set; } = true;
 
+    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
+
     bool ITabItem.IsVisible => Visible;
     string ITabItem.HeaderCssClass => CssClass;
     string ITabItem.IconCssClass => TabIconCssClass;
+    IReadOnlyDictionary<string, object> ITabItem.HeaderAttributes => AdditionalAttributes;
     RenderFragment ITabItem.Header => null;
     bool ITabItem.HasPage => false;
     Task ITabItem.OnHeaderClickAsync() => Click.InvokeAsync(new TabClickEventArgs());

@@ -20,9 +20,12 @@ public class DxTabPage : ComponentBase, ITabItem, IDisposable
     [Parameter] public RenderFragment TextTemplate { get; set; }
     [Parameter] public bool Visible { get; set; } = true;
 
+    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
+
     bool ITabItem.IsVisible => Visible;
     string ITabItem.HeaderCssClass => CssClass;
     string ITabItem.IconCssClass => TabIconCssClass;
+    IReadOnlyDictionary<string, object> ITabItem.HeaderAttributes => null;
     RenderFragment ITabItem.Header => TextTemplate ?? (b => b.AddContent(0, Text));
     bool ITabItem.HasPage => true;
     Task ITabItem.OnHeaderClickAsync() => Task.CompletedTask;
@@ -41,10 +44,9 @@ public class DxTabPage : ComponentBase, ITabItem, IDisposable
         if (!active && !keep) return;
 
         builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "class", "dxbl-tabs-content");
-        builder.AddAttribute(2, "role", "tabpanel");
-        builder.AddAttribute(3, "style", active ? null : "display:none");
-        builder.AddContent(4, ChildContent);
+        RenderHelpers.Splat(builder, 1, AdditionalAttributes, "dxbl-tabs-content", active ? null : "display:none");
+        builder.AddAttribute(4, "role", "tabpanel");
+        builder.AddContent(5, ChildContent);
         builder.CloseElement();
     }
 

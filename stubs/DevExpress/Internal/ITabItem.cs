@@ -11,6 +11,8 @@ internal interface ITabItem
     string IconCssClass { get; }
     /// <summary>The tab's caption (text or template).</summary>
     RenderFragment Header { get; }
+    /// <summary>Attributes the caller added to the tab (DxTab) that belong on its header element.</summary>
+    IReadOnlyDictionary<string, object> HeaderAttributes { get; }
     /// <summary>False for a tab without a page (DxTab): clicking it raises its Click and does not activate it.</summary>
     bool HasPage { get; }
     Task OnHeaderClickAsync();
