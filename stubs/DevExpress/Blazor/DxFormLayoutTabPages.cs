@@ -32,7 +32,9 @@ public class DxFormLayoutTabPages : ComponentBase
 
     internal void Unregister(ITabItem page)
     {
-        if (_pages.Unregister(page)) StateHasChanged();
+        _pages.Unregister(page);
+        // Removed outside a render of this container: render again (inside one, OnAfterRender does).
+        if (!_pages.PassActive) StateHasChanged();
     }
 
     internal void Report(ITabItem page) => _pages.Report(page);

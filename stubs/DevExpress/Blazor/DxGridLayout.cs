@@ -21,10 +21,19 @@ public class DxGridLayout : ComponentBase
     [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
 
     internal void Register(DxGridLayoutRow row) { _rows.Register(row); StateHasChanged(); }
-    internal void Unregister(DxGridLayoutRow row) { if (_rows.Unregister(row)) StateHasChanged(); }
+    internal void Unregister(DxGridLayoutRow row) { _rows.Unregister(row); StateHasChanged(); }
     internal void Register(DxGridLayoutColumn column) { _columns.Register(column); StateHasChanged(); }
-    internal void Unregister(DxGridLayoutColumn column) { if (_columns.Unregister(column)) StateHasChanged(); }
+    internal void Unregister(DxGridLayoutColumn column) { _columns.Unregister(column); StateHasChanged(); }
+    internal void Report(DxGridLayoutRow row) => _rows.Report(row);
+    internal void Report(DxGridLayoutColumn column) => _columns.Report(column);
     internal void Changed() => StateHasChanged();
+
+    protected override void OnAfterRender(bool firstRender)
+    {
+        // A row or column moved within the markup: render again in the new order.
+        var reordered = _rows.EndPass() | _columns.EndPass();
+        if (reordered) StateHasChanged();
+    }
 
     private static string Size(string size, string fallback)
     {
@@ -48,6 +57,8 @@ public class DxGridLayout : ComponentBase
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
+        _rows.BeginPass();
+        _columns.BeginPass();
         builder.OpenElement(0, "div");
         RenderHelpers.Splat(builder, 1, AdditionalAttributes, RenderHelpers.Classes("dxbl-grid-layout", CssClass), TemplateStyle());
         builder.OpenComponent<CascadingValue<DxGridLayout>>(4);

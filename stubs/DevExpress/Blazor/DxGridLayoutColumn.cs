@@ -21,6 +21,7 @@ public class DxGridLayoutColumn : ComponentBase, IDisposable
 
     protected override void OnParametersSet()
     {
+        Owner?.Report(this);
         if (_last == Width) return;
         _last = Width;
         Owner?.Changed();

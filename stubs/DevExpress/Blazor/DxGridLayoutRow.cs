@@ -22,6 +22,7 @@ public class DxGridLayoutRow : ComponentBase, IDisposable
 
     protected override void OnParametersSet()
     {
+        Owner?.Report(this);
         if (_last == (Areas, Height)) return;
         _last = (Areas, Height);
         Owner?.Changed();

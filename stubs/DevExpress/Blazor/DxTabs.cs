@@ -35,7 +35,9 @@ public class DxTabs : ComponentBase
 
     internal void Unregister(ITabItem tab)
     {
-        if (_tabs.Unregister(tab)) StateHasChanged();
+        _tabs.Unregister(tab);
+        // Removed outside a render of this container: render again (inside one, OnAfterRender does).
+        if (!_tabs.PassActive) StateHasChanged();
     }
 
     internal void Report(ITabItem tab) => _tabs.Report(tab);

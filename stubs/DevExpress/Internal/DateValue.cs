@@ -17,9 +17,8 @@ internal static class DateValue<T>
     public static T FromDateTime(DateTime? value)
     {
         if (value == null) return default;
-        object result = Underlying == typeof(DateOnly) ? DateOnly.FromDateTime(value.Value)
-            : Underlying == typeof(DateTimeOffset) ? new DateTimeOffset(value.Value)
-            : value.Value;
-        return (T)result;
+        if (Underlying == typeof(DateOnly)) return (T)(object)DateOnly.FromDateTime(value.Value);
+        if (Underlying == typeof(DateTimeOffset)) return (T)(object)new DateTimeOffset(value.Value);
+        return (T)(object)value.Value;
     }
 }
