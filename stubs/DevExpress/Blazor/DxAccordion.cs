@@ -52,8 +52,10 @@ public class DxAccordion : ComponentBase
         if (SelectedItem == item) SelectedItem = null;
     }
 
+    /// <summary>The mapping of a level: its own, else the nearest one for a shallower level, else the one without Level.</summary>
     private DxAccordionDataMapping MappingFor(int level) =>
-        _mappings.FirstOrDefault(m => m.Level == level) ?? _mappings.FirstOrDefault(m => m.Level == null);
+        _mappings.Where(m => m.Level != null && m.Level <= level).OrderByDescending(m => m.Level).FirstOrDefault()
+        ?? _mappings.FirstOrDefault(m => m.Level == null);
 
     private string TextOf(object item, int level)
     {

@@ -1,7 +1,8 @@
 // Stand-in for the DevExpress DxAccordionDataMapping component, written from the app's callers: tells a
 // data-bound DxAccordion which members of its data items hold the item Text and the Children collection,
-// and the CssClass of those items. With Level set it applies to that nesting level only (0 = root),
-// otherwise to every level without a mapping of its own. Renders nothing itself.
+// and the CssClass of those items. With Level set it applies from that nesting level (0 = root) down to the
+// next level that has a mapping of its own; without Level, to the levels no other mapping covers.
+// Renders nothing itself.
 using Microsoft.AspNetCore.Components;
 
 namespace DevExpress.Blazor;

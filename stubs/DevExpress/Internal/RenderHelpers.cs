@@ -77,11 +77,24 @@ internal static class RenderHelpers
                 return Task.CompletedTask;
             case EventCallback callback:
                 return callback.InvokeAsync(argument);
-            case Delegate function:
+            case MulticastDelegate function:
             {
-                var parameters = function.Method.GetParameters();
-                var result = function.DynamicInvoke(parameters.Length == 0 ? Array.Empty<object>() : new[] { argument });
-                return result as Task ?? (result is ValueTask valueTask ? valueTask.AsTask() : Task.CompletedTask);
+                // As Blazor does for a delegate bound to an element: the component that owns the
+                // delegate (if any) handles the event and re-renders. The delegate may take the event
+                // args or nothing, and may return a Task or any other value (e.g. "() => x += 1").
+                var takesArgument = function.Method.GetParameters().Length > 0;
+                Func<Task> invoke = () =>
+                {
+                    object result;
+                    try { result = function.DynamicInvoke(takesArgument ? new[] { argument } : Array.Empty<object>()); }
+                    catch (TargetInvocationException ex) when (ex.InnerException != null)
+                    {
+                        System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                        throw;
+                    }
+                    return result as Task ?? (result is ValueTask valueTask ? valueTask.AsTask() : Task.CompletedTask);
+                };
+                return new EventCallback(function.Target as IHandleEvent, invoke).InvokeAsync();
             }
         }
         var type = handler.GetType();
