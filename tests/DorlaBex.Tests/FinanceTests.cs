@@ -132,7 +132,8 @@ public class FinanceTests : AppTestContext
             var values = cut.FindAll("input").Select(i => i.GetAttribute("value")).ToList();
             Assert.Contains("Normalsteuersatz", values);
             Assert.Contains("AT", values);
-            Assert.Contains(20.0m.ToString(), values);
+            Assert.Contains(20m.ToString(), values);
+            Assert.Contains(new DateTime(1984, 1, 1).ToShortDateString(), values);
         });
     }
 
