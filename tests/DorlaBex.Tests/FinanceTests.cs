@@ -116,6 +116,8 @@ public class FinanceTests : AppTestContext
         Assert.Equal(offerTab, ActiveTab(cut));
     }
 
+// The VAT page is out of the build until HRMainToolBar (HR) and the flyouts (Projects) are in it
+// (see the csproj); then these two tests come in with it.
 #if VAT_PAGE
     [Fact]
     public async Task Vat_page_lists_the_sales_taxes_and_shows_the_selected_ones_details()
