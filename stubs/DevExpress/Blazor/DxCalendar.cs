@@ -3,25 +3,18 @@
 using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 
 namespace DevExpress.Blazor;
 
-public class DxCalendar<T> : ComponentBase
+public class DxCalendar<T> : EditorBase
 {
-    private EditorField _field;
-
-    [CascadingParameter] private EditContext EditContext { get; set; }
-
-    [Parameter] public string CssClass { get; set; }
     [Parameter] public string HeaderCssClass { get; set; }
     [Parameter] public T Value { get; set; }
     [Parameter] public EventCallback<T> ValueChanged { get; set; }
     [Parameter] public Expression<Func<T>> ValueExpression { get; set; }
-    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
 
-    protected override void OnParametersSet() => _field.Update(EditContext, ValueExpression);
+    protected override void OnParametersSet() => UpdateField(ValueExpression);
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {

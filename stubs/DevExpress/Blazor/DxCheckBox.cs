@@ -3,25 +3,18 @@
 using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 
 namespace DevExpress.Blazor;
 
-public class DxCheckBox<T> : ComponentBase
+public class DxCheckBox<T> : EditorBase
 {
-    private EditorField _field;
-
-    [CascadingParameter] private EditContext EditContext { get; set; }
-
     [Parameter] public T Checked { get; set; }
     [Parameter] public EventCallback<T> CheckedChanged { get; set; }
     [Parameter] public Expression<Func<T>> CheckedExpression { get; set; }
     [Parameter] public RenderFragment ChildContent { get; set; }
-    [Parameter] public string CssClass { get; set; }
-    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
 
-    protected override void OnParametersSet() => _field.Update(EditContext, CheckedExpression);
+    protected override void OnParametersSet() => UpdateField(CheckedExpression);
 
     private bool IsChecked => Checked is bool value && value;
 

@@ -8,27 +8,22 @@
 using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace DevExpress.Blazor;
 
-public class DxComboBox<TData, TValue> : ComponentBase
+public class DxComboBox<TData, TValue> : EditorBase
 {
     private readonly ListEditorColumns _columns;
-    private EditorField _field;
     private bool _open;
     private string _filter;
     private int _highlight = -1;
 
     public DxComboBox() => _columns = new ListEditorColumns(StateHasChanged);
 
-    [CascadingParameter] private EditContext EditContext { get; set; }
-
     [Parameter] public bool AllowUserInput { get; set; }
     [Parameter] public RenderFragment Columns { get; set; }
-    [Parameter] public string CssClass { get; set; }
     [Parameter] public IEnumerable<TData> Data { get; set; }
     [Parameter] public RenderFragment<ComboBoxEditBoxDisplayTemplateContext<TData, TValue>> EditBoxDisplayTemplate { get; set; }
     [Parameter] public RenderFragment<TData> EditBoxTemplate { get; set; }
@@ -43,11 +38,10 @@ public class DxComboBox<TData, TValue> : ComponentBase
     [Parameter] public EventCallback<TValue> ValueChanged { get; set; }
     [Parameter] public Expression<Func<TValue>> ValueExpression { get; set; }
     [Parameter] public string ValueFieldName { get; set; }
-    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
 
     private bool Searchable => AllowUserInput || SearchMode == ListSearchMode.AutoSearch;
 
-    protected override void OnParametersSet() => _field.Update(EditContext, ValueExpression);
+    protected override void OnParametersSet() => UpdateField(ValueExpression);
 
     private TValue ValueOf(TData item)
     {

@@ -7,30 +7,24 @@ using System.Globalization;
 using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace DevExpress.Blazor;
 
-public class DxDateEdit<T> : ComponentBase
+public class DxDateEdit<T> : EditorBase
 {
-    private EditorField _field;
     private bool _open;
     private string _typed;
 
-    [CascadingParameter] private EditContext EditContext { get; set; }
-
-    [Parameter] public string CssClass { get; set; }
     [Parameter] public T Date { get; set; }
     [Parameter] public EventCallback<T> DateChanged { get; set; }
     [Parameter] public Expression<Func<T>> DateExpression { get; set; }
     [Parameter] public string DisplayFormat { get; set; }
     [Parameter] public DateTime MaxDate { get; set; } = DateTime.MaxValue;
     [Parameter] public string NullText { get; set; }
-    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
 
-    protected override void OnParametersSet() => _field.Update(EditContext, DateExpression);
+    protected override void OnParametersSet() => UpdateField(DateExpression);
 
     private string Format => string.IsNullOrEmpty(DisplayFormat) ? "d" : DisplayFormat;
 

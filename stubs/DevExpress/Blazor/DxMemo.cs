@@ -1,35 +1,15 @@
 // Stand-in for the DevExpress DxMemo component (a multi-line text editor), written from the app's callers.
 // A <textarea> bound two-way through Text/TextChanged, committed when it loses focus; NullText is the
 // placeholder; ResizeMode Vertical lets the user resize its height.
-using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 
 namespace DevExpress.Blazor;
 
-public class DxMemo : ComponentBase
+public class DxMemo : TextEditorBase
 {
-    private string _text;
-    private string _lastText;
-    private EditorField _field;
-
-    [CascadingParameter] private EditContext EditContext { get; set; }
-
-    [Parameter] public string CssClass { get; set; }
-    [Parameter] public string NullText { get; set; }
     [Parameter] public MemoResizeMode ResizeMode { get; set; }
-    [Parameter] public string Text { get; set; }
-    [Parameter] public EventCallback<string> TextChanged { get; set; }
-    [Parameter] public Expression<Func<string>> TextExpression { get; set; }
-    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-    protected override void OnParametersSet()
-    {
-        if (Text != _lastText) _text = _lastText = Text;
-        _field.Update(EditContext, TextExpression);
-    }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -50,7 +30,6 @@ public class DxMemo : ComponentBase
     private async Task OnChangeAsync(ChangeEventArgs e)
     {
         _text = e.Value as string;
-        await TextChanged.InvokeAsync(_text);
-        _field.NotifyChanged();
+        await CommitTextAsync();
     }
 }

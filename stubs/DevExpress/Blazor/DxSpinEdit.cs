@@ -8,25 +8,20 @@ using System.Globalization;
 using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace DevExpress.Blazor;
 
-public class DxSpinEdit<T> : ComponentBase
+public class DxSpinEdit<T> : EditorBase
 {
     private static readonly Type NumberType = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
     private static readonly string[] OwnEvents = { "oninput", "onchange", "onfocus", "onblur" };
 
-    private EditorField _field;
     private bool _editing;
     private string _text;
 
-    [CascadingParameter] private EditContext EditContext { get; set; }
-
     [Parameter] public BindValueMode BindValueMode { get; set; }
-    [Parameter] public string CssClass { get; set; }
     [Parameter] public string DisplayFormat { get; set; }
     [Parameter] public string Mask { get; set; }
     [Parameter] public T MaxValue { get; set; }
@@ -37,11 +32,10 @@ public class DxSpinEdit<T> : ComponentBase
     [Parameter] public T Value { get; set; }
     [Parameter] public EventCallback<T> ValueChanged { get; set; }
     [Parameter] public Expression<Func<T>> ValueExpression { get; set; }
-    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
 
     protected override void OnParametersSet()
     {
-        _field.Update(EditContext, ValueExpression);
+        UpdateField(ValueExpression);
         if (!_editing) _text = null;
     }
 

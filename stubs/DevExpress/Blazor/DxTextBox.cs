@@ -1,41 +1,19 @@
 // Stand-in for the DevExpress DxTextBox component, written from the app's callers.
 // A plain <input> inside a wrapper; Text/TextChanged two-way binding honouring BindValueMode,
 // NullText as placeholder, Password, ReadOnly, editor buttons (Buttons) after the input.
-using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 
 namespace DevExpress.Blazor;
 
-public class DxTextBox : ComponentBase
+public class DxTextBox : TextEditorBase
 {
-    private string _text;
-    private string _lastText;
-    private EditorField _field;
-
-    [CascadingParameter] private EditContext EditContext { get; set; }
-
     [Parameter] public BindValueMode BindValueMode { get; set; }
     [Parameter] public RenderFragment Buttons { get; set; }
-    [Parameter] public string CssClass { get; set; }
     [Parameter] public string InputId { get; set; }
-    [Parameter] public string NullText { get; set; }
     [Parameter] public bool Password { get; set; }
     [Parameter] public bool ReadOnly { get; set; }
-    [Parameter] public string Text { get; set; }
-    [Parameter] public EventCallback<string> TextChanged { get; set; }
-    [Parameter] public Expression<Func<string>> TextExpression { get; set; }
-    [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-    protected override void OnParametersSet()
-    {
-        // Take the parameter only when it changed, so a re-render of the parent does not undo typing
-        // that has not been committed yet (BindValueMode.OnLostFocus).
-        if (Text != _lastText) _text = _lastText = Text;
-        _field.Update(EditContext, TextExpression);
-    }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
@@ -71,7 +49,6 @@ public class DxTextBox : ComponentBase
     {
         _text = e.Value as string;
         if (ReadOnly || BindValueMode != trigger) return;
-        await TextChanged.InvokeAsync(_text);
-        _field.NotifyChanged();
+        await CommitTextAsync();
     }
 }

@@ -8,251 +8,136 @@ using Microsoft.AspNetCore.Components.Web;
 
 namespace DevExpress.Blazor
 {
-    public class DxSchedulerAllDayFormLayoutItem : ComponentBase, IDisposable
+    /// <summary>
+    /// What every edit form item shares (stand-in plumbing, not DevExpress API): the edited appointment and the
+    /// scheduler cascaded to it, the attributes it passes on, and re-rendering when another item changes the
+    /// edited values.
+    /// </summary>
+    public abstract class SchedulerFormItemBase : ComponentBase, IDisposable
     {
         readonly SchedulerFormItemSubscription _subscription;
 
-        public DxSchedulerAllDayFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
+        private protected SchedulerFormItemBase() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
 
         [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
         [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
+        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
+
+        protected override void OnParametersSet() => _subscription.Track(Form);
+
+        private protected void Render(RenderTreeBuilder builder, SchedulerFormItemKind kind, string caption, string captionCssClass, string cssClass, bool showIcon) =>
+            SchedulerFormItems.Render(builder, this, kind, Form, OwnerScheduler, caption, captionCssClass, cssClass, showIcon, AdditionalAttributes);
+
+        public void Dispose() => _subscription.Dispose();
+    }
+
+    /// <summary>An edit form item with a fixed caption, CaptionCssClass, CssClass and ShowIcon (stand-in plumbing).</summary>
+    public abstract class SchedulerFieldFormItemBase : SchedulerFormItemBase
+    {
+        readonly SchedulerFormItemKind _kind;
+        readonly string _caption;
+
+        private protected SchedulerFieldFormItemBase(SchedulerFormItemKind kind, string caption)
+        {
+            _kind = kind;
+            _caption = caption;
+        }
+
+        [Parameter] public string CaptionCssClass { get; set; }
+        [Parameter] public string CssClass { get; set; }
+        [Parameter] public bool ShowIcon { get; set; } = true;
+
+        protected override void BuildRenderTree(RenderTreeBuilder builder) => Render(builder, _kind, _caption, CaptionCssClass, CssClass, ShowIcon);
+    }
+
+    public class DxSchedulerAllDayFormLayoutItem : SchedulerFormItemBase
+    {
         [Parameter] public string Caption { get; set; } = "All day";
         [Parameter] public string CssClass { get; set; }
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
 
         protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.AllDay, Form, OwnerScheduler, Caption, null, CssClass, false, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+            Render(builder, SchedulerFormItemKind.AllDay, Caption, null, CssClass, false);
     }
 
-    public class DxSchedulerDescriptionFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerDescriptionFormLayoutItem : SchedulerFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerDescriptionFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
         [Parameter] public string CaptionCssClass { get; set; }
         [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
 
         protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.Description, Form, OwnerScheduler, "Description", CaptionCssClass, null, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+            Render(builder, SchedulerFormItemKind.Description, "Description", CaptionCssClass, null, ShowIcon);
     }
 
-    public class DxSchedulerEndDateFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerEndDateFormLayoutItem : SchedulerFieldFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
+        public DxSchedulerEndDateFormLayoutItem() : base(SchedulerFormItemKind.EndDate, "End") { }
+    }
 
-        public DxSchedulerEndDateFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-        [Parameter] public string CaptionCssClass { get; set; }
+    public class DxSchedulerEndTimeFormLayoutItem : SchedulerFormItemBase
+    {
         [Parameter] public string CssClass { get; set; }
         [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
 
         protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.EndDate, Form, OwnerScheduler, "End", CaptionCssClass, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+            Render(builder, SchedulerFormItemKind.EndTime, "End time", null, CssClass, ShowIcon);
     }
 
-    public class DxSchedulerEndTimeFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerLabelFormLayoutItem : SchedulerFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerEndTimeFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-        [Parameter] public string CssClass { get; set; }
-        [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.EndTime, Form, OwnerScheduler, "End time", null, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
-    }
-
-    public class DxSchedulerLabelFormLayoutItem : ComponentBase, IDisposable
-    {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerLabelFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
         [Parameter] public string Caption { get; set; } = "Label";
         [Parameter] public string CssClass { get; set; }
         [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
 
         protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.Label, Form, OwnerScheduler, Caption, null, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+            Render(builder, SchedulerFormItemKind.Label, Caption, null, CssClass, ShowIcon);
     }
 
-    public class DxSchedulerLocationFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerLocationFormLayoutItem : SchedulerFieldFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerLocationFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-        [Parameter] public string CaptionCssClass { get; set; }
-        [Parameter] public string CssClass { get; set; }
-        [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.Location, Form, OwnerScheduler, "Location", CaptionCssClass, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+        public DxSchedulerLocationFormLayoutItem() : base(SchedulerFormItemKind.Location, "Location") { }
     }
 
-    public class DxSchedulerRepeatFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerRepeatFormLayoutItem : SchedulerFieldFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerRepeatFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-        [Parameter] public string CaptionCssClass { get; set; }
-        [Parameter] public string CssClass { get; set; }
-        [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.Repeat, Form, OwnerScheduler, "Repeat", CaptionCssClass, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+        public DxSchedulerRepeatFormLayoutItem() : base(SchedulerFormItemKind.Repeat, "Repeat") { }
     }
 
-    public class DxSchedulerResourceFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerResourceFormLayoutItem : SchedulerFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerResourceFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
         [Parameter] public string CaptionCssClass { get; set; }
         [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
 
         protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.Resource, Form, OwnerScheduler, "Resource", CaptionCssClass, null, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+            Render(builder, SchedulerFormItemKind.Resource, "Resource", CaptionCssClass, null, ShowIcon);
     }
 
-    public class DxSchedulerStartDateFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerStartDateFormLayoutItem : SchedulerFieldFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
+        public DxSchedulerStartDateFormLayoutItem() : base(SchedulerFormItemKind.StartDate, "Start") { }
+    }
 
-        public DxSchedulerStartDateFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-        [Parameter] public string CaptionCssClass { get; set; }
+    public class DxSchedulerStartTimeFormLayoutItem : SchedulerFormItemBase
+    {
         [Parameter] public string CssClass { get; set; }
         [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
 
         protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.StartDate, Form, OwnerScheduler, "Start", CaptionCssClass, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+            Render(builder, SchedulerFormItemKind.StartTime, "Start time", null, CssClass, ShowIcon);
     }
 
-    public class DxSchedulerStartTimeFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerStatusFormLayoutItem : SchedulerFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerStartTimeFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-        [Parameter] public string CssClass { get; set; }
-        [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.StartTime, Form, OwnerScheduler, "Start time", null, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
-    }
-
-    public class DxSchedulerStatusFormLayoutItem : ComponentBase, IDisposable
-    {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerStatusFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
         [Parameter] public string Caption { get; set; } = "Show as";
         [Parameter] public string CssClass { get; set; }
         [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
 
         protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.Status, Form, OwnerScheduler, Caption, null, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+            Render(builder, SchedulerFormItemKind.Status, Caption, null, CssClass, ShowIcon);
     }
 
-    public class DxSchedulerSubjectFormLayoutItem : ComponentBase, IDisposable
+    public class DxSchedulerSubjectFormLayoutItem : SchedulerFieldFormItemBase
     {
-        readonly SchedulerFormItemSubscription _subscription;
-
-        public DxSchedulerSubjectFormLayoutItem() => _subscription = new SchedulerFormItemSubscription(() => InvokeAsync(StateHasChanged));
-
-        [CascadingParameter] SchedulerAppointmentFormInfo Form { get; set; }
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-        [Parameter] public string CaptionCssClass { get; set; }
-        [Parameter] public string CssClass { get; set; }
-        [Parameter] public bool ShowIcon { get; set; } = true;
-        [Parameter(CaptureUnmatchedValues = true)] public IReadOnlyDictionary<string, object> AdditionalAttributes { get; set; }
-
-        protected override void OnParametersSet() => _subscription.Track(Form);
-
-        protected override void BuildRenderTree(RenderTreeBuilder builder) =>
-            SchedulerFormItems.Render(builder, this, SchedulerFormItemKind.Subject, Form, OwnerScheduler, "Subject", CaptionCssClass, CssClass, ShowIcon, AdditionalAttributes);
-
-        public void Dispose() => _subscription.Dispose();
+        public DxSchedulerSubjectFormLayoutItem() : base(SchedulerFormItemKind.Subject, "Subject") { }
     }
 
     /// <summary>Closes the edit form without saving.</summary>

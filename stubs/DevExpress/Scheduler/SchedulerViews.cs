@@ -22,96 +22,79 @@ namespace DevExpress.Blazor
         RenderFragment<SchedulerDayOfWeekHeaderCellInfo> DayOfWeekHeaderCellTemplate { get; }
     }
 
-    /// <summary>Registration of a view with its scheduler (internal).</summary>
-    internal static class SchedulerViewRegistration
+    /// <summary>
+    /// What every view shares (stand-in plumbing, not DevExpress API): the scheduler around it, which it joins
+    /// when initialized and leaves when disposed; a view renders nothing itself. Each view is an ISchedulerView.
+    /// </summary>
+    public abstract class SchedulerViewBase : ComponentBase, IDisposable
     {
-        public static void Register(DxScheduler scheduler, ISchedulerView view, string name)
+        private protected SchedulerViewBase() { }
+
+        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
+
+        [Parameter] public string CssClass { get; set; }
+
+        ISchedulerView View => (ISchedulerView)this;
+
+        protected override void OnInitialized()
         {
-            if (scheduler == null)
-                throw new InvalidOperationException($"{name} must be placed in the ChildContent of a {nameof(DxScheduler)}.");
-            scheduler.AddView(view);
+            if (OwnerScheduler == null)
+                throw new InvalidOperationException($"{GetType().Name} must be placed in the ChildContent of a {nameof(DxScheduler)}.");
+            OwnerScheduler.AddView(View);
         }
+
+        protected override bool ShouldRender() => false;
+        public void Dispose() => OwnerScheduler?.RemoveView(View);
     }
 
-    public class DxSchedulerDayView : ComponentBase, ISchedulerView, IDisposable
+    /// <summary>What the day, work-week and week views share (stand-in plumbing): day columns of time rows.</summary>
+    public abstract class SchedulerDayColumnsViewBase : SchedulerViewBase, ISchedulerView
     {
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
+        readonly SchedulerViewType _viewType;
 
-        [Parameter] public string CssClass { get; set; }
+        private protected SchedulerDayColumnsViewBase(SchedulerViewType viewType) => _viewType = viewType;
+
+        /// <summary>Shows only the work time rows.</summary>
+        [Parameter] public bool ShowWorkTimeOnly { get; set; }
+        [Parameter] public DxSchedulerTimeSpanRange VisibleTime { get; set; }
+        [Parameter] public DxSchedulerTimeSpanRange WorkTime { get; set; }
+        [Parameter] public RenderFragment<SchedulerDateHeaderCellInfo> DateHeaderCellTemplate { get; set; }
+        [Parameter] public RenderFragment<SchedulerAppointmentView> HorizontalAppointmentTemplate { get; set; }
+        [Parameter] public RenderFragment<SchedulerAppointmentView> VerticalAppointmentTemplate { get; set; }
+
+        private protected virtual int DayColumnCount => 7;
+        private protected virtual bool TimeIndicatorShown => true;
+
+        SchedulerViewType ISchedulerView.ViewType => _viewType;
+        int ISchedulerView.Count => DayColumnCount;
+        bool ISchedulerView.WorkOnly => ShowWorkTimeOnly;
+        bool ISchedulerView.ShowTimeIndicator => TimeIndicatorShown;
+        RenderFragment<SchedulerDayOfWeekHeaderCellInfo> ISchedulerView.DayOfWeekHeaderCellTemplate => null;
+    }
+
+    public class DxSchedulerDayView : SchedulerDayColumnsViewBase
+    {
+        public DxSchedulerDayView() : base(SchedulerViewType.Day) { }
+
         [Parameter] public int DayCount { get; set; } = 1;
-        /// <summary>Shows only the work time rows.</summary>
-        [Parameter] public bool ShowWorkTimeOnly { get; set; }
         [Parameter] public SchedulerTimeIndicatorVisibility TimeIndicatorVisibility { get; set; } = SchedulerTimeIndicatorVisibility.Visible;
-        [Parameter] public DxSchedulerTimeSpanRange VisibleTime { get; set; }
-        [Parameter] public DxSchedulerTimeSpanRange WorkTime { get; set; }
-        [Parameter] public RenderFragment<SchedulerDateHeaderCellInfo> DateHeaderCellTemplate { get; set; }
-        [Parameter] public RenderFragment<SchedulerAppointmentView> HorizontalAppointmentTemplate { get; set; }
-        [Parameter] public RenderFragment<SchedulerAppointmentView> VerticalAppointmentTemplate { get; set; }
 
-        SchedulerViewType ISchedulerView.ViewType => SchedulerViewType.Day;
-        int ISchedulerView.Count => Math.Max(1, DayCount);
-        bool ISchedulerView.WorkOnly => ShowWorkTimeOnly;
-        bool ISchedulerView.ShowTimeIndicator => TimeIndicatorVisibility == SchedulerTimeIndicatorVisibility.Visible;
-        RenderFragment<SchedulerDayOfWeekHeaderCellInfo> ISchedulerView.DayOfWeekHeaderCellTemplate => null;
-
-        protected override void OnInitialized() => SchedulerViewRegistration.Register(OwnerScheduler, this, nameof(DxSchedulerDayView));
-        protected override bool ShouldRender() => false;
-        public void Dispose() => OwnerScheduler?.RemoveView(this);
+        private protected override int DayColumnCount => Math.Max(1, DayCount);
+        private protected override bool TimeIndicatorShown => TimeIndicatorVisibility == SchedulerTimeIndicatorVisibility.Visible;
     }
 
-    public class DxSchedulerWorkWeekView : ComponentBase, ISchedulerView, IDisposable
+    public class DxSchedulerWorkWeekView : SchedulerDayColumnsViewBase
     {
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-
-        [Parameter] public string CssClass { get; set; }
-        /// <summary>Shows only the work time rows.</summary>
-        [Parameter] public bool ShowWorkTimeOnly { get; set; }
-        [Parameter] public DxSchedulerTimeSpanRange VisibleTime { get; set; }
-        [Parameter] public DxSchedulerTimeSpanRange WorkTime { get; set; }
-        [Parameter] public RenderFragment<SchedulerDateHeaderCellInfo> DateHeaderCellTemplate { get; set; }
-        [Parameter] public RenderFragment<SchedulerAppointmentView> HorizontalAppointmentTemplate { get; set; }
-        [Parameter] public RenderFragment<SchedulerAppointmentView> VerticalAppointmentTemplate { get; set; }
-
-        SchedulerViewType ISchedulerView.ViewType => SchedulerViewType.WorkWeek;
-        int ISchedulerView.Count => 7;
-        bool ISchedulerView.WorkOnly => ShowWorkTimeOnly;
-        bool ISchedulerView.ShowTimeIndicator => true;
-        RenderFragment<SchedulerDayOfWeekHeaderCellInfo> ISchedulerView.DayOfWeekHeaderCellTemplate => null;
-
-        protected override void OnInitialized() => SchedulerViewRegistration.Register(OwnerScheduler, this, nameof(DxSchedulerWorkWeekView));
-        protected override bool ShouldRender() => false;
-        public void Dispose() => OwnerScheduler?.RemoveView(this);
+        public DxSchedulerWorkWeekView() : base(SchedulerViewType.WorkWeek) { }
     }
 
-    public class DxSchedulerWeekView : ComponentBase, ISchedulerView, IDisposable
+    public class DxSchedulerWeekView : SchedulerDayColumnsViewBase
     {
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-
-        [Parameter] public string CssClass { get; set; }
-        /// <summary>Shows only the work time rows.</summary>
-        [Parameter] public bool ShowWorkTimeOnly { get; set; }
-        [Parameter] public DxSchedulerTimeSpanRange VisibleTime { get; set; }
-        [Parameter] public DxSchedulerTimeSpanRange WorkTime { get; set; }
-        [Parameter] public RenderFragment<SchedulerDateHeaderCellInfo> DateHeaderCellTemplate { get; set; }
-        [Parameter] public RenderFragment<SchedulerAppointmentView> HorizontalAppointmentTemplate { get; set; }
-        [Parameter] public RenderFragment<SchedulerAppointmentView> VerticalAppointmentTemplate { get; set; }
-
-        SchedulerViewType ISchedulerView.ViewType => SchedulerViewType.Week;
-        int ISchedulerView.Count => 7;
-        bool ISchedulerView.WorkOnly => ShowWorkTimeOnly;
-        bool ISchedulerView.ShowTimeIndicator => true;
-        RenderFragment<SchedulerDayOfWeekHeaderCellInfo> ISchedulerView.DayOfWeekHeaderCellTemplate => null;
-
-        protected override void OnInitialized() => SchedulerViewRegistration.Register(OwnerScheduler, this, nameof(DxSchedulerWeekView));
-        protected override bool ShouldRender() => false;
-        public void Dispose() => OwnerScheduler?.RemoveView(this);
+        public DxSchedulerWeekView() : base(SchedulerViewType.Week) { }
     }
 
-    public class DxSchedulerMonthView : ComponentBase, ISchedulerView, IDisposable
+    public class DxSchedulerMonthView : SchedulerViewBase, ISchedulerView
     {
-        [CascadingParameter] DxScheduler OwnerScheduler { get; set; }
-
-        [Parameter] public string CssClass { get; set; }
         [Parameter] public int MonthCount { get; set; } = 1;
         /// <summary>Shows only the work days (Monday to Friday).</summary>
         [Parameter] public bool ShowWorkDaysOnly { get; set; }
@@ -126,9 +109,5 @@ namespace DevExpress.Blazor
         RenderFragment<SchedulerDateHeaderCellInfo> ISchedulerView.DateHeaderCellTemplate => null;
         RenderFragment<SchedulerAppointmentView> ISchedulerView.HorizontalAppointmentTemplate => null;
         RenderFragment<SchedulerAppointmentView> ISchedulerView.VerticalAppointmentTemplate => null;
-
-        protected override void OnInitialized() => SchedulerViewRegistration.Register(OwnerScheduler, this, nameof(DxSchedulerMonthView));
-        protected override bool ShouldRender() => false;
-        public void Dispose() => OwnerScheduler?.RemoveView(this);
     }
 }
