@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using DevExpress.Blazor;
-using DevExpressHelper;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -35,7 +34,13 @@ public class Projects : ComponentBase, IDisposable
 	private string _pageTitle;
 	private int _activeTabIndex;
 
-	private readonly List<SubNavigationItem> _overviewSubNavigationItems = new();
+	private readonly List<SubNavigationItem> _overviewSubNavigationItems = new()
+	{
+		new() { Id = "projects/Projects/AllProjects", Title = "AllProjects", IconClass = "ph-thin ph-folders", Route = "projects/Projects/AllProjects" },
+		new() { Id = "projects/Projects/Favourites", Title = "Favourites", IconClass = "ph-thin ph-bookmark-simple", Route = "projects/Projects/Favourites" },
+		new() { Id = "projects/Projects/LastOpened", Title = "LastOpened", IconClass = "ph-thin ph-clock-counter-clockwise", Route = "projects/Projects/LastOpened" },
+		new() { Id = "projects/Projects/ProjectTemplates", Title = "ProjectTemplate", IconClass = "ph-thin ph-copy", Route = "projects/Projects/ProjectTemplates" }
+	};
 
 	/// <summary>
 	/// This is a fixed list of customers for the footer. Only Name is rendered; Id is not read in
@@ -73,14 +78,24 @@ public class Projects : ComponentBase, IDisposable
 		new()
 		{
 			Path = nameof(ProjectPages.ProjectExplorer),
-			Component = typeof(ProjectPages.ProjectExplorer)
+			Component = typeof(ProjectPages.ProjectExplorer),
+			Data = ExplorerData()
 		},
 		new()
 		{
 			Path = PathUtils.CombinePath(nameof(ProjectPages.ProjectExplorer), "{addPath?}"),
-			Component = typeof(ProjectPages.ProjectExplorer)
+			Component = typeof(ProjectPages.ProjectExplorer),
+			Data = ExplorerData()
 		}
 	];
+
+	/// <summary>
+	/// A routed explorer has no opened project, so it gets an empty project tab.
+	/// </summary>
+	private static Dictionary<string, object> ExplorerData() => new()
+	{
+		[nameof(ProjectPages.ProjectExplorer.Tab)] = new ProjectTab { Name = nameof(ProjectPages.ProjectExplorer), Type = EProjectTabType.Project, ProjectNodes = [] }
+	};
 
 	/// <summary>
 	/// The overview tab is the first entry and the only one present at start. Its Name is a nameof
@@ -283,6 +298,7 @@ public class Projects : ComponentBase, IDisposable
 			{
 				viewBuilder.OpenComponent<PathResolver>(47);
 				viewBuilder.AddComponentParameter(48, nameof(PathResolver.Routes), Routes);
+				viewBuilder.AddComponentParameter(75, nameof(PathResolver.RoutePrefix), "/projects");
 				viewBuilder.CloseComponent();
 			}));
 			pageBuilder.CloseComponent();

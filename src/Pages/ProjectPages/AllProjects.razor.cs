@@ -7,7 +7,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 
-using DorlaBex.Shared.Amounts;
 using DorlaBex.Shared.Components;
 using DorlaBex.Shared.Enums;
 using DorlaBex.Shared.Extensions;
@@ -100,7 +99,7 @@ public class AllProjects : ComponentBase
 		// These field names must match the members of Project read below (parentkey, filetypeid,
 		// ccnodetypeid and so on); a field left out here arrives at its default value, e.g.
 		// filetypeid 0, which sends the node to the special-node icon branch.
-		string selectstring = $"nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson";
+		string selectstring = $"nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson, filerelease";
 
 		DataServiceParameter selectParam = new DataServiceParameter()
 		{

@@ -93,7 +93,7 @@ public partial class Favourites
 	private static async Task<List<Project>?> ReadProjectNodes(long ccrootid)
 	{
 		var selectstring = "nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, " +
-		                   "ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson";
+		                   "ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson, filerelease";
 		var selectParam = new DataServiceParameter()
 		{
 			VariableWhichHoldsValue = selectstring,

@@ -7,7 +7,6 @@ using DorlaBex.Shared.Enums;
 using DorlaBex.Shared.Extensions;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Models.Tabs;
-using DorlaBex.Shared.Models.TreeNodes;
 using DorlaBex.Shared.Reactive;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Utils;
@@ -99,7 +98,7 @@ namespace DorlaBex.Pages.ProjectPages
 
 				//Select all attributes
 				new DataService.DataServiceParameter() {
-					VariableWhichHoldsValue = "nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson",
+					VariableWhichHoldsValue = "nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson, filerelease",
 					UrlParaToMapParaTo = "$select",
 					Operator = DataService.DataServiceParameterOperator.And
 				},

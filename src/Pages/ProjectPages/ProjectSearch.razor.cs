@@ -4,8 +4,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using DorlaBex.Dalrevo;
-using DorlaBex.Shared.Classes;
-using DorlaBex.Shared.Context;
 using DorlaBex.Shared.Enums;
 using DorlaBex.Shared.Extensions;
 using DorlaBex.Shared.Layouts;
@@ -100,7 +98,7 @@ namespace DorlaBex.Pages.ProjectPages
             var project = await DataService.GetDataFromWebApiWithParams<List<Project>>("/project/allnodesforccrootneo", new DataServiceParameter[] {
                     new DataServiceParameter()
                     {
-                        VariableWhichHoldsValue = "nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson",
+                        VariableWhichHoldsValue = "nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson, filerelease",
                         UrlParaToMapParaTo = "$select",
                         Operator = DataServiceParameterOperator.And
                     },

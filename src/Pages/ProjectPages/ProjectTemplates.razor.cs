@@ -47,7 +47,7 @@ public class ProjectTemplates : ComponentBase
     {
         Subject<CommonProjectTab> projectTabSubject = ProjectService.ProjectTabSubject;
         {
-            var tab = new ProjectTab();
+            var tab = new ProjectTab { Type = EProjectTabType.Project };
 
             tab.Name = args.Grid.GetRowValue(args.VisibleIndex, "displayname")?.ToString();
             tab.IdString = args.Grid.GetRowValue(args.VisibleIndex, "idstring")?.ToString();
@@ -75,13 +75,13 @@ public class ProjectTemplates : ComponentBase
         var project = await DataService.GetDataFromWebApiWithParams<List<Project>>(
             "/project/allnodesforccrootneo",
 
-            dataServiceParameters: [
+            [
                 new DataService.DataServiceParameter
                 {
                     // Field list for the $select parameter; a field removed here arrives unset on
                     // the Project objects, and filetypeid, ccnodetypeid and parentkey drive the
                     // icon and tree logic below.
-                    VariableWhichHoldsValue = "nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson",
+                    VariableWhichHoldsValue = "nodeid, nodepos, parentkey, singlekey, nodename, filetypename, filetypeid, ccnodetypename, ccnodetypeid, typestring, filerolename, fileroleid, filesjson, filerelease",
                     UrlParaToMapParaTo = "$select",
                     Operator = DataService.DataServiceParameterOperator.And
                 },

@@ -71,6 +71,8 @@ namespace DorlaBex.Shared.Models
                 projectList = await DS.GetDataFromWebApiWithParams<List<ProjectListEntry>>("/project/searchtext", dataServiceParamArr);
             }
 
+            // The rows carry their title as displayname; cards and grids show name.
+            projectList?.ForEach(projitem => projitem.name = projitem.displayname);
             return projectList;
         }
         

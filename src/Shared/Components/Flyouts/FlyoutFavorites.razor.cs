@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
 using Microsoft.CSharp.RuntimeBinder;
 using DevExpress.Blazor;
-using DevExpressHelper;
 using Microsoft.Extensions.Localization;
 using DorlaBex.Dalrevo;
 

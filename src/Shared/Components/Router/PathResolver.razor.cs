@@ -103,6 +103,13 @@ namespace DorlaBex.Shared.Components.Router
         {
             string preparedActiveRoute = PrepareActiveRoute(route);
             string routePath = GetRoutePath(route);
+            // A last segment written as "{name?}" is optional: the route matches its path alone and
+            // any deeper path under it.
+            if (routePath.EndsWith("?}") && routePath.Contains("/{"))
+            {
+                string basePath = routePath[..routePath.LastIndexOf("/{", StringComparison.Ordinal)];
+                return preparedActiveRoute.Equals(basePath, StringComparison.OrdinalIgnoreCase) || preparedActiveRoute.StartsWith(basePath + "/", StringComparison.OrdinalIgnoreCase);
+            }
             // Matching ignores case, so "/features/list" matches "/Features/list".
             return isNested ? preparedActiveRoute.StartsWith(routePath, StringComparison.OrdinalIgnoreCase) : preparedActiveRoute.Equals(routePath, StringComparison.OrdinalIgnoreCase);
         }

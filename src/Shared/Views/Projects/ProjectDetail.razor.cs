@@ -1,10 +1,8 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
-using DorlaBex.Shared.Messages;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Utils;
-using DorlaBex.Shared.ViewModels;
 using System.Runtime.CompilerServices;
 
 namespace DorlaBex.Shared.Views.Projects
