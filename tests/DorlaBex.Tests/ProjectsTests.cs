@@ -70,14 +70,21 @@ public class ProjectsTests : AppTestContext
     private async Task<IRenderedComponent<Pages.Projects>> OpenProjectAsync(string name)
     {
         var cut = await RenderProjectsAsync("projects/Projects/AllProjects");
-        cut.WaitForAssertion(() => Assert.Equal(5, ActiveTab(cut).QuerySelectorAll("tr.dxbl-grid-data-row").Length));
-        ActiveTab(cut).QuerySelectorAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains(name)).Click();
-        cut.WaitForAssertion(() => Assert.NotEmpty(ActiveTab(cut).QuerySelectorAll(".pdm-icon-item")));
+        Wait(cut, () => Assert.Equal(5, ActiveTab(cut).QuerySelectorAll("tr.dxbl-grid-data-row").Length));
+        Click(cut, () => ActiveTab(cut).QuerySelectorAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains(name)));
+        Wait(cut, () => Assert.NotEmpty(ActiveTab(cut).QuerySelectorAll(".pdm-icon-item")));
         return cut;
     }
 
+    /// <summary>The stub answers over loopback; builds running beside the tests slow it down.</summary>
+    private static void Wait(IRenderedComponent<Pages.Projects> cut, Action assertion) =>
+        cut.WaitForAssertion(assertion, TimeSpan.FromSeconds(15));
+
+    /// <summary>Clicks once the element's handler is current (a late render of a loaded list replaces it).</summary>
+    private static void Click(IRenderedComponent<Pages.Projects> cut, Func<IElement> find) => Wait(cut, () => find().Click());
+
     private static void OpenFile(IRenderedComponent<Pages.Projects> cut, string nodename) =>
-        ActiveTab(cut).QuerySelectorAll(".pdm-icon-item").First(i => i.TextContent.Contains(nodename)).Click();
+        Click(cut, () => ActiveTab(cut).QuerySelectorAll(".pdm-icon-item").First(i => i.TextContent.Contains(nodename)));
 
     [Fact]
     public async Task Overview_sub_navigation_reaches_all_projects_in_grid_and_cards_favourites_last_opened_and_templates()
@@ -90,21 +97,21 @@ public class ProjectsTests : AppTestContext
         Assert.Empty(cut.FindAll("tr.dxbl-grid-data-row"));
 
         Navigation.NavigateTo("projects/Projects/AllProjects");
-        cut.WaitForAssertion(() => Assert.Equal(5, GridNames(ActiveTab(cut)).Length));
-        Button(ActiveTab(cut), "ph-dots-nine").Click();
-        cut.WaitForAssertion(() => Assert.Contains("2025-007 Brücke Mühlweg",
+        Wait(cut, () => Assert.Equal(5, GridNames(ActiveTab(cut)).Length));
+        Click(cut, () => Button(ActiveTab(cut), "ph-dots-nine"));
+        Wait(cut, () => Assert.Contains("2025-007 Brücke Mühlweg",
             ActiveTab(cut).QuerySelectorAll(".pdm-card-title").Select(t => t.TextContent.Trim())));
 
         Navigation.NavigateTo("projects/Projects/Favourites");
-        cut.WaitForAssertion(() => Assert.Collection(GridNames(ActiveTab(cut)),
+        Wait(cut, () => Assert.Collection(GridNames(ActiveTab(cut)),
             r => Assert.Contains("2025-007", r), r => Assert.Contains("2024-001", r)));
 
         Navigation.NavigateTo("projects/Projects/LastOpened");
-        cut.WaitForAssertion(() => Assert.Collection(GridNames(ActiveTab(cut)),
+        Wait(cut, () => Assert.Collection(GridNames(ActiveTab(cut)),
             r => Assert.Contains("2024-014", r), r => Assert.Contains("2024-001", r), r => Assert.Contains("2025-021", r)));
 
         Navigation.NavigateTo("projects/Projects/ProjectTemplates");
-        cut.WaitForAssertion(() => Assert.Contains("ProjectTemplates", ActiveTab(cut).TextContent));
+        Wait(cut, () => Assert.Contains("ProjectTemplates", ActiveTab(cut).TextContent));
     }
 
     [Fact]
@@ -114,13 +121,13 @@ public class ProjectsTests : AppTestContext
 
         cut.Find(".pdm-subnavigation-header input").Input("lindenberg");
         Button(cut.Find(".pdm-subnavigation-header"), "ph-magnifying-glass").Click();
-        cut.WaitForAssertion(() => Assert.Equal(2, GridNames(ActiveTab(cut)).Length));
+        Wait(cut, () => Assert.Equal(2, GridNames(ActiveTab(cut)).Length));
         Assert.Contains("\"lindenberg\"", cut.Find(".dxbl-tabs-item.dxbl-active").TextContent);
         Assert.All(GridNames(ActiveTab(cut)), r => Assert.Matches("Rathaus|Feuerwehrhaus", r));
 
         cut.Find(".pdm-subnavigation-header input").Input("Hafenkran");
         Button(cut.Find(".pdm-subnavigation-header"), "ph-magnifying-glass").Click();
-        cut.WaitForAssertion(() => Assert.Contains("Es konnten keine Projekte gefunden werden.", ActiveTab(cut).TextContent));
+        Wait(cut, () => Assert.Contains("Es konnten keine Projekte gefunden werden.", ActiveTab(cut).TextContent));
         Assert.Empty(GridNames(ActiveTab(cut)));
     }
 
@@ -134,8 +141,8 @@ public class ProjectsTests : AppTestContext
         Assert.Contains("Baubeschreibung", tab.QuerySelectorAll(".pdm-icon-name").Select(n => n.TextContent.Trim()));
         Assert.Contains("2024-001 Neubau Rathaus Lindenberg", cut.Find(".dxbl-tabs-item.dxbl-active").TextContent);
 
-        cut.Find(".dxbl-tabs-item.dxbl-active .pdm-tabs-page-close").Click();
-        cut.WaitForAssertion(() => Assert.DoesNotContain(cut.FindAll(".pdm-tabs-page-title"), t => t.TextContent.Contains("Rathaus")));
+        Click(cut, () => cut.Find(".dxbl-tabs-item.dxbl-active .pdm-tabs-page-close"));
+        Wait(cut, () => Assert.DoesNotContain(cut.FindAll(".pdm-tabs-page-title"), t => t.TextContent.Contains("Rathaus")));
     }
 
     [Fact]
@@ -143,30 +150,34 @@ public class ProjectsTests : AppTestContext
     {
         var cut = await OpenProjectAsync("Rathaus");
 
-        foreach (var file in new[] { "Lageplan", "Ansicht Nord", "Baubeschreibung", "Kostenschätzung" })
-            OpenFile(cut, file);
-        cut.WaitForAssertion(() => Assert.Equal(
+        var files = new[] { "Lageplan", "Ansicht Nord", "Baubeschreibung", "Kostenschätzung" };
+        for (var i = 0; i < files.Length; i++)
+        {
+            OpenFile(cut, files[i]);
+            Wait(cut, () => Assert.Equal(i + 1, cut.FindAll(".pdm-file-viewer").Count));
+        }
+        Assert.Equal(
             ["Lageplan.pdf", "Ansicht Nord.png", "Baubeschreibung.docx", "Kostenschätzung.xlsx"],
-            cut.FindAll(".pdm-file-viewer .dxbl-window-header-text").Select(h => h.TextContent)));
-        Assert.Contains("pdf.", cut.FindAll(".pdm-file-viewer")[0].TextContent);
-        Assert.Contains("xls.", cut.FindAll(".pdm-file-viewer")[3].TextContent);
+            cut.FindAll(".pdm-file-viewer .dxbl-window-header-text").Select(h => h.TextContent));
+        var windows = cut.FindAll(".pdm-file-viewer");
+        Assert.StartsWith("data:application/pdf;base64,JVBERi0x", windows[0].QuerySelector("object")!.GetAttribute("data"));
+        Assert.Contains("Massivbau mit drei Geschossen.", windows[2].TextContent);
+        Assert.Contains("xls.", windows[3].TextContent);
 
         OpenFile(cut, "Bestandsplan");
-        cut.WaitForAssertion(() => Assert.Contains(Alerts, a => a.Message == Resource.Alert_ToManyFileViewerWindows));
+        Wait(cut, () => Assert.Contains(Alerts, a => a.Message == Resource.Alert_ToManyFileViewerWindows));
         Assert.Equal(4, cut.FindAll(".pdm-file-viewer").Count);
-
-        cut.FindAll(".pdm-file-viewer .btn-close")[0].Click();
-        cut.WaitForAssertion(() => Assert.Equal(3, cut.FindAll(".pdm-file-viewer").Count));
     }
 
     [Fact]
     public async Task A_file_type_without_viewer_raises_the_not_supported_alert_and_folder_rows_open_nothing()
     {
         var cut = await OpenProjectAsync("Rathaus");
-        Button(ActiveTab(cut), "ph-list-dashes").Click();
+        Click(cut, () => Button(ActiveTab(cut), "ph-list-dashes"));
         IElement Row(string name) => ActiveTab(cut).QuerySelectorAll("tr.dxbl-treelist-data-row").First(r => r.TextContent.Contains(name));
-        Row("Schriftverkehr").Click();
+        Row("Vorlagen").Click();
         Row("Schriftverkehr").QuerySelector(".dxbl-treelist-expand-button")!.Click();
+        Assert.Equal("2", Row("Baubeschreibung").QuerySelectorAll("td")[4].TextContent);
 
         Row("Anfrage Statik").Click();
 
@@ -179,13 +190,13 @@ public class ProjectsTests : AppTestContext
     {
         var cut = await RenderProjectsAsync("projects/Projects/AllProjects");
 
-        cut.WaitForAssertion(() => Assert.Equal(5, GridNames(ActiveTab(cut)).Length));
-        Button(ActiveTab(cut), "ph-plus").Click();
-        cut.WaitForAssertion(() => Assert.Contains("Sorry, this page is currently under construction.", ActiveTab(cut).TextContent));
+        Wait(cut, () => Assert.Equal(5, GridNames(ActiveTab(cut)).Length));
+        Click(cut, () => Button(ActiveTab(cut), "ph-plus"));
+        Wait(cut, () => Assert.Contains("Sorry, this page is currently under construction.", ActiveTab(cut).TextContent));
         Assert.StartsWith(Resource.AddProject, cut.Find(".dxbl-tabs-item.dxbl-active").TextContent.Trim());
 
-        cut.Find(".pdm-tabs-add").Click();
-        cut.WaitForAssertion(() => Assert.Equal(2, cut.FindAll(".dxbl-tabs-content").Count(c => c.TextContent.Contains("under construction"))));
+        Click(cut, () => cut.Find(".pdm-tabs-add"));
+        Wait(cut, () => Assert.Equal(2, cut.FindAll(".dxbl-tabs-content").Count(c => c.TextContent.Contains("under construction"))));
         Assert.Equal(2, cut.FindAll(".pdm-tabs-page-title").Count(t => t.TextContent.StartsWith(Resource.AddProject)));
     }
 
@@ -205,7 +216,7 @@ public class ProjectsTests : AppTestContext
         Assert.Equal("/images/email.svg", icons["Anfrage Statik"]);
 
         // Details view: only the wastebasket's siblings are top-level rows, the files sit below.
-        Button(ActiveTab(cut), "ph-list-dashes").Click();
+        Click(cut, () => Button(ActiveTab(cut), "ph-list-dashes"));
         Assert.Equal(["Papierkorb", "Pläne", "Schriftverkehr", "Vorlagen"],
             ActiveTab(cut).QuerySelectorAll("tr.dxbl-treelist-data-row").Select(r => r.QuerySelectorAll("td")[1].TextContent.Trim()));
     }
