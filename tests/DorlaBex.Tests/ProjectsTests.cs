@@ -31,9 +31,6 @@ public class ProjectsTests : AppTestContext
         })
             GlobalConfiguration.AddOrUpdateConfiguration(key, value);
         SetupWindowSize(1600, 900);
-        JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Width = 1600, Height = 900 });
-        // The log-in stores the session; the context's own handlers for it never answer.
-        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
         FileViewerWindowsView.FileViewerWindows.Clear();
     }
 
