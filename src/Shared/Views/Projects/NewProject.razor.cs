@@ -4,7 +4,7 @@ using DorlaBex.Shared.Utils;
 
 namespace DorlaBex.Shared.Views.Projects
 {
-    public class NewProjectView : ComponentBase
+    public partial class NewProjectView : ComponentBase
     {
         /// <summary>
         /// The localizer is injected for the razor markup that derives from this class.

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace DorlaBex.Shared.Views.Projects
 {
-    public class ProjectDetailView : ComponentBase
+    public partial class ProjectDetailView : ComponentBase
     {
         /// <summary>
         /// The class holds only the injected localizer; the view logic lives in the razor file.

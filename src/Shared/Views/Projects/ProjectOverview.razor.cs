@@ -4,7 +4,7 @@ using DorlaBex.Shared.Utils;
 
 namespace DorlaBex.Shared.Views.Projects
 {
-    public class ProjectOverview : ComponentBase
+    public partial class ProjectOverview : ComponentBase
     {
         /// <summary>
         /// The localizer is injected for the matching razor markup.
