@@ -108,7 +108,7 @@ public class ProjectsTests : AppTestContext
             r => Assert.Contains("2024-014", r), r => Assert.Contains("2024-001", r), r => Assert.Contains("2025-021", r)));
 
         Navigation.NavigateTo("projects/Projects/ProjectTemplates");
-        Wait(cut, () => Assert.Contains("ProjectTemplates", ActiveTab(cut).TextContent));
+        Wait(cut, () => Assert.Single(cut.FindComponents<Pages.ProjectPages.ProjectTemplates>()));
     }
 
     [Fact]
