@@ -116,7 +116,7 @@ public class FinanceTests : AppTestContext
         Assert.Equal(offerTab, ActiveTab(cut));
     }
 
-// The VAT page is out of the build until HRMainToolBar (HR) and the flyouts (Projects) are in it
+// The VAT page is out of the build until HRMainToolBar (HR) is in it
 // (see the csproj); then these two tests come in with it.
 #if VAT_PAGE
     [Fact]
