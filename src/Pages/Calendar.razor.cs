@@ -11,6 +11,7 @@ using DorlaBex.Shared.Extensions;
 using DorlaBex.Shared.Layouts;
 using DorlaBex.Shared.Models.MailService;
 using DorlaBex.Shared.Services;
+using DorlaBex.Shared.Utils;
 using System.Drawing;
 using System.Globalization;
 using System.Timers;
@@ -53,6 +54,7 @@ public partial class Calendar : ComponentBase, IDisposable
     private bool _bCalendarLoggedIn = GlobalConfiguration.GetConfiguration<bool>("LoginSettings:GraphCalendar");
     private int _calendarLoggedInCount = GlobalConfiguration.GetConfiguration<int>("LoginSettings:GraphCalendarCounter");
     List<MailServiceModels.CalendarModel> _calendarList = new List<MailServiceModels.CalendarModel>();
+    MailServiceModels.CalendarModel? _selectedCalendar;
 
     DxTreeView _calendarListReference;
 
@@ -145,8 +147,8 @@ public partial class Calendar : ComponentBase, IDisposable
         _schedulerViewTypes.Add(new SchedulerViewTypeEntry { Value = SchedulerViewType.WorkWeek, DisplayName = Localizer["ViewWorkWeek"] });
         _schedulerViewTypes.Add(new SchedulerViewTypeEntry { Value = SchedulerViewType.Week, DisplayName = Localizer["ViewWeek"] });
         _schedulerViewTypes.Add(new SchedulerViewTypeEntry { Value = SchedulerViewType.Month, DisplayName = Localizer["ViewMonth"] });
-		_selectedSchedulerViewType.Value = SchedulerViewType.Day;
-		_selectedSchedulerViewType.DisplayName = Localizer["ViewDay"];
+		_selectedSchedulerViewType.Value = SchedulerViewType.Week;
+		_selectedSchedulerViewType.DisplayName = Localizer["ViewWeek"];
 		// The scheduler shows the full 0 to 24 hour day, and the 7 to 17 range only marks the work
 		// time.
 		_workTime = new DevExpress.Blazor.DxSchedulerTimeSpanRange(_workTimeFrom, _workTimeTo);
@@ -212,9 +214,11 @@ public partial class Calendar : ComponentBase, IDisposable
 		this.CurrentDate = new(year, month, day);
 	}
 
-	Task SelectedViewChanged(SchedulerViewTypeEntry view) {
+	async Task SelectedViewChanged(SchedulerViewTypeEntry view) {
 		ActiveType = view.Value;
-		return Task.CompletedTask;
+		_selectedSchedulerViewType.Value = view.Value;
+		_selectedSchedulerViewType.DisplayName = view.DisplayName;
+		await LoadAppointments();
 	}
 
 	public void SelectedDateChanged()
@@ -243,16 +247,16 @@ public partial class Calendar : ComponentBase, IDisposable
 		Console.WriteLine("CREATED " + JsonConvert.SerializeObject(item));
 	}
 
-	void OnToday() {
+	async Task OnToday() {
 		CurrentDate = DateTime.Today;
-		StateHasChanged();
+		await LoadAppointments();
 	}
 
 	/// <summary>
 	/// Both week views step by seven days and the month view steps by calendar month. AddMonths
 	/// clamps the day, so 31 January plus one month gives 28 or 29 February.
 	/// </summary>
-	void OnChangeDate(bool isNext)
+	async Task OnChangeDate(bool isNext)
 	{
 		this.CurrentDate = this.ActiveType switch
 		{
@@ -263,7 +267,7 @@ public partial class Calendar : ComponentBase, IDisposable
 			_ => this.CurrentDate
 		};
 
-		StateHasChanged();
+		await LoadAppointments();
 	}
 	
 	public async Task OnStartDateChanged(DateTime newStartDate)
@@ -290,6 +294,46 @@ public partial class Calendar : ComponentBase, IDisposable
 	public async Task CheckedChanged(TreeViewCheckedChangedEventArgs e)
 	{
 		await LoadAppointments();
+	}
+
+	/// <summary>
+	/// Selecting a calendar in the tree shows its appointments only.
+	/// </summary>
+	private async Task CalendarSelected(TreeViewNodeEventArgs e)
+	{
+		_selectedCalendar = e.NodeInfo.DataItem as MailServiceModels.CalendarModel;
+		await LoadAppointments();
+	}
+
+	/// <summary>
+	/// Loads the appointments of the visible range (the day, the week or work week from Monday, or
+	/// the month of CurrentDate) from the selected calendar, or from all calendars while none is
+	/// selected, and hands them to the scheduler in local time.
+	/// </summary>
+	private async Task LoadAppointments()
+	{
+		DateTime start = ActiveType switch
+		{
+			SchedulerViewType.Day => CurrentDate.Date,
+			SchedulerViewType.Month => CurrentDate.StartOfMonth(),
+			_ => StartOfWeek()
+		};
+		DateTime end = ActiveType switch
+		{
+			SchedulerViewType.Day => start.AddDays(1),
+			SchedulerViewType.WorkWeek => start.AddDays(5),
+			SchedulerViewType.Week => start.AddDays(7),
+			_ => start.AddMonths(1)
+		};
+		var calendar = _selectedCalendar == null ? null : new Microsoft.Graph.Models.Calendar { Id = _selectedCalendar.Id };
+		(bool appointmentsGotten, List<CalendarEventDTO> appointmentsRead, string errorMessage) =
+			await MailApi.WebApiGetAppointmentsRange("", "", start.ToUniversalTime(), end.ToUniversalTime(), _calendarApiUrl, calendar);
+		_errorMessage = errorMessage;
+		if (appointmentsGotten)
+		{
+			_dataStorage.AppointmentsSource = MailApiUtils.ConvertGivenTimeZoneToCurrentTimeZone(appointmentsRead);
+		}
+		StateHasChanged();
 	}
 
 	/// <summary>

@@ -152,9 +152,9 @@ namespace DorlaBex.Shared.Services
             // RestSharp handles a null parameter.
             getCalendarsRequest.AddParameter("calendarId",calendar?.Id, true);
             getCalendarsRequest.AddParameter("$count", "true", true);
-            // The filter keeps only events that lie wholly inside the range, so events that cross
-            // either boundary are left out.
-            getCalendarsRequest.AddParameter("$filter", $"Start/DateTime ge '{start}' and End/DateTime le '{end}'", true);
+            // The filter keeps every event that overlaps the range, including those that cross
+            // either boundary.
+            getCalendarsRequest.AddParameter("$filter", $"End/DateTime gt '{start}' and Start/DateTime lt '{end}'", true);
             var getCalendarsResponse = await client.ExecuteAsync(getCalendarsRequest);
             var retValue = false;
             if (getCalendarsResponse.Content == null)

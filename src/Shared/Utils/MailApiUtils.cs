@@ -37,6 +37,7 @@ public class MailApiUtils
         {
             var mailData = new MailDataForView
             {
+                Id = MailDTO.Id,
                 HasAttachments = MailDTO.HasAttachments,
             };
             if (MailDTO.Sender is not null) 
@@ -58,6 +59,7 @@ public class MailApiUtils
             {
                 mailData.HtmlBody = MailDTO.HtmlBody;
             }
+            mailData.MailBodyWithoutHTML = MailDTO.Body;
             
             mailDataList.Add(mailData);
         }

@@ -26,8 +26,7 @@ namespace DorlaBex.Shared.Components.Calendar
 
 		/// <summary>
 		/// Static counters are shared by every instance of this component in the app, not kept per
-		/// popup. The header shows them, and _onInitializedAsyncCounter also decides whether the
-		/// popup renders at all.
+		/// popup. The header shows them.
 		/// </summary>
 		static int _onInitializedAsyncCounter = 0;
 		static int _onParametersSetAsyncCounter = 0;
@@ -185,10 +184,6 @@ namespace DorlaBex.Shared.Components.Calendar
 		{
 			if (LoginVisible)
 			{
-				// Because the counter is static, the popup renders only while fewer than three
-				// instances have run OnInitializedAsync in this app session. From the third
-				// instance on, nothing is rendered, whatever LoginVisible is.
-				if (_onInitializedAsyncCounter < 3)
 				{
 					builder.OpenComponent<DxPopup>(0);
 					builder.AddComponentParameter(1, "AllowDrag", true);
@@ -260,6 +255,13 @@ namespace DorlaBex.Shared.Components.Calendar
 
 					builder.AddAttribute(48, "FooterContentTemplate", (RenderFragment<IPopupElementInfo>)(info => footerBuilder =>
 					{
+						footerBuilder.OpenComponent<DxTextBox>(57);
+						footerBuilder.AddComponentParameter(58, "CssClass", "cw-520");
+						footerBuilder.AddComponentParameter(59, "InputId", "tbError");
+						footerBuilder.AddComponentParameter(60, "ReadOnly", true);
+						footerBuilder.AddComponentParameter(61, "Text", _errorMessage);
+						footerBuilder.CloseComponent();
+
 						footerBuilder.OpenComponent<DxCheckBox<bool>>(49);
 						footerBuilder.AddAttribute(50, "style", "margin-left: 0; margin-right: auto;");
 						footerBuilder.AddComponentParameter(51, "Checked", DoNotAskAnymoreAccepted);

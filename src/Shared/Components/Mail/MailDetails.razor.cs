@@ -11,7 +11,7 @@ namespace DorlaBex.Shared.Components.Mail
     public class MailDetails: ComponentBase
     {
         [Parameter] 
-        public OutlookClasses.MailDataForView SelectedMail{ get; set; }
+        public PDMExplorer.OutlookClasses.MailDataForView SelectedMail{ get; set; }
     
         protected override async Task OnInitializedAsync()
         {

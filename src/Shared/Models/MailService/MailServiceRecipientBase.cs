@@ -1,13 +1,17 @@
-namespace DorlaBex.Shared.Models.MailService;
-
-/// <summary>
-/// Wraps an optional email address. The DTO subtype adds nothing.
-/// </summary>
-public class MailServiceRecipientBase
+namespace MailServiceModels
 {
-    public MailServiceModels.MailServiceEmailAddressBase? EmailAddress { get; set; }
+    /// <summary>
+    /// Wraps an optional email address. The DTO subtype adds nothing.
+    /// </summary>
+    public class MailServiceRecipientBase
+    {
+        public MailServiceModels.MailServiceEmailAddressBase? EmailAddress { get; set; }
+    }
 }
 
-public class MailServiceRecipientDTO : MailServiceRecipientBase
+namespace MailServiceModels.DTO
 {
+    public class MailServiceRecipientDTO : MailServiceRecipientBase
+    {
+    }
 }
