@@ -15,6 +15,7 @@ using pdmBusinessLogicWeb;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Localization;
 
 namespace DorlaBex.Shared.Components.Mail
 {
