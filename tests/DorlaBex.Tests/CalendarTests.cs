@@ -1,3 +1,5 @@
+using System.Globalization;
+using AngleSharp.Dom;
 using Bunit;
 using DorlaBex.Shared;
 using DorlaBex.Shared.Models;
@@ -50,17 +52,29 @@ public class CalendarTests : AppTestContext
         return cut;
     }
 
+    /// <summary>
+    /// Clicks the element, found anew if a render that was still under way replaced it (the page renders again
+    /// after each load of appointments).
+    /// </summary>
+    private static void Click(IRenderedComponent<CalendarPage> cut, Func<IElement> find) =>
+        cut.InvokeAsync(() => find().Click()).GetAwaiter().GetResult();
+
     /// <summary>The text of the scheduler, where the appointments show.</summary>
     private static string Scheduler(IRenderedComponent<CalendarPage> cut) => cut.Find(".pdm-scheduler").TextContent;
 
     private static void ChooseView(IRenderedComponent<CalendarPage> cut, string view)
     {
-        cut.Find(".pdm-scheduler-selector .dxbl-combobox-dropdown-btn").Click();
-        cut.FindAll(".pdm-scheduler-selector .dxbl-list-item").First(i => i.TextContent.Trim() == view).Click();
+        Click(cut, () => cut.Find(".pdm-scheduler-selector .dxbl-combobox-dropdown-btn"));
+        Click(cut, () => cut.FindAll(".pdm-scheduler-selector .dxbl-list-item").First(i => i.TextContent.Trim() == view));
     }
 
-    private static void PickDate(IRenderedComponent<CalendarPage> cut, DateTime date) =>
-        cut.Find($".pdm-calendar-container [data-date='{date:yyyy-MM-dd}']").Click();
+    /// <summary>Clicks the day in the mini calendar's six-week grid of the month it shows.</summary>
+    private static void PickDate(IRenderedComponent<CalendarPage> cut, DateTime date)
+    {
+        var shown = DateTime.ParseExact(cut.Find(".pdm-calendar-container .dxbl-calendar-header-title").TextContent, "MMMM yyyy", CultureInfo.CurrentCulture);
+        Click(cut, () => cut.FindAll(".pdm-calendar-container .dxbl-calendar-day")
+            .First(d => d.TextContent == date.Day.ToString() && d.ClassList.Contains("dxbl-calendar-other-month") == (date.Month != shown.Month)));
+    }
 
     private static void AssertShows(IRenderedComponent<CalendarPage> cut, string[] shown, string[] notShown) =>
         cut.WaitForAssertion(() =>
@@ -95,8 +109,8 @@ public class CalendarTests : AppTestContext
     public async Task Day_week_and_month_views_and_next_and_previous_show_the_appointments_of_their_range()
     {
         var cut = await RenderCalendarLoggedInAsync();
-        void Previous() => cut.FindAll(".pdm-date-btn")[0].Click();
-        void Next() => cut.FindAll(".pdm-date-btn")[2].Click();
+        void Previous() => Click(cut, () => cut.FindAll(".pdm-date-btn")[0]);
+        void Next() => Click(cut, () => cut.FindAll(".pdm-date-btn")[2]);
 
         Next();
         AssertShows(cut, ["Planungsrunde"], ["Teambesprechung", "Messe BAU"]);
@@ -137,7 +151,7 @@ public class CalendarTests : AppTestContext
     {
         var cut = await RenderCalendarLoggedInAsync();
 
-        cut.FindAll(".dxbl-treeview-item-content").First(n => n.TextContent.Contains("Projekttermine")).Click();
+        Click(cut, () => cut.FindAll(".dxbl-treeview-item-content").First(n => n.TextContent.Contains("Projekttermine")));
 
         AssertShows(cut, ["Statik-Abstimmung"], ["Teambesprechung", "Messe BAU"]);
     }

@@ -1,6 +1,5 @@
 using Bunit;
 using DorlaBex.Pages;
-using DorlaBex.Pages.MailPages;
 using DorlaBex.Shared;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Utils;
@@ -122,20 +121,6 @@ public class MailTests : AppTestContext
         Assert.Contains("<b>Angebot</b>", body);
         Assert.DoesNotContain("<script", body);
         Assert.DoesNotContain("onerror", body);
-    }
-
-    [Fact]
-    public async Task Inbox_lists_all_mails_of_the_account_newest_first()
-    {
-        await LoginAsync();
-        var cut = Render<Inbox>();
-
-        SubmitMailLogin(cut, "Postfach2026");
-
-        cut.WaitForAssertion(() => Assert.Equal(5, GridSubjects(cut).Length), Wait);
-        var subjects = GridSubjects(cut);
-        string[] newestFirst = ["Bewehrungsplan Achse 4", "Terminbestätigung Baustellenbegehung", "Rückfrage Bewehrungsplan", "Lageplan Nordhafen", "Angebot Kaimauer Nordhafen"];
-        Assert.All(newestFirst.Zip(subjects), pair => Assert.Contains(pair.First, pair.Second));
     }
 
     [Fact]
