@@ -2,7 +2,6 @@ using System.Globalization;
 using AngleSharp.Dom;
 using Bunit;
 using DorlaBex.Shared;
-using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Enums;
 using DorlaBex.Shared.Extensions;
 using DorlaBex.Shared.Services;
@@ -28,11 +27,6 @@ public class CalendarTests : AppTestContext
         // Program seeds the log-in defaults after Build; they are kept for the app session (static), so every
         // test starts logged out of the calendar service.
         GlobalConfiguration.AddOrUpdateConfiguration(new Dictionary<string, string> { ["LoginSettings:GraphCalendar"] = "False", ["LoginSettings:GraphCalendarCounter"] = "0" });
-        // The log-in stores the session in localStorage; answer those void calls (AppTestContext leaves them pending).
-        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
-        JSInterop.SetupVoid("localStorage.removeItem", _ => true).SetVoidResult();
-        // PageLayout reads the browser size.
-        JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Width = 1600, Height = 900 });
     }
 
     private async Task<IRenderedComponent<CalendarPage>> RenderCalendarAsync(string password)

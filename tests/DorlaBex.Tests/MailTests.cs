@@ -1,7 +1,6 @@
 using Bunit;
 using DorlaBex.Pages;
 using DorlaBex.Shared;
-using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Utils;
 using MailServiceModels;
 using Microsoft.AspNetCore.Components;
@@ -22,11 +21,6 @@ public class MailTests : AppTestContext
         // Program seeds the log-in defaults after Build; they are kept for the app session (static), so every
         // test starts logged out of the mail service.
         GlobalConfiguration.AddOrUpdateConfiguration(new Dictionary<string, string> { ["LoginSettings:GraphMail"] = "False", ["LoginSettings:GraphMailCounter"] = "0" });
-        // The log-in stores the session in localStorage; answer those void calls (AppTestContext leaves them pending).
-        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
-        JSInterop.SetupVoid("localStorage.removeItem", _ => true).SetVoidResult();
-        // PageLayout reads the browser size.
-        JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Width = 1600, Height = 900 });
     }
 
     /// <summary>Types the mailbox and a password into the open log-in popup and clicks its log-in button.</summary>
