@@ -1,15 +1,13 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
-using DorlaBex.Shared.Messages;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Utils;
-using DorlaBex.Shared.ViewModels;
 using System.Runtime.CompilerServices;
 
 namespace DorlaBex.Shared.Views.Projects
 {
-    public class ProjectDetailView : ComponentBase
+    public partial class ProjectDetailView : ComponentBase
     {
         /// <summary>
         /// The class holds only the injected localizer; the view logic lives in the razor file.
