@@ -181,6 +181,7 @@ namespace DorlaBex
             services.AddSingleton< DrawerService>();
             services.AddSingleton<FinanceService>();
             services.AddSingleton<ContactService>();
+            services.AddScoped<GeocodingService>();
             services.AddSingleton<IGlobalService, GlobalService>();
             services.AddScoped<IAccountService, AccountService>();
             services.AddScoped<ISpellCheckerService, SpellCheckerService>();

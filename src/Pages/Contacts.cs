@@ -44,22 +44,30 @@ public class Contacts : ComponentBase, IDisposable
     private DxTextBox? SearchTextBoxReference { get; set; }
     
     private int _activeTabIndex = 0;
-    private readonly List<ContactTab> _tabs = [];
+    private readonly List<ContactTab> _tabs = [new ContactTab { Name = "Overview", Type = EContactTabType.Overview }];
     
     private readonly List<SubNavigationItem> _subNavigationItems =
 	[
 		new (PageRoutes.Contacts, "pdm-overview", "Overview", "Contacts", [LayoutType.Sidebar, LayoutType.BottomNavigation], "/img/ph_map-pin.svg"),
+		new (PageRoutes.Contacts + "/all-contacts", PageRoutes.Contacts + "/all-contacts", "AllContacts", "Contacts", [LayoutType.Sidebar, LayoutType.BottomNavigation], ""),
+		new (PageRoutes.Contacts + "/customer-overview", PageRoutes.Contacts + "/customer-overview", "CustomerOverview", "Contacts", [LayoutType.Sidebar, LayoutType.BottomNavigation], ""),
+		new (PageRoutes.Contacts + "/favourites", PageRoutes.Contacts + "/favourites", "Favourites", "Contacts", [LayoutType.Sidebar, LayoutType.BottomNavigation], ""),
+		new (PageRoutes.Contacts + "/last-searched", PageRoutes.Contacts + "/last-searched", "LastSearched", "Contacts", [LayoutType.Sidebar, LayoutType.BottomNavigation], ""),
 	];
 	
     private readonly List<Route> _routes =
     [
 	    new (PageRoutes.Contacts, typeof(Home)),
+	    new (PageRoutes.Contacts + "/all-contacts", typeof(AllContacts)),
+	    new (PageRoutes.Contacts + "/customer-overview", typeof(CustomerOverview)),
+	    new (PageRoutes.Contacts + "/favourites", typeof(Favourites)),
+	    new (PageRoutes.Contacts + "/last-searched", typeof(LastSearched)),
     ];
     protected override async Task OnInitializedAsync()
 	{
 		
-		// Tabs arrive only through the service subject, so the list starts empty and fills when
-		// the service publishes, including the overview tab.
+		// The overview tab is the first entry from the start; the other tabs arrive through the
+		// service subject.
 		_subscription = ContactService.ContactTabSubject.Subscribe(new Observer<ContactTab>(
 	        tab => TabUtils.OnNext(_tabs, tab, ref _activeTabIndex, StateHasChanged)
         ));

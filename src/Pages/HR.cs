@@ -26,19 +26,31 @@ public class HR : ComponentBase
 	
 	public readonly List<SubNavigationItem> Subnavigation =
 	[
+		new() { Id = "hr/overview", Title = "Overview", Route = "hr/overview" },
+		new() { Id = "hr/employees", Title = "EmployeeOverview", Route = "hr/employees" },
+		new() { Id = "hr/hourrates", Title = "Hourrates", Route = "hr/hourrates" },
+		new() { Id = "hr/houradministration", Title = "TimeSheetAdministration", Route = "hr/houradministration" },
+		new() { Id = "hr/resourceplanning", Title = "ResourcePlanning", Route = "hr/resourceplanning" },
+		new() { Id = "hr/absences", Title = "Absences", Route = "hr/absences" },
 	];
 
 	private readonly List<Route> _routes =
 	[
+		new() { Path = "overview", Title = "Overview", Component = typeof(HRPages.Overview) },
+		new() { Path = "employees", Title = "EmployeeOverview", Component = typeof(HRPages.EmployeeOverview) },
+		new() { Path = "hourrates", Title = "Hourrates", Component = typeof(HRPages.HourRates) },
+		new() { Path = "houradministration", Title = "TimeSheetAdministration", Component = typeof(HRPages.TimeSheetAdministration) },
+		new() { Path = "resourceplanning", Title = "ResourcePlanning", Component = typeof(HRPages.ResourcePlanning) },
+		new() { Path = "absences", Title = "Absences", Component = typeof(HRPages.Absences) },
 	];
 
 	protected override async Task OnInitializedAsync()
 	{
 		
-		// When no sub-path is given, the page navigates to /hr, which resolves to the same route.
+		// When no sub-path is given, the page navigates on to the HR overview.
 		if (string.IsNullOrEmpty(selectedPage))
 		{
-			NavigationManager.NavigateTo("/hr", false);
+			NavigationManager.NavigateTo("/hr/overview", false);
 		}
 		
 		await base.OnInitializedAsync();
@@ -66,6 +78,7 @@ public class HR : ComponentBase
 		{
 			view.OpenComponent<PathResolver>(6);
 			view.AddAttribute(7, "Routes", _routes);
+			view.AddAttribute(8, "RoutePrefix", "/hr");
 			view.CloseComponent();
 		}));
 		builder.CloseComponent();

@@ -24,7 +24,7 @@ public static class StubServer
 
         AccountEndpoints.Map(app, pdm, store);
         ProjectEndpoints.Map(pdm, store);
-        ContactEndpoints.Map(pdm, store);
+        ContactEndpoints.Map(app, pdm, store);
         HrEndpoints.Map(pdm, store);
         FinanceEndpoints.Map(pdm, store);
         MailEndpoints.Map(app, store);

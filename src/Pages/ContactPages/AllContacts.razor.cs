@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
+using DorlaBex.Shared.Components.Contacts;
 using DorlaBex.Shared.Enums;
 using DorlaBex.Shared.Layouts;
 using DorlaBex.Shared.Models.Tabs;
@@ -134,6 +135,7 @@ public class AllContacts : ComponentBase
             content.AddComponentParameter(23, "Data", AddressData);
             content.AddComponentParameter(24, "FilterMenuButtonDisplayMode", GridFilterMenuButtonDisplayMode.Always);
             content.AddComponentParameter(25, "FocusedRowChanged", EventCallback.Factory.Create<GridFocusedRowChangedEventArgs>(this, OnFocusedRowChanged));
+            content.AddComponentParameter(44, "FocusedRowEnabled", true);
             content.AddComponentParameter(26, "PageSize", 10);
             // Virtual scrolling takes over once there are more than one page of 10 rows, for
             // example 11 addresses. AddressData is read here, so it must not be null when the grid
@@ -157,6 +159,10 @@ public class AllContacts : ComponentBase
             // Keeps isLoading in step when the panel changes its own visibility.
             body.AddComponentParameter(18, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => { isLoading = value; }));
             body.AddAttribute(19, "ChildContent", grid);
+            body.CloseComponent();
+            // The focused contact's details show beside the list.
+            body.OpenComponent<ContactDetails>(45);
+            body.AddComponentParameter(46, "SingleContact", SingelContactReference);
             body.CloseComponent();
         };
 

@@ -6,6 +6,7 @@ using DorlaBex.Shared.Layouts;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Utils;
 using pdmBusinessLogic.Views.Projects;
+using DorlaBex.Shared.Components.Contacts;
 
 namespace DorlaBex.Pages.ContactPages;
 
@@ -133,6 +134,10 @@ public class CustomerOverview : ComponentBase
             // Two-way binding keeps isLoading equal to the panel's actual visibility.
             body.AddComponentParameter(17, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => { isLoading = value; }));
             body.AddAttribute(18, "ChildContent", grid);
+            body.CloseComponent();
+            // The focused contact's details show beside the list.
+            body.OpenComponent<ContactDetails>(45);
+            body.AddComponentParameter(46, "SingleContact", SingelContactReference);
             body.CloseComponent();
         };
 

@@ -10,6 +10,7 @@ using DorlaBex.Shared.Layouts;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Utils;
 using pdmBusinessLogic.Views.Projects;
+using DorlaBex.Shared.Components.Contacts;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace DorlaBex.Pages.ContactPages
@@ -153,6 +154,10 @@ namespace DorlaBex.Pages.ContactPages
                     content.AddComponentReferenceCapture(44, reference => GridReference = (DxGrid)reference);
                     content.CloseComponent();
                 }));
+                body.CloseComponent();
+                // The focused contact's details show beside the list.
+                body.OpenComponent<ContactDetails>(45);
+                body.AddComponentParameter(46, "SingleContact", SingelContactReference);
                 body.CloseComponent();
             }));
             builder.CloseComponent();

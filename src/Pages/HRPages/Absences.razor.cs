@@ -4,7 +4,6 @@ using Microsoft.Extensions.Localization;
 using DorlaBex.Dalrevo;
 using DorlaBex.Shared;
 using DorlaBex.Shared.Enums;
-using DorlaBex.Shared.Helpers;
 using DorlaBex.Shared.Interfaces;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Services;

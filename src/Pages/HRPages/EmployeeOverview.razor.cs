@@ -5,7 +5,6 @@ using pdmBusinessLogic.Views.HR;
 using DorlaBex.Dalrevo;
 using DorlaBex.Shared;
 using DorlaBex.Shared.Enums;
-using DorlaBex.Shared.Helpers;
 using DorlaBex.Shared.Interfaces;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Services;
@@ -36,7 +35,7 @@ public partial class EmployeeOverview
 
 	protected override async Task OnInitializedAsync()
 	{
-		var websearchResult = await DataService.GetDataFromWebApiWithParams<List<Employee_Web>>("/hr/employees", Array.Empty<DataService.DataServiceParameter>());
+		var websearchResult = await DataService.GetDataFromWebApi<List<Employee_Web>, bool>("/hr/employees", true, "validonly");
 		// A null response becomes an empty list so the grid and the Count check never see null.
 		_employeeData = websearchResult ?? new List<Employee_Web>();
 

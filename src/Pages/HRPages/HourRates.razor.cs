@@ -514,7 +514,7 @@ namespace DorlaBex.Pages.HRPages
 			template.AddComponentParameter(14, "TotalSummary", (RenderFragment)(summary =>
 			{
 				summary.OpenComponent<DxGridSummaryItem>(0);
-				summary.AddComponentParameter(1, "FieldName", "Name");
+				summary.AddComponentParameter(1, "FieldName", "namestring");
 				summary.AddComponentParameter(2, "SummaryType", GridSummaryItemType.Count);
 				summary.CloseComponent();
 			}));

@@ -3,14 +3,13 @@ using DevExpress.Data;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
-using alvavanBusinessLogic.Views.HR;
 using DorlaBex.Shared.Enums;
 using DorlaBex.Shared.Interfaces;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Utils;
 using System.Text.Json;
 using System.Web;
-using Employee_Web = alvavanBusinessLogic.Views.HR.Employee_Web;
+using Employee_Web = pdmBusinessLogic.Views.HR.Employee_Web;
 using File = System.IO.File;
 using Logger = DorlaBex.Shared.Utils.Logger;
 
@@ -205,7 +204,7 @@ public partial class Overview
 	protected override async Task OnParametersSetAsync()
 	{
 		bool validonly = true;
-		EmployeeData = await DataService.GetDataFromWebApi<List<alvavanBusinessLogic.Views.HR.Employee_Web>, bool>("/hr/employees", validonly, "validonly");
+		EmployeeData = await DataService.GetDataFromWebApi<List<Employee_Web>, bool>("/hr/employees", validonly, "validonly");
 		// A null result leaves EmployeeData null and the grid empty; nothing is retried.
 		if (EmployeeData == null)
 		{

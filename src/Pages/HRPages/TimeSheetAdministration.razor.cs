@@ -92,10 +92,10 @@ public class TimeSheetAdministration : ComponentBase
                 contentBuilder.OpenElement(23, "div");
                 contentBuilder.AddAttribute(24, "class", "pdm-date-btn-text");
                 // Both ends are taken from the Monday of the week holding _currentDate, and the
-                // end adds the full Days, so the label spans fifteen calendar days. For example, a
-                // Wednesday 10 January in a year where that week starts Monday 8 January shows
-                // "08. January - 22. January". Month names follow the current culture.
-                contentBuilder.AddContent(25, StartOfWeek().ToString("dd. MMMM") + " - " + StartOfWeek().AddDays(Days).ToString("dd. MMMM"));
+                // label spans the Days calendar days shown. For example, a Wednesday 10 January in
+                // a year where that week starts Monday 8 January shows "08. January - 21. January".
+                // Month names follow the current culture.
+                contentBuilder.AddContent(25, StartOfWeek().ToString("dd. MMMM") + " - " + StartOfWeek().AddDays(Days - 1).ToString("dd. MMMM"));
                 contentBuilder.CloseElement();
             }));
             actionsBuilder.CloseComponent();

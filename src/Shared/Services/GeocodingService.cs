@@ -1,3 +1,4 @@
+using Microsoft.Extensions.Configuration;
 using Newtonsoft.Json;
 using System;
 using System.Globalization;
@@ -11,10 +12,12 @@ namespace DorlaBex.Shared.Services
     {
         private readonly HttpClient _httpClient;
 
-        public GeocodingService()
+        public GeocodingService(IConfiguration configuration)
         {
             _httpClient = new HttpClient();
-            _httpClient.BaseAddress = new Uri("https://nominatim.openstreetmap.org/");
+            // The geocoder's address (Nominatim-style "search?format=json&q=...") comes from the
+            // "GeocodingUrl" setting.
+            _httpClient.BaseAddress = new Uri(configuration["GeocodingUrl"]);
         }
 
         public async Task<(double latitude, double longitude)> GeocodeAddressAsync(string address)

@@ -11,12 +11,9 @@ using Microsoft.Extensions.Localization;
 using DevExpress.Blazor.RichEdit;
 using DorlaBex.Shared.Components;
 using pdmBusinessLogic.Views.Projects;
-using DorlaBex.Services;
 using DevExpress.Blazor.Reporting;
 using LeafletForBlazor;
 using DorlaBex.Shared.Services;
-using DorlaBex.Shared.Components.Logs;
-using pdmBusinessLogic.Views.Logs;
 
 namespace DorlaBex.Shared.Components.Contacts;
 
@@ -25,6 +22,7 @@ public partial class ContactDetails : ComponentBase
     [Parameter] public ProjectAdress SingleContact { get; set; }
 
     [Inject] IStringLocalizer<DorlaBex.Dalrevo.Resource> Localizer { get; set; } = default!;
+    [Inject] GeocodingService geocodingService { get; set; } = default!;
 
     /// <summary>
     /// These flags are passed to the child tab components as FirstClick. They start true and are
@@ -89,7 +87,6 @@ public partial class ContactDetails : ComponentBase
         string address = $"{SingleContact.street}, {SingleContact.zipcode} {SingleContact.town_name}";
         try
         {
-            GeocodingService geocodingService = new GeocodingService();
             // Set to true before the lookup. The InvalidOperationException branch sets it back to
             // false; any other exception leaves it true with an empty addressString.
             addressFound = true;

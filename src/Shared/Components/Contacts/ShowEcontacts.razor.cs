@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
 
-using static DorlaBex.Dalrevo.GlobalVarStrings;
 
 namespace DorlaBex.Shared.Components.Contacts
 {

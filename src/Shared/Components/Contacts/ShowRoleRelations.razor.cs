@@ -9,7 +9,6 @@ using DorlaBex.Shared.Utils;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
-using static DorlaBex.Dalrevo.GlobalVarStrings;
 
 namespace DorlaBex.Shared.Components.Contacts
 {

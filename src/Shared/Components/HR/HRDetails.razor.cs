@@ -16,7 +16,7 @@ public class HRDetails : ComponentBase
     IStringLocalizer<Dalrevo.Resource> Localizer { get; set; } = null!;
 
     [Parameter]
-    public alvavanBusinessLogic.Views.HR.Employee_Web SelectedEmployee { get; set; }
+    public pdmBusinessLogic.Views.HR.Employee_Web SelectedEmployee { get; set; }
     /// <summary>
     /// Starts at 1, so the second tab opens first. The callback below writes the user's tab choice
     /// back here, so it survives re-renders.
@@ -149,8 +149,8 @@ public class HRDetails : ComponentBase
 
         AddGroup(builder, 2, Localizer["Address"], 12, true, group =>
         {
-            AddItem(group, 0, Localizer["AddressAddOnWithColon"], 7, TextBox(() => SelectedEmployee.namestring, value => SelectedEmployee.namestring = value, () => SelectedEmployee.namestring));
-            AddItem(group, 1, Localizer["StreetWithColon"], 7, TextBox(() => SelectedEmployee.firstnames, value => SelectedEmployee.firstnames = value, () => SelectedEmployee.firstnames));
+            AddItem(group, 0, Localizer["AddressAddOnWithColon"], 7, FirstNameBox);
+            AddItem(group, 1, Localizer["StreetWithColon"], 7, FirstNameBox);
             AddItem(group, 2, Localizer["ZipCodeAndCityWithColon"], 7, FirstNameBox);
             AddItem(group, 3, Localizer["DistrictWithColon"], 7, FirstNameBox);
             AddItem(group, 4, Localizer["CountryWithColon"], 4, FirstNameBox);

@@ -3,9 +3,6 @@ using Microsoft.AspNetCore.Components;
 using DevExpress.Blazor;
 using DevExpress.Data.Filtering;
 using pdmBusinessLogic;
-using pdmBusinessLogic.Model.CRM;
-using pdmBusinessLogic.Model.HR;
-using pdmBusinessLogic.Views.ConstructionManagement;
 using pdmBusinessLogic.Views.HR;
 using DorlaBex.Shared.Utils;
 

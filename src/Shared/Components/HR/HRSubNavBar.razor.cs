@@ -1,6 +1,5 @@
 using System.Timers;
 using DevExpress.Blazor;
-using DevExpressHelper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Extensions.Localization;

@@ -39,13 +39,20 @@ public class NewContact : ComponentBase
 	{
 		get;
 		set;
-	}
+	} = new NewContactModel();
 
 	public List<DotNavigationItem> Items
 	{
 		get;
 		set;
-	}
+	} =
+	[
+		new DotNavigationItem { Title = "Person", Fragment = "person", IsActive = true },
+		new DotNavigationItem { Title = "Company", Fragment = "company" },
+		new DotNavigationItem { Title = "Contact", Fragment = "contact" },
+		new DotNavigationItem { Title = "Other", Fragment = "other" },
+		new DotNavigationItem { Title = "Projects", Fragment = "projects" },
+	];
 
 	public NewContactModel.LocationModel SelectedLocation;
 
@@ -153,7 +160,7 @@ public class NewContact : ComponentBase
 			TextBox(Localizer["Position/Title"], Model.Person.Position, value => Model.Person.Position = value, () => Model.Person.Position),
 			Button(Localizer["AddNameAttribute"], "ph-thin ph-plus", ButtonRenderStyle.Link, AddAttribute));
 		BuildRow(builder, 3, Label(Localizer["Jobfield"], true),
-			TextBox(Localizer["Jobfield"], Model.Person.Firstname, value => Model.Person.Firstname = value, () => Model.Person.Firstname), null);
+			TextBox(Localizer["Jobfield"], Model.Person.Jobfield, value => Model.Person.Jobfield = value, () => Model.Person.Jobfield), null);
 
 		// The divider and heading appear only when at least one extra attribute exists.
 		if (Model.Person.Other.Count >= 1)

@@ -13,6 +13,7 @@ public class NewContactModel
         public string Firstname { get; set; } = "";
         public string Lastname { get; set; } = "";
         public string Position { get; set; } = "";
+        public string Jobfield { get; set; } = "";
 
         public List<KeyValuePair> Other { get; set; } = [];
     }

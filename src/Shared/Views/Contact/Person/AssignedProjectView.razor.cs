@@ -6,7 +6,6 @@ using Microsoft.Extensions.Localization;
 using DorlaBex.Dalrevo;
 using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Models.Tabs;
-using DorlaBex.Shared.Services.Tab;
 using DorlaBex.Shared.Extensions;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Layouts;

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
 using DorlaBex.Dalrevo;
 using DorlaBex.Shared.Models.Tabs;
-using DorlaBex.Shared.Services.Tab;
 using DorlaBex.Shared.Utils;
 using DorlaBex.Shared.Extensions;
 using DorlaBex.Shared.Layouts;
