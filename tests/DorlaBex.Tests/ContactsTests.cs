@@ -1,0 +1,163 @@
+using AngleSharp.Dom;
+using Bunit;
+using DorlaBex.Pages;
+using DorlaBex.Pages.ContactPages;
+using DorlaBex.Shared.Enums;
+using DorlaBex.Shared.Models.Tabs;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace DorlaBex.Tests;
+
+public class ContactsTests : AppTestContext
+{
+    private static readonly TimeSpan Wait = TimeSpan.FromSeconds(5);
+
+    public ContactsTests()
+    {
+        // GeocodingService reads "GeocodingUrl"; the test configuration gets it pointed at the stub server.
+        Services.GetRequiredService<IConfiguration>()["GeocodingUrl"] = TestServer.Url + "/geocoding/";
+    }
+
+    private async Task<IRenderedComponent<Contacts>> OpenContactsAsync(string path)
+    {
+        await LoginAsync();
+        Services.GetRequiredService<NavigationManager>().NavigateTo(path);
+        return Render<Contacts>();
+    }
+
+    private static IElement Row<T>(IRenderedComponent<T> cut, string text) where T : IComponent =>
+        cut.FindAll("tr").First(r => r.TextContent.Contains(text));
+
+    private static void ClickTab<T>(IRenderedComponent<T> cut, string text) where T : IComponent =>
+        cut.FindAll(".dxbl-tabs-item").First(t => t.TextContent.Trim() == text).Click();
+
+    [Fact]
+    public async Task Contacts_opens_on_the_overview_tab_with_its_sub_navigation()
+    {
+        var cut = await OpenContactsAsync("contacts");
+
+        Assert.Contains("Home", cut.Markup);
+        Assert.Contains("pdm-search-field", cut.Markup);
+        var links = cut.FindAll("a.pdm-subnavigation-list-item").Select(a => a.GetAttribute("href")).ToList();
+        Assert.Equal(["contacts", "contacts/all-contacts", "contacts/customer-overview", "contacts/favourites", "contacts/last-searched"], links);
+    }
+
+    [Theory]
+    [InlineData("contacts/all-contacts")]
+    [InlineData("contacts/customer-overview")]
+    [InlineData("contacts/favourites")]
+    [InlineData("contacts/last-searched")]
+    public async Task Each_list_of_the_sub_navigation_shows_the_stubs_contacts(string path)
+    {
+        var cut = await OpenContactsAsync(path);
+
+        cut.WaitForAssertion(() =>
+        {
+            Assert.Contains("Brenner", cut.Markup);
+            Assert.Contains("Hochbau Kessler GmbH", cut.Markup);
+            Assert.Contains("Österreich", cut.Markup);
+        }, Wait);
+    }
+
+    [Fact]
+    public async Task Focusing_a_contact_shows_its_phones_econtacts_projects_and_location()
+    {
+        var cut = await OpenContactsAsync("contacts/all-contacts");
+        cut.WaitForAssertion(() => Row(cut, "Brenner"), Wait);
+
+        Row(cut, "Brenner").Click();
+
+        cut.WaitForAssertion(() => Assert.Contains("+49 2723 12345", cut.Markup), Wait);
+        Assert.DoesNotContain("+49 2972 9870-0", cut.Markup);
+        ClickTab(cut, "E-Mail und Webseite");
+        cut.WaitForAssertion(() => Assert.Contains("anna.brenner@brenner-bau.example", cut.Markup), Wait);
+        ClickTab(cut, "Projekte");
+        cut.WaitForAssertion(() => Assert.Contains("Sanierung Rathaus Lennestadt", cut.Markup), Wait);
+        ClickTab(cut, "Karte");
+        cut.WaitForAssertion(() => Assert.Matches(@"Breitengrad: 51[.,]0996233841715, Längengrad: 8[.,]070517801048856", cut.Markup), Wait);
+    }
+
+    [Fact]
+    public async Task An_address_the_geocoder_does_not_know_is_reported_as_not_found()
+    {
+        var cut = await OpenContactsAsync("contacts/customer-overview");
+        cut.WaitForAssertion(() => Row(cut, "Weber"), Wait);
+
+        Row(cut, "Weber").Click();
+        ClickTab(cut, "Karte");
+
+        cut.WaitForAssertion(() => Assert.Contains("Adresse &#x27;Feldweg 1, 99999 Nirgendwo&#x27; nicht gefunden", cut.Markup), Wait);
+        Assert.DoesNotContain("Breitengrad", cut.Markup);
+    }
+
+    [Fact]
+    public async Task A_row_of_last_searched_opens_a_person_tab()
+    {
+        var cut = await OpenContactsAsync("contacts/last-searched");
+        cut.WaitForAssertion(() => Row(cut, "Gruber"), Wait);
+
+        Row(cut, "Gruber").Click();
+
+        cut.WaitForAssertion(() => Assert.Contains(cut.FindAll(".dxbl-tabs-item"), t => t.TextContent.Contains("Maria (Gruber)")));
+        Assert.NotEmpty(cut.FindComponents<ContactPerson>());
+    }
+
+    [Fact]
+    public void The_person_tab_shows_profile_assigned_projects_map_and_meeting_notes()
+    {
+        var tab = new ContactTab { Name = "Anna (Brenner)", Type = EContactTabType.Person };
+        var cut = Render<ContactPerson>(p => p.Add(x => x.Tab, tab));
+        IElement Item(int i) => cut.FindAll(".pdm-subnavigation-list-item")[i];
+
+        Assert.Equal("An", cut.Find(".pdm-user-avatar").TextContent.Trim());
+        Assert.Contains("Anna (Brenner)", cut.Find(".pdm-user-name").TextContent);
+
+        Item(1).Click();
+        Assert.Contains("Es konnten keine Projekte gefunden werden.", cut.Markup);
+
+        Item(2).Click();
+        cut.WaitForAssertion(() => Assert.Contains("51.0996233841715, 8.070517801048856", cut.Find(".leaflet-stand-in-points").TextContent), Wait);
+        cut.Find(".dxbl-combobox-dropdown-btn").Click();
+        cut.FindAll(".dxbl-list-item").First(i => i.TextContent.Contains("Schmallenberg")).Click();
+        cut.WaitForAssertion(() => Assert.Equal("51.15680892150483, 8.292354745368389", cut.Find(".leaflet-stand-in-points").TextContent.Trim()), Wait);
+
+        Item(3).Click();
+        Assert.Contains("Meeting_DB 20123", cut.Markup);
+    }
+
+    [Fact]
+    public async Task The_add_tab_opens_the_new_contact_form_whose_attributes_stop_at_five()
+    {
+        var cut = await OpenContactsAsync("contacts");
+
+        cut.FindAll(".dxbl-tabs-item").Last().Click();
+        cut.Find("input[placeholder='Jobfield']").Input("Statik");
+        Assert.Equal("", cut.Find("input[placeholder='Firstname']").GetAttribute("value") ?? "");
+        IElement Add() => cut.FindAll("button").First(b => b.TextContent.Contains("AddNameAttribute"));
+        for (int i = 0; i < 5; i++) Add().Click();
+        Assert.DoesNotContain(Alerts, a => a.Message == "Maximale Anzahl an Attributen erreicht");
+
+        Add().Click();
+
+        Assert.Contains(Alerts, a => a.Message == "Maximale Anzahl an Attributen erreicht");
+        Assert.Equal(5, cut.FindAll("button").Count(b => b.TextContent.Contains("RemoveNameAttribute")));
+        cut.FindAll("button").Last(b => b.TextContent.Contains("RemoveNameAttribute")).Click();
+        Assert.Equal(4, cut.FindAll("button").Count(b => b.TextContent.Contains("RemoveNameAttribute")));
+    }
+
+    [Fact]
+    public async Task Closing_a_tab_removes_it_and_shows_the_overview_again()
+    {
+        var cut = await OpenContactsAsync("contacts");
+        cut.FindAll(".dxbl-tabs-item").Last().Click();
+        Assert.Contains(cut.FindAll(".dxbl-tabs-item"), t => t.TextContent.Contains("NewContact"));
+
+        cut.Find(".pdm-tabs-page-header button").Click();
+
+        Assert.DoesNotContain(cut.FindAll(".dxbl-tabs-item"), t => t.TextContent.Contains("NewContact"));
+        Assert.Empty(cut.FindComponents<DorlaBex.Shared.Views.Contact.NewContact>());
+    }
+}
