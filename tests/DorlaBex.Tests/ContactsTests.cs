@@ -1,5 +1,6 @@
 using AngleSharp.Dom;
 using Bunit;
+using Bunit.Rendering;
 using DorlaBex.Pages;
 using DorlaBex.Pages.ContactPages;
 using DorlaBex.Shared.Enums;
@@ -19,6 +20,10 @@ public class ContactsTests : AppTestContext
     {
         // GeocodingService reads "GeocodingUrl"; the test configuration gets it pointed at the stub server.
         Services.GetRequiredService<IConfiguration>()["GeocodingUrl"] = TestServer.Url + "/geocoding/";
+        // The log-in stores the session and PageLayout asks the browser's size; the base context
+        // answers neither.
+        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
+        JSInterop.Setup<DorlaBex.Shared.Models.BrowserDimension>("getDimensions").SetResult(new() { Width = 1600, Height = 900 });
     }
 
     private async Task<IRenderedComponent<Contacts>> OpenContactsAsync(string path)
@@ -31,8 +36,18 @@ public class ContactsTests : AppTestContext
     private static IElement Row<T>(IRenderedComponent<T> cut, string text) where T : IComponent =>
         cut.FindAll("tr").First(r => r.TextContent.Contains(text));
 
+    /// <summary>Clicks the element found afresh, again when a late re-render replaced it in between.</summary>
+    private static void Click(Func<IElement> find)
+    {
+        for (int attempt = 0; ; attempt++)
+        {
+            try { find().Click(); return; }
+            catch (UnknownEventHandlerIdException) when (attempt < 10) { Thread.Sleep(100); }
+        }
+    }
+
     private static void ClickTab<T>(IRenderedComponent<T> cut, string text) where T : IComponent =>
-        cut.FindAll(".dxbl-tabs-item").First(t => t.TextContent.Trim() == text).Click();
+        Click(() => cut.FindAll(".dxbl-tabs-item").First(t => t.TextContent.Contains(text)));
 
     [Fact]
     public async Task Contacts_opens_on_the_overview_tab_with_its_sub_navigation()
@@ -66,30 +81,34 @@ public class ContactsTests : AppTestContext
     public async Task Focusing_a_contact_shows_its_phones_econtacts_projects_and_location()
     {
         var cut = await OpenContactsAsync("contacts/all-contacts");
-        cut.WaitForAssertion(() => Row(cut, "Brenner"), Wait);
-
-        Row(cut, "Brenner").Click();
-
+        // The first row gets the focus once the list is in; the list then still waits 1.5 s.
         cut.WaitForAssertion(() => Assert.Contains("+49 2723 12345", cut.Markup), Wait);
-        Assert.DoesNotContain("+49 2972 9870-0", cut.Markup);
+        Thread.Sleep(1600);
+
+        Click(() => Row(cut, "Hochbau Kessler GmbH"));
+
+        cut.WaitForAssertion(() => Assert.Contains("+49 2972 9870-0", cut.Markup), Wait);
+        Assert.DoesNotContain("+49 2723 12345", cut.Markup);
         ClickTab(cut, "E-Mail und Webseite");
-        cut.WaitForAssertion(() => Assert.Contains("anna.brenner@brenner-bau.example", cut.Markup), Wait);
+        cut.WaitForAssertion(() => Assert.Contains("info@kessler-hochbau.example", cut.Markup), Wait);
         ClickTab(cut, "Projekte");
-        cut.WaitForAssertion(() => Assert.Contains("Sanierung Rathaus Lennestadt", cut.Markup), Wait);
+        cut.WaitForAssertion(() => Assert.Contains("Neubau Kita Altenhundem", cut.Markup), Wait);
+        Assert.DoesNotContain("Sanierung Rathaus Lennestadt", cut.Markup);
         ClickTab(cut, "Karte");
-        cut.WaitForAssertion(() => Assert.Matches(@"Breitengrad: 51[.,]0996233841715, Längengrad: 8[.,]070517801048856", cut.Markup), Wait);
+        cut.WaitForAssertion(() => Assert.Matches(@"Breitengrad: 51[.,]15680892150483, Längengrad: 8[.,]292354745368389", cut.Markup), Wait);
     }
 
     [Fact]
     public async Task An_address_the_geocoder_does_not_know_is_reported_as_not_found()
     {
         var cut = await OpenContactsAsync("contacts/customer-overview");
-        cut.WaitForAssertion(() => Row(cut, "Weber"), Wait);
+        cut.WaitForAssertion(() => Assert.Contains("+49 2723 12345", cut.Markup), Wait);
+        Thread.Sleep(1600);
 
-        Row(cut, "Weber").Click();
+        Click(() => Row(cut, "Weber"));
         ClickTab(cut, "Karte");
 
-        cut.WaitForAssertion(() => Assert.Contains("Adresse &#x27;Feldweg 1, 99999 Nirgendwo&#x27; nicht gefunden", cut.Markup), Wait);
+        cut.WaitForAssertion(() => Assert.Contains("Adresse 'Feldweg 1, 99999 Nirgendwo' nicht gefunden", cut.Find(".dxbl-tabs-content:not([style]) h5").TextContent), Wait);
         Assert.DoesNotContain("Breitengrad", cut.Markup);
     }
 
@@ -99,10 +118,11 @@ public class ContactsTests : AppTestContext
         var cut = await OpenContactsAsync("contacts/last-searched");
         cut.WaitForAssertion(() => Row(cut, "Gruber"), Wait);
 
-        Row(cut, "Gruber").Click();
+        Click(() => Row(cut, "Gruber"));
 
         cut.WaitForAssertion(() => Assert.Contains(cut.FindAll(".dxbl-tabs-item"), t => t.TextContent.Contains("Maria (Gruber)")));
-        Assert.NotEmpty(cut.FindComponents<ContactPerson>());
+        ClickTab(cut, "Maria (Gruber)");
+        cut.WaitForAssertion(() => Assert.Contains("Maria (Gruber)", cut.Find(".pdm-user-name").TextContent));
     }
 
     [Fact]
@@ -120,8 +140,8 @@ public class ContactsTests : AppTestContext
 
         Item(2).Click();
         cut.WaitForAssertion(() => Assert.Contains("51.0996233841715, 8.070517801048856", cut.Find(".leaflet-stand-in-points").TextContent), Wait);
-        cut.Find(".dxbl-combobox-dropdown-btn").Click();
-        cut.FindAll(".dxbl-list-item").First(i => i.TextContent.Contains("Schmallenberg")).Click();
+        Click(() => cut.Find(".dxbl-combobox-dropdown-btn"));
+        Click(() => cut.WaitForElements(".dxbl-list-item").First(i => i.TextContent.Contains("Schmallenberg")));
         cut.WaitForAssertion(() => Assert.Equal("51.15680892150483, 8.292354745368389", cut.Find(".leaflet-stand-in-points").TextContent.Trim()), Wait);
 
         Item(3).Click();
@@ -133,9 +153,10 @@ public class ContactsTests : AppTestContext
     {
         var cut = await OpenContactsAsync("contacts");
 
-        cut.FindAll(".dxbl-tabs-item").Last().Click();
-        cut.Find("input[placeholder='Jobfield']").Input("Statik");
-        Assert.Equal("", cut.Find("input[placeholder='Firstname']").GetAttribute("value") ?? "");
+        cut.Find(".pdm-tabs-add").Click();
+        ClickTab(cut, "NewContact");
+        cut.WaitForElement("input[placeholder='Jobfield']").Input("Statik");
+        Assert.Equal("", cut.FindAll("form input")[0].GetAttribute("value") ?? "");
         IElement Add() => cut.FindAll("button").First(b => b.TextContent.Contains("AddNameAttribute"));
         for (int i = 0; i < 5; i++) Add().Click();
         Assert.DoesNotContain(Alerts, a => a.Message == "Maximale Anzahl an Attributen erreicht");
@@ -152,7 +173,7 @@ public class ContactsTests : AppTestContext
     public async Task Closing_a_tab_removes_it_and_shows_the_overview_again()
     {
         var cut = await OpenContactsAsync("contacts");
-        cut.FindAll(".dxbl-tabs-item").Last().Click();
+        cut.Find(".pdm-tabs-add").Click();
         Assert.Contains(cut.FindAll(".dxbl-tabs-item"), t => t.TextContent.Contains("NewContact"));
 
         cut.Find(".pdm-tabs-page-header button").Click();
