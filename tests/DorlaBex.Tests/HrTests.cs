@@ -53,6 +53,7 @@ public class HrTests : AppTestContext
         Assert.DoesNotContain("Sabine Hoffmann", cut.Markup);
 
         cut.FindAll("tr").First(r => r.TextContent.Contains("Max Muster")).Click();
+        cut.FindAll(".dxbl-fl-tab-pages .dxbl-tabs-item")[0].Click();
 
         cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("input"), i => i.GetAttribute("value") == "Muster"));
         Assert.Equal(2, cut.FindAll("input").Count(i => i.GetAttribute("value") is "Muster" or "Max"));
