@@ -20,10 +20,6 @@ public class ContactsTests : AppTestContext
     {
         // GeocodingService reads "GeocodingUrl"; the test configuration gets it pointed at the stub server.
         Services.GetRequiredService<IConfiguration>()["GeocodingUrl"] = TestServer.Url + "/geocoding/";
-        // The log-in stores the session and PageLayout asks the browser's size; the base context
-        // answers neither.
-        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
-        JSInterop.Setup<DorlaBex.Shared.Models.BrowserDimension>("getDimensions").SetResult(new() { Width = 1600, Height = 900 });
     }
 
     private async Task<IRenderedComponent<Contacts>> OpenContactsAsync(string path)

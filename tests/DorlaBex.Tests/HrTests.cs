@@ -15,14 +15,6 @@ public class HrTests : AppTestContext
 
     private NavigationManager Navigation => Services.GetRequiredService<NavigationManager>();
 
-    public HrTests()
-    {
-        // The log-in stores the session and PageLayout asks the browser's size; the base context
-        // answers neither.
-        JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
-        JSInterop.Setup<DorlaBex.Shared.Models.BrowserDimension>("getDimensions").SetResult(new() { Width = 1600, Height = 900 });
-    }
-
     [Theory]
     [InlineData("hr", typeof(Overview))]
     [InlineData("hr/overview", typeof(Overview))]
