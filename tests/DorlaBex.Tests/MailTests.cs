@@ -1,5 +1,6 @@
 using Bunit;
 using DorlaBex.Pages;
+using DorlaBex.Pages.MailPages;
 using DorlaBex.Shared;
 using DorlaBex.Shared.Utils;
 using MailServiceModels;
@@ -115,6 +116,20 @@ public class MailTests : AppTestContext
         Assert.Contains("<b>Angebot</b>", body);
         Assert.DoesNotContain("<script", body);
         Assert.DoesNotContain("onerror", body);
+    }
+
+    [Fact]
+    public async Task Inbox_lists_all_mails_of_the_account_newest_first()
+    {
+        await LoginAsync();
+        var cut = Render<Inbox>();
+
+        SubmitMailLogin(cut, "Postfach2026");
+
+        cut.WaitForAssertion(() => Assert.Equal(5, GridSubjects(cut).Length), Wait);
+        var subjects = GridSubjects(cut);
+        string[] newestFirst = ["Bewehrungsplan Achse 4", "Terminbestätigung Baustellenbegehung", "Rückfrage Bewehrungsplan", "Lageplan Nordhafen", "Angebot Kaimauer Nordhafen"];
+        Assert.All(newestFirst.Zip(subjects), pair => Assert.Contains(pair.First, pair.Second));
     }
 
     [Fact]
