@@ -47,8 +47,8 @@ public class CalendarTests : AppTestContext
     }
 
     /// <summary>
-    /// Clicks the element, found anew if a render that was still under way replaced it (the page renders again
-    /// after each load of appointments).
+    /// Finds and clicks the element on the renderer's dispatcher, so that a render still under way (the page renders
+    /// again after each load of appointments) cannot replace it in between.
     /// </summary>
     private static void Click(IRenderedComponent<CalendarPage> cut, Func<IElement> find) =>
         cut.InvokeAsync(() => find().Click()).GetAwaiter().GetResult();
