@@ -116,9 +116,6 @@ public class FinanceTests : AppTestContext
         Assert.Equal(offerTab, ActiveTab(cut));
     }
 
-// The VAT page is out of the build until HRMainToolBar (HR) is in it
-// (see the csproj); then these two tests come in with it.
-#if VAT_PAGE
     [Fact]
     public async Task Vat_page_lists_the_sales_taxes_and_shows_the_selected_ones_details()
     {
@@ -149,7 +146,6 @@ public class FinanceTests : AppTestContext
         Assert.Empty(cut.FindAll("tr.dxbl-grid-data-row"));
     }
 
-#endif
     [Fact]
     public void Vat_summary_shows_the_chosen_dates_and_expense_type_in_the_report()
     {
