@@ -1,5 +1,5 @@
 // Stand-in additions for the finance pages (DevExpress is not served here): the report viewer with the
-// report and its parameters, and the grid's filter criteria. Only the members the app calls.
+// report and its parameters, the grid's filter criteria and CaptionPosition.Vertical. Only the members the app calls.
 using System.Collections.ObjectModel;
 using System.Reflection;
 using DevExpress.StandIn;
