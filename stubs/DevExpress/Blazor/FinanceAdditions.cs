@@ -1,9 +1,6 @@
 // Stand-in additions for the finance pages (DevExpress is not served here): the report viewer with the
-// report and its parameters, the grid's filter criteria and CaptionPosition.Vertical. Only the members the app calls.
+// report and its parameters. Only the members the app calls.
 using System.Collections.ObjectModel;
-using System.Reflection;
-using DevExpress.StandIn;
-using DevExpress.Data.Filtering;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using Microsoft.AspNetCore.Components;
@@ -66,44 +63,6 @@ namespace DevExpress.Blazor.Reporting
             }
             builder.CloseElement();
             builder.CloseElement();
-        }
-    }
-}
-
-namespace DevExpress.Blazor
-{
-    public static class GridFilterCriteriaExtensions
-    {
-        /// <summary>
-        /// Filters the grid by criteria (IGrid.SetFilterCriteria): an In criteria keeps the rows whose field
-        /// shows one of its values. The InOperator stand-in keeps its field name and values private, so they
-        /// are read by reflection.
-        /// </summary>
-        public static void SetFilterCriteria(this IGrid grid, InOperator criteria)
-        {
-            if (grid is not DxGrid dxGrid || criteria == null)
-                return;
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            var propertyName = (string)typeof(InOperator).GetField("_propertyName", flags)!.GetValue(criteria);
-            var values = (List<object>)typeof(InOperator).GetField("_values", flags)!.GetValue(criteria);
-            foreach (DxGridDataColumn column in dxGrid.DataColumns.Where(c => c.FieldName == propertyName))
-                column.FilterValues = new HashSet<string>(values.Select(v => ValueReader.Format(v, null)));
-            dxGrid.Refresh();
-        }
-    }
-}
-
-namespace DevExpress.Blazor
-{
-    public static class CaptionPositionAdditions
-    {
-        extension(CaptionPosition)
-        {
-            /// <summary>
-            /// CaptionPosition.Vertical (caption above the content), which the enum stand-in lacks; a form layout
-            /// item treats every value other than Horizontal as vertical.
-            /// </summary>
-            public static CaptionPosition Vertical => (CaptionPosition)1;
         }
     }
 }

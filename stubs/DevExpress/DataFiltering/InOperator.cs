@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress InOperator criteria class, written from the app's callers: the app builds
-// "field is one of these values" criteria from a property name and values (and passes them nowhere yet).
+// "field is one of these values" criteria from a property name and values and hands them to IGrid.SetFilterCriteria.
 // ToString gives the criteria text, e.g. [Status] In ('1', '2').
 using System.Collections;
 using System.Globalization;
@@ -8,17 +8,17 @@ namespace DevExpress.Data.Filtering
 {
     public class InOperator
     {
-        readonly string _propertyName;
-        readonly List<object> _values;
+        internal string PropertyName { get; }
+        internal List<object> Values { get; }
 
         public InOperator(string propertyName, IEnumerable values)
         {
-            _propertyName = propertyName;
-            _values = values?.Cast<object>().ToList() ?? new List<object>();
+            PropertyName = propertyName;
+            Values = values?.Cast<object>().ToList() ?? new List<object>();
         }
 
         public override string ToString() =>
-            $"[{_propertyName}] In ({string.Join(", ", _values.Select(Literal))})";
+            $"[{PropertyName}] In ({string.Join(", ", Values.Select(Literal))})";
 
         static string Literal(object value) => value switch
         {

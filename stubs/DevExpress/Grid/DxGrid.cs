@@ -153,6 +153,15 @@ namespace DevExpress.Blazor
         internal void RemoveSummaryItem(DxGridSummaryItem item) => SummaryItems.Remove(item);
         internal void Refresh() => StateHasChanged();
 
+        public void SetFilterCriteria(DevExpress.Data.Filtering.InOperator criteria)
+        {
+            if (criteria == null)
+                return;
+            foreach (DxGridDataColumn column in DataColumns.Where(c => c.FieldName == criteria.PropertyName))
+                column.FilterValues = new HashSet<string>(criteria.Values.Select(v => ValueReader.Format(v, null)));
+            Refresh();
+        }
+
         internal GridRow RowAt(int visibleIndex)
         {
             VisibleRows ??= BuildRows();

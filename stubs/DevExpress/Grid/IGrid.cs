@@ -12,5 +12,8 @@ namespace DevExpress.Blazor
 
         /// <summary>Selects or deselects the row at a visible index.</summary>
         void SelectRow(int visibleIndex, bool selected);
+
+        /// <summary>Filters the rows: an In criteria keeps the rows whose field shows one of its values.</summary>
+        void SetFilterCriteria(DevExpress.Data.Filtering.InOperator criteria);
     }
 }
