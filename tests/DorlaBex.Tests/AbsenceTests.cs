@@ -118,7 +118,8 @@ public class AbsenceTests : AppTestContext
         view.Find(".ph-caret-left").ParentElement!.Click();
         view.FindAll(".pdm-absence-progress-list-item").First(d => d.TextContent.StartsWith(monday.AddDays(-14).ToString("dd"))).Click();
 
-        for (var i = 0; i < 24 * 4 && SelectedTotal(view) != "23:59"; i++)
+        // A total of exactly 23:59 is not yet over the cap, so step until the entries are flagged.
+        for (var i = 0; i < 24 * 4 && view.FindAll(".pdm-absence-time-btn[data-disabled=true]").Count == 0; i++)
             view.FindAll(".pdm-absence-entry .ph-plus")[0].Click();
 
         Assert.Equal("23:59", SelectedTotal(view));
@@ -127,8 +128,9 @@ public class AbsenceTests : AppTestContext
         view.FindAll(".pdm-absence-entry .ph-plus")[0].Click();
         Assert.Equal(capped, view.FindAll(".pdm-absence-entry-center-text")[0].TextContent);
 
+        // One step back is under 24 hours again (up to 23:59 itself): the flags go.
         view.FindAll(".pdm-absence-entry .ph-minus")[0].Click();
-        Assert.NotEqual("23:59", SelectedTotal(view));
+        Assert.Empty(view.FindAll(".pdm-absence-time-btn[data-disabled=true]"));
     }
 
     [Theory]
