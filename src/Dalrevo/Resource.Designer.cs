@@ -3253,5 +3253,86 @@ namespace DorlaBex.Dalrevo {
                 return ResourceManager.GetString("ZipCodeAndCityWithColon", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Service &amp; Support.
+        /// </summary>
+        public static string main_page_vtitle_support {
+            get {
+                return ResourceManager.GetString("main_page_vtitle_support", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Issues.
+        /// </summary>
+        public static string macro_issues {
+            get {
+                return ResourceManager.GetString("macro_issues", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create issue.
+        /// </summary>
+        public static string issue_create_page_title {
+            get {
+                return ResourceManager.GetString("issue_create_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete company issue.
+        /// </summary>
+        public static string issue_delete_company_title {
+            get {
+                return ResourceManager.GetString("issue_delete_company_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete tester issue.
+        /// </summary>
+        public static string issue_delete_tester_title {
+            get {
+                return ResourceManager.GetString("issue_delete_tester_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Services and prices.
+        /// </summary>
+        public static string macro_services_and_prices {
+            get {
+                return ResourceManager.GetString("macro_services_and_prices", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Create service.
+        /// </summary>
+        public static string service_create_page_title {
+            get {
+                return ResourceManager.GetString("service_create_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete service.
+        /// </summary>
+        public static string service_delete_page_title {
+            get {
+                return ResourceManager.GetString("service_delete_page_title", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Price lists.
+        /// </summary>
+        public static string service_and_price_admin {
+            get {
+                return ResourceManager.GetString("service_and_price_admin", resourceCulture);
+            }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using DorlaBex.Dalrevo;
+using DorlaBex.Pages.ServicePages;
 using DorlaBex.Shared.Components.Router;
 using DorlaBex.Shared.Layouts;
 using DorlaBex.Shared.Models;
@@ -14,112 +15,115 @@ namespace DorlaBex.Pages;
 /// PathResolver through the routes below.
 /// </summary>
 [Authorize]
-[Route("/support")]
+[Route("/support/{*selectedPage}")]
 public class ServiceAndSupport : ComponentBase
 {
     [Inject]
     private IStringLocalizer<Resource> Localizer { get; set; } = default!;
 
+    [Parameter]
+    public string SelectedPage { get; set; }
+
     /// <summary>
-    /// Paths are relative to the page. Titles hold resource key names, not display text, so a
+    /// Paths are relative to the page's RoutePrefix. Titles hold resource key names, not display text, so a
     /// renamed key in Resource breaks the title at compile time.
     /// </summary>
     private readonly List<Route> _routes = new()
     {
         new()
         {
-            // "/" is the hub shown when no sub-path follows.
-            Path = "/",
-            Component = typeof(ServiceAndSupportHub),
+            // "" is the hub shown when no sub-path follows.
+            Path = "",
+            Component = typeof(ServicePages.Overview),
             Title = nameof(Resource.main_page_vtitle_support)
         },
         new()
         {
-            Path = "/issues",
+            Path = "issues",
             Component = typeof(Issues),
             Title = nameof(Resource.macro_issues)
         },
 
         new()
         {
-            Path = "/issues/{id:int}",
+            Path = "issues/{id:int}",
             Component = typeof(IssueDetails),
             Title = nameof(Resource.macro_issues)
         },
 
         new()
         {
-            Path = "/issues/create",
+            Path = "issues/create",
             Component = typeof(CreateIssue),
             Title = nameof(Resource.issue_create_page_title)
         },
 
         new()
         {
-            Path = "/issues/organization/delete/{id:int}",
+            Path = "issues/organization/delete/{id:int}",
             Component = typeof(OrganizationIssueDelete),
             Title = nameof(Resource.issue_delete_company_title)
         },
 
         new()
         {
-            Path = "/issues/organization/delete/{id:int}/cancel",
+            Path = "issues/organization/delete/{id:int}/cancel",
             Component = typeof(OrganizationIssueDelete),
             Title = nameof(Resource.issue_delete_company_title)
         },
 
         new()
         {
-            Path = "/issues/person/delete/{id:int}",
+            Path = "issues/person/delete/{id:int}",
             Component = typeof(PersonIssueDelete),
             Title = nameof(Resource.issue_delete_tester_title)
         },
 
         new()
         {
-            Path = "/issues/person/delete/{id:int}/cancel",
+            Path = "issues/person/delete/{id:int}/cancel",
             Component = typeof(PersonIssueDelete),
             Title = nameof(Resource.issue_delete_tester_title)
         },
 
         new()
         {
-            Path = "/services-and-prices",
+            Path = "services-and-prices",
             Component = typeof(ServicesAndPrices),
             Title = nameof(Resource.macro_services_and_prices)
         },
 
         new()
         {
-            Path = "/services-and-prices/create",
+            Path = "services-and-prices/create",
             Component = typeof(ServiceCreate),
             Title = nameof(Resource.service_create_page_title)
         },
 
         new()
         {
-            Path = "/services-and-prices/delete/{id:int}",
+            Path = "services-and-prices/delete/{id:int}",
             Component = typeof(ServiceDelete),
             Title = nameof(Resource.service_delete_page_title)
         },
 
         new()
         {
-            Path = "/services-and-prices/delete/{id:int}/cancel",
+            Path = "services-and-prices/delete/{id:int}/cancel",
             Component = typeof(ServiceDelete),
             Title = nameof(Resource.service_delete_page_title)
         },
 
         new()
         {
-            Path = "/services-and-prices/companies/{id:int}",
+            Path = "services-and-prices/companies/{id:int}",
             Component = typeof(PriceListsAdmin),
             Title = nameof(Resource.service_and_price_admin)
         },
 
         new()
         {
-            Path = "/services-and-prices/persons/{id:int}",
+            Path = "services-and-prices/persons/{id:int}",
             Component = typeof(PriceListsUser),
             Title = nameof(Resource.service_and_price_admin)
         }
@@ -137,6 +141,7 @@ public class ServiceAndSupport : ComponentBase
         {
             __builder2.OpenComponent<PathResolver>(2);
             __builder2.AddComponentParameter(3, "Routes", _routes);
+            __builder2.AddComponentParameter(4, "RoutePrefix", "/support");
             __builder2.CloseComponent();
         });
         __builder.CloseComponent();

@@ -20,14 +20,14 @@ public partial class Updates : ComponentBase
 	/// This is the list the markup loops over. A divider is drawn between entries but not after the
 	/// last one.
 	/// </summary>
-	private List<UpdateEntry>? _entries;
+	private List<UpdateEntry>? _entries = new();
 	private string SearchStringText { get; set; }
 	/// <summary>
 	/// Holds every entry in sorted order. _entries holds only the subset currently shown.
 	/// </summary>
 	private List<UpdateEntry> _backUpEntries;
 	private List<string> _tagList;
-	private List<Filter<UpdateEntry>> _filters;
+	private List<Filter<UpdateEntry>> _filters = new();
 	
 	
 	protected override async Task OnInitializedAsync()
@@ -49,6 +49,7 @@ public partial class Updates : ComponentBase
 
 	private void GenerateFilters()
 	{
+		_tagList = _backUpEntries.SelectMany(e => e.Tags).Distinct().ToList();
 		foreach (var tag in _tagList)
 		{
 			// Each filter matches entries whose Tags contain this exact label. The lambda captures

@@ -10,5 +10,6 @@ namespace DorlaBex.Pages.ServicePages
 	public partial class TutorialDetail : ComponentBase
 	{
 		[Inject] private IStringLocalizer<Resource> Localizer { get; set; } = null!;
+		[Parameter] public string SelectedTutorial { get; set; }
 	}
 }

@@ -96,7 +96,7 @@ public class Menu : ComponentBase, IAsyncDisposable
 			builder.OpenElement(7, "div");
 			builder.AddAttribute(8, "class", "pdm-menu-item");
 			builder.AddAttribute(9, "data-type", item.Type.ConvertToCssString());
-			builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, item.OnClick.Invoke));
+			builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => item.OnClick?.Invoke()));
 
 			builder.OpenElement(11, "div");
 			builder.AddAttribute(12, "class", "pdm-menu-item-icon");

@@ -11,6 +11,7 @@ namespace DorlaBex.Shared.Components;
 public partial class SpellCheckInput
 {
     [Inject] public ISpellCheckerService SpellCheckerService { get; set; }
+    [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
     [Parameter] public string Label { get; set; }
     [Parameter] public string Placeholder { get; set; }
     [Parameter] public string Text { get; set; }

@@ -9,6 +9,7 @@ namespace DorlaBex.Shared.Components;
 public partial class SpellCheckTextArea
 {
     [Inject] public ISpellCheckerService SpellCheckerService { get; set; }
+    [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
     [Parameter] public string Label { get; set; }
     [Parameter] public string Placeholder { get; set; }
     [Parameter] public string Text { get; set; }

@@ -8,6 +8,7 @@ namespace DorlaBex.Shared.Components;
 public partial class Update
 {
     [Parameter] public required UpdateEntry UpdateEntry { get; set; }
+    [Inject] private IStringLocalizer<Resource> Localizer { get; set; }
     /// <summary>
     /// Null when the assembly has no version; the four-part string is compared as-is with
     /// UpdateEntry.Version to mark the active release.

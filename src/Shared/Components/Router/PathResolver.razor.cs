@@ -104,7 +104,19 @@ namespace DorlaBex.Shared.Components.Router
             string preparedActiveRoute = PrepareActiveRoute(route);
             string routePath = GetRoutePath(route);
             // Matching ignores case, so "/features/list" matches "/Features/list".
-            return isNested ? preparedActiveRoute.StartsWith(routePath, StringComparison.OrdinalIgnoreCase) : preparedActiveRoute.Equals(routePath, StringComparison.OrdinalIgnoreCase);
+            return isNested ? preparedActiveRoute.StartsWith(routePath, StringComparison.OrdinalIgnoreCase) : MatchesTemplate(preparedActiveRoute, routePath);
+        }
+        /// <summary>
+        /// Compares segment by segment; a "{name}" segment of the route matches any segment, a
+        /// "{name:int}" segment only a number, so "issues/create" does not match "issues/{id:int}".
+        /// </summary>
+        private static bool MatchesTemplate(string activePath, string routePath)
+        {
+            var active = activePath.Split('/');
+            var route = routePath.Split('/');
+            return active.Length == route.Length && route.Zip(active).All(segment => segment.First.StartsWith('{')
+                ? (segment.First.EndsWith(":int}") ? int.TryParse(segment.Second, out _) : segment.Second.Length > 0)
+                : segment.First.Equals(segment.Second, StringComparison.OrdinalIgnoreCase));
         }
         private void RedirectPath(Route route)
         {
