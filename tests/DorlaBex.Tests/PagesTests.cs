@@ -17,6 +17,7 @@ using Microsoft.Extensions.DependencyInjection;
 using WASMLocalLogger;
 using Xunit;
 using Index = DorlaBex.Pages.Index;
+using GlobalSearch = DorlaBex.Shared.Components.GlobalSearch;
 
 namespace DorlaBex.Tests;
 
@@ -26,6 +27,7 @@ public class PagesTests
     {
         var ctx = new AppTestContext();
         ctx.JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Width = 1400, Height = 900 });
+        ctx.JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
         return ctx;
     }
 
@@ -95,16 +97,20 @@ public class PagesTests
         Assert.Equal(20, cut.FindAll(".pdm-global-search-result-group-header").Count);
 
         // A collapsed group of more than three shows three entries and "Show more"; expanded, all and "Show less".
-        var group = cut.FindAll(".pdm-global-search-result-group")
-            .First(g => g.QuerySelectorAll(".pdm-global-search-result-load-more").Any(l => l.TextContent == "Show more"));
-        Assert.Equal(3, group.QuerySelectorAll(".pdm-global-search-result").Length);
-        var index = cut.FindAll(".pdm-global-search-result-group").ToList().FindIndex(g => g.OuterHtml == group.OuterHtml);
-        group.QuerySelector(".pdm-global-search-result-load-more")!.Click();
-        group = cut.FindAll(".pdm-global-search-result-group")[index];
-        Assert.True(group.QuerySelectorAll(".pdm-global-search-result").Length > 3);
-        Assert.Equal("Show less", group.QuerySelector(".pdm-global-search-result-load-more")!.TextContent);
-        group.QuerySelector(".pdm-global-search-result-load-more")!.Click();
-        Assert.Equal(3, cut.FindAll(".pdm-global-search-result-group")[index].QuerySelectorAll(".pdm-global-search-result").Length);
+        // (Groups come with random entries and a random expanded state: pick one with more than three entries.)
+        AngleSharp.Dom.IElement Group(int i) => cut.FindAll(".pdm-global-search-result-group")[i];
+        int Shown(int i) => Group(i).QuerySelectorAll(".pdm-global-search-result").Length;
+        string? Toggle(int i) => Group(i).QuerySelector(".pdm-global-search-result-load-more")?.TextContent;
+        var index = cut.FindAll(".pdm-global-search-result-group").ToList().FindIndex(g =>
+            g.QuerySelectorAll(".pdm-global-search-result").Length > 3 || g.QuerySelector(".pdm-global-search-result-load-more")?.TextContent == "Show more");
+        if (Toggle(index) == "Show less") Group(index).QuerySelector(".pdm-global-search-result-load-more")!.Click();
+        Assert.Equal(3, Shown(index));
+        Assert.Equal("Show more", Toggle(index));
+        Group(index).QuerySelector(".pdm-global-search-result-load-more")!.Click();
+        Assert.True(Shown(index) > 3);
+        Assert.Equal("Show less", Toggle(index));
+        Group(index).QuerySelector(".pdm-global-search-result-load-more")!.Click();
+        Assert.Equal(3, Shown(index));
 
         // A result is a link to its entry's Url; clicking it closes the overlay.
         var link = cut.Find(".pdm-global-search-result");
@@ -118,7 +124,8 @@ public class PagesTests
     private static IRenderedComponent<Updates> RenderUpdates(AppTestContext ctx)
     {
         var cut = ctx.Render<Updates>();
-        cut.WaitForAssertion(() => Assert.Equal(3, cut.FindAll(".pdm-update-version").Count), TimeSpan.FromSeconds(5));
+        // The entries appear first and their tag filters with the next render.
+        cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".pdm-filter-item")), TimeSpan.FromSeconds(5));
         return cut;
     }
 
