@@ -23,14 +23,6 @@ namespace DorlaBex.Tests;
 
 public class PagesTests
 {
-    private static AppTestContext NewContext()
-    {
-        var ctx = new AppTestContext();
-        ctx.JSInterop.Setup<BrowserDimension>("getDimensions").SetResult(new BrowserDimension { Width = 1400, Height = 900 });
-        ctx.JSInterop.SetupVoid("localStorage.setItem", _ => true).SetVoidResult();
-        return ctx;
-    }
-
     /// <summary>Renders the app's own router at the given path, as App.razor does (without the log-in guard).</summary>
     private static IRenderedComponent<Router> RenderAt(AppTestContext ctx, string path)
     {
@@ -50,7 +42,7 @@ public class PagesTests
     [Fact]
     public async Task StartPage_ShowsUnderConstructionAndItsThreeFlyoutsClosed()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         await ctx.LoginAsync();
         DataService.User = null;
 
@@ -68,7 +60,7 @@ public class PagesTests
     [Fact]
     public void GlobalSearch_ShortcutOpens_TextAndModeGiveGroupsWithShowMoreLess_ResultLinkClosesAndLinks()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = ctx.Render<GlobalSearch>();
         Assert.Empty(cut.FindAll(".pdm-global-search"));
 
@@ -135,7 +127,7 @@ public class PagesTests
     [Fact]
     public void Updates_ShowReleaseNotesNewestFirst_WithTheActiveVersionChip()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = RenderUpdates(ctx);
 
         Assert.Equal(["Version 0.0.8.52", "Version 0.0.8.51", "Version 0.0.8.50"], Versions(cut));
@@ -150,7 +142,7 @@ public class PagesTests
     [Fact]
     public void Updates_SearchBoxNarrows_AndAnEmptySearchShowsAllAgain()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = RenderUpdates(ctx);
 
         cut.Find(".pdm-search-field-dark input").Input("Routing");
@@ -166,7 +158,7 @@ public class PagesTests
     [Fact]
     public void Updates_TagFiltersComeFromTheEntriesTags_CheckedOnesMustAllMatch()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = RenderUpdates(ctx);
 
         var labels = cut.FindAll(".pdm-filter-item").Select(i => i.TextContent.Trim()).ToList();
@@ -205,7 +197,7 @@ public class PagesTests
     [InlineData("/support/services-and-prices/persons/7", "Price lists")]
     public void Support_HubAndEachSubPageOpenWithTheirTitle(string path, string headline)
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = RenderAt(ctx, path);
 
         cut.WaitForAssertion(() => Assert.Equal(headline, Assert.Single(cut.FindAll(".pdm-view-title")).TextContent.Trim()));
@@ -216,7 +208,7 @@ public class PagesTests
     [InlineData("/service/tutorial/x", typeof(TutorialDetail))]
     public void Tutorials_OpenAtTheirRoutes(string path, Type page)
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = RenderAt(ctx, path);
 
         Assert.Equal(page, cut.FindComponent<RouteView>().Instance.RouteData.PageType);
@@ -228,7 +220,7 @@ public class PagesTests
     [Fact]
     public void Info_ListsTheInfo_AndBothExportsWriteTheirFiles()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var builder = (WebAssemblyHostBuilder)RuntimeHelpers.GetUninitializedObject(typeof(WebAssemblyHostBuilder));
         var services = new ServiceCollection();
         services.AddSingleton<IGlobalService, GlobalService>();
@@ -267,7 +259,7 @@ public class PagesTests
     [InlineData("/search", "under construction")]
     public void StaticPages_ShowTheirContent(string path, string text)
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = RenderAt(ctx, path);
 
         Assert.Contains(text, cut.Markup);
@@ -278,7 +270,7 @@ public class PagesTests
     [Fact]
     public void Toast_ClosesByItselfAndByItsCloseIcon()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var cut = ctx.Render<Notifications>();
 
         cut.InvokeAsync(() => UiService.InvokeAlert(new Alert { Type = EAlertType.Info, Message = "Short one", Timeout = 300 }));
@@ -294,7 +286,7 @@ public class PagesTests
     [Fact]
     public void Menu_ItemWithoutAnAction_RendersAndClicksWithoutError()
     {
-        using var ctx = NewContext();
+        using var ctx = new AppTestContext();
         var clicked = 0;
         var cut = ctx.Render<Menu>(p => p
             .Add(m => m.Items, [new MenuItem { Title = "Nothing" }, new MenuItem { Title = "Count", OnClick = () => clicked++ }])
