@@ -146,13 +146,13 @@ public class PagesTests
         var cut = RenderUpdates(ctx);
 
         cut.Find(".pdm-search-field-dark input").Input("Routing");
-        Assert.Equal(["Version 0.0.8.50"], Versions(cut));
+        cut.WaitForAssertion(() => Assert.Equal(["Version 0.0.8.50"], Versions(cut)));
 
         cut.Find(".pdm-search-field-dark input").Input("Favicon");
-        Assert.Equal(["Version 0.0.8.51"], Versions(cut));
+        cut.WaitForAssertion(() => Assert.Equal(["Version 0.0.8.51"], Versions(cut)));
 
         cut.Find(".pdm-search-field-dark input").Input("");
-        Assert.Equal(3, Versions(cut).Length);
+        cut.WaitForAssertion(() => Assert.Equal(3, Versions(cut).Length));
     }
 
     [Fact]
