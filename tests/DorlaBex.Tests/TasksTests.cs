@@ -93,6 +93,28 @@ public class TasksTests : AppTestContext
     }
 
     [Fact]
+    public async Task Dragging_a_task_onto_a_card_of_another_column_moves_it_there_once_with_that_status()
+    {
+        await LoginAsync();
+        var board = Render<MyTasks>();
+        var drawer = Render<Drawer>();
+        var all = CardCount(board);
+        var firstColumn = board.FindAll(".pdm-task-column")[0].QuerySelectorAll(".pdm-task").Length;
+        var task = board.FindComponents<Shared.Components.Tasks.TaskCard>()[firstColumn - 1].Instance.Task;
+
+        board.FindAll(".pdm-task-column")[0].QuerySelectorAll(".pdm-task").Last().DragStart();
+        Assert.Equal(all, CardCount(board)); // the card stays until it is dragged over another
+        board.FindAll(".pdm-task-column")[2].QuerySelector(".pdm-task")!.DragOver();
+        board.FindAll(".pdm-task-column")[2].QuerySelector(".pdm-task")!.DragEnd();
+
+        Assert.Equal(all, CardCount(board));
+        Assert.Single(board.FindComponents<Shared.Components.Tasks.TaskCard>(), c => c.Instance.Task == task);
+        Assert.Equal(Shared.Models.Tasks.ETaskStatus.InReview, task.Status);
+        board.FindAll(".pdm-task-column")[2].QuerySelector(".pdm-task")!.Click();
+        Assert.Contains("In review", drawer.Find(".pdm-drawer .ph-caret-down").Closest("button")!.TextContent);
+    }
+
+    [Fact]
     public async Task Search_narrows_and_clearing_restores_all_tasks_without_duplicates_and_a_status_filter_narrows()
     {
         await LoginAsync();

@@ -38,6 +38,9 @@ public partial class MyTasks : ComponentBase
 		// Groups the generated columns so each status appears once, in enum order, before the
 		// first render.
 		MergeByStatus();
+		// The generated tasks get random statuses; each takes the status of the column it stands
+		// in, so drag, edit and the status menu find it there.
+		_taskColumnList.ForEach(c => c.Tasks.ForEach(t => t.Status = c.Status));
 		// The backup holds the merged columns of the view, so in-place changes to column task
 		// lists (drag) also show up in the backup; the backup is what search and filter always
 		// start from.
@@ -123,19 +126,9 @@ public partial class MyTasks : ComponentBase
 
 	public void OnDragStart((DragEventArgs args, TaskEntry draggedTask) dragData)
 	{
+		// The task stays in its column until it is dragged over a card: a browser ends the drag at
+		// once when the dragged element leaves the page during dragstart.
 		_draggedTask = dragData.draggedTask;
-
-		Console.WriteLine("Tasks Removed");
-		
-		// Assumes the dragged task's status has a column in the current list; FindIndex returns -1
-		// otherwise and the indexer throws.
-		var draggedTaskColumnIndex = _taskColumnList.FindIndex(t => _draggedTask.Status == t.Status);
-		if (_taskColumnList[draggedTaskColumnIndex].Tasks.Remove(_draggedTask))
-		{
-			Console.WriteLine("Tasks Removed");
-		}
-
-		StateHasChanged();
 	}
 
 	public void OnDrag((DragEventArgs args, TaskEntry draggedTask) dragData)
@@ -155,13 +148,9 @@ public partial class MyTasks : ComponentBase
 		Console.WriteLine("_draggedTask: " + _draggedTask.Id);
 		Console.WriteLine("_draggedOverTask: " + _draggedOverTask?.Id);
 		
-		// Reached when the pointer moves onto a different card: the dragged task, inserted at the
-		// earlier hovered card, is taken out of that column again.
-		if (_draggedOverTask != dragData.draggedTask && _draggedOverTask != null)
-		{
-			var droppedTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
-			_taskColumnList[droppedTaskStatusIndex].Tasks.Remove(_draggedTask);
-		}
+		// Reached when the pointer moves onto a different card: the dragged task is taken out of
+		// the column of its status (its own column first, later the one it was inserted into).
+		_taskColumnList.Find(t => t.Status == _draggedTask.Status)?.Tasks.Remove(_draggedTask);
 
 		{
 			// The dragged task is inserted at the hovered card's index, so the hovered card moves
@@ -183,13 +172,7 @@ public partial class MyTasks : ComponentBase
 	{
 		Console.WriteLine("_draggedTask End: " + _draggedTask.Id);
 		Console.WriteLine("_draggedOverTask End: " + _draggedOverTask?.Id);
-		// With no hovered card, nothing was inserted, and the dragged task, removed at drag
-		// start, goes back to the column of its status.
-		if (_draggedOverTask == null)
-		{
-			_taskColumnList.Find(t => t.Status == _draggedTask.Status)?.Tasks.Add(_draggedTask);
-		}
-			
+		// With no hovered card, nothing was moved, and the dragged task is still in its column.
 			_draggedTask = null;
 			_draggedOverTask = null;
 			StateHasChanged();

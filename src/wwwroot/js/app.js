@@ -22,7 +22,8 @@ const menuCloseListeners = {};
 window.registerMenuCloseEventListener = (id, dotNetReference) => {
     const listener = (e) => {
         const menu = document.getElementById(id);
-        if (menu && menu.dataset.visible === 'true' && !menu.contains(e.target)) {
+        // The menu's wrapper holds its toggler too, so the click that opens the menu does not close it again.
+        if (menu && menu.dataset.visible === 'true' && !menu.parentElement.contains(e.target)) {
             menu.dataset.visible = 'false';
             dotNetReference.invokeMethodAsync('Menu.CloseMenu');
         }
