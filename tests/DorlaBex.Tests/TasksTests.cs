@@ -142,6 +142,21 @@ public class TasksTests : AppTestContext
     }
 
     [Fact]
+    public async Task Searching_a_status_name_keeps_the_columns_that_match_only_by_their_status()
+    {
+        await LoginAsync();
+        var view = Render<StatusView>();
+        var all = view.FindAll(".pdm-task").Count;
+        foreach (var status in new[] { "NotStarted", "InProgress", "InReview", "Done", "Aborted" })
+        {
+            view.Find("input.dxbl-text-edit-input").Input(status);
+            view.Find("input.dxbl-text-edit-input").Input("");
+        }
+
+        Assert.Equal(all, view.FindAll(".pdm-task").Count);
+    }
+
+    [Fact]
     public async Task Search_then_add_keeps_the_hidden_tasks()
     {
         await LoginAsync();

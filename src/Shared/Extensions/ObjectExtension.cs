@@ -248,12 +248,9 @@ namespace DorlaBex.Shared.Extensions
                             }
                         }
 
-                        // The flag is shared across all collection properties, so once an earlier
-                        // collection matched, even an empty list here is assigned.
-                        if (hasIncludedNestedItems)
-                        {
-                            property.SetValue(clonedItem, newList);
-                        }
+                        // Assigned even when empty: an item that matches by itself but none of
+                        // whose nested items do keeps an empty list, not null.
+                        property.SetValue(clonedItem, newList);
                     }
                     else if (property.PropertyType.IsArray)
                     {
