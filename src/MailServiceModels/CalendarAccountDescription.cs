@@ -1,26 +1,10 @@
 namespace MailServiceModels;
 
 /// <summary>
-/// Body of POST /odata/CalendarAccounts: the mailbox whose calendars the service is to read.
+/// Body of POST /odata/CalendarAccounts: the mailbox whose calendars the service is to read (the same
+/// description as a mail account).
 /// </summary>
-public class CalendarAccountDescription
+public class CalendarAccountDescription(string ownerId, string userName, string password, string provider, string type)
+    : MailAccountDescription(ownerId, userName, password, provider, type)
 {
-    public CalendarAccountDescription(string ownerId, string userName, string password, string provider, string type)
-    {
-        OwnerId = ownerId;
-        UserName = userName;
-        Password = password;
-        Provider = provider;
-        Type = type;
-    }
-
-    public string OwnerId { get; }
-
-    public string UserName { get; }
-
-    public string Password { get; }
-
-    public string Provider { get; }
-
-    public string Type { get; }
 }
