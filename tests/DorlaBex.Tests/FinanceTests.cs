@@ -34,8 +34,14 @@ public class FinanceTests : AppTestContext
         cut.FindAll("tr.dxbl-grid-data-row").Select(r => r.QuerySelector("td")!.TextContent.Trim()).ToList();
 
     /// <summary>Sets a status filter member of an offer list, as its check boxes would.</summary>
-    private static void SetFilter<TPage>(IRenderedComponent<TPage> cut, string member, bool? value) where TPage : IComponent =>
-        cut.InvokeAsync(() => typeof(TPage).GetProperty(member, BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(cut.Instance, value));
+    /// <summary>Opens the status filter under the funnel button if needed and sets one state's check box.</summary>
+    private void SetFilter<TPage>(IRenderedComponent<TPage> cut, string state, bool value) where TPage : IComponent
+    {
+        if (cut.FindAll(".pdm-status-filter").Count == 0)
+            cut.Find(".pdm-filter-btn").Click();
+        cut.FindAll(".pdm-status-filter label").First(l => l.TextContent.Trim() == Localizer[state].Value)
+            .QuerySelector("input")!.Change(value);
+    }
 
     private static List<string> TabTitles<T>(IRenderedComponent<T> cut) where T : IComponent =>
         cut.FindAll(".pdm-tabs-page-title").Select(t => t.TextContent.Trim()).ToList();
@@ -90,7 +96,7 @@ public class FinanceTests : AppTestContext
         await LoginAsync();
         var cut = RenderList<Offers>();
 
-        SetFilter(cut, "SelectAllState", false);
+        SetFilter(cut, "All", false);
         SetFilter(cut, "Received", true);
 
         cut.WaitForAssertion(() => Assert.Equal(["Sanierung Brücke Mühlweg"], Subjects(cut)));
@@ -203,7 +209,7 @@ public class FinanceTests : AppTestContext
     {
         var cut = RenderList<TPage>();
 
-        SetFilter(cut, "SelectAllState", false);
+        SetFilter(cut, "All", false);
         cut.WaitForAssertion(() => Assert.Empty(Subjects(cut)));
 
         SetFilter(cut, "Draft", true);

@@ -23,6 +23,7 @@ using DorlaBex.Shared.Models;
 using DorlaBex.Shared.Models.Tabs;
 using DorlaBex.Shared.Services;
 using DorlaBex.Shared.Utils;
+using DorlaBex.Shared.Components.Filter;
 
 
 namespace DorlaBex.Pages.FinancePages;
@@ -164,6 +165,24 @@ public partial class FeeDetermination
 
     private IGlobalService gs = new GlobalService();
 
+
+    private bool _isStatusFilterVisible;
+
+    /// <summary>
+    /// The status filter the funnel button opens, bound to the state properties below.
+    /// </summary>
+    private RenderFragment StatusFilter => builder =>
+    {
+        if (!_isStatusFilterVisible) return;
+        OfferStatusFilter.Render(builder, this, Localizer,
+            ("All", SelectAllState, value => SelectAllState = value),
+            ("Draft", Draft, value => Draft = value == true),
+            ("InProgress", InProgress, value => InProgress = value == true),
+            ("Received", Received, value => Received = value == true),
+            ("Charged", Charged, value => Charged = value == true),
+            ("PartlyCharged", PartlyCharged, value => PartlyCharged = value == true),
+            ("Rejected", Rejected, value => Rejected = value == true));
+    };
 
     private byte[] documentContent { get; set; }
     private byte[] documentHeaderContent { get; set; }

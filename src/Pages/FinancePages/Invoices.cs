@@ -25,6 +25,7 @@ namespace DorlaBex.Pages.FinancePages
     using DorlaBex.Shared.Enums;
     using DorlaBex.Shared.Extensions;
     using DorlaBex.Shared.Components;
+    using DorlaBex.Shared.Components.Filter;
     using DevExpress.Data.Filtering;
     using System.Threading;
     using DorlaBex.Shared.Utils;
@@ -191,6 +192,24 @@ namespace DorlaBex.Pages.FinancePages
         private string OfferBodyCaption = "-- Angebot --";
 
         private string documentContentAsString = "";
+
+        private bool _isStatusFilterVisible;
+
+        /// <summary>
+        /// The status filter the funnel button opens, bound to the state properties below.
+        /// </summary>
+        private void RenderStatusFilter(RenderTreeBuilder builder)
+        {
+            if (!_isStatusFilterVisible) return;
+            OfferStatusFilter.Render(builder, this, Localizer,
+                ("All", SelectAllState, value => SelectAllState = value),
+                ("Draft", Draft, value => Draft = value == true),
+                ("InProgress", InProgress, value => InProgress = value == true),
+                ("Received", Received, value => Received = value == true),
+                ("Charged", Charged, value => Charged = value == true),
+                ("PartlyCharged", PartlyCharged, value => PartlyCharged = value == true),
+                ("Rejected", Rejected, value => Rejected = value == true));
+        }
 
         /// <summary>
         /// This is a tri-state bound to the "select all" checkbox. It is true only for All and
@@ -685,7 +704,9 @@ namespace DorlaBex.Pages.FinancePages
                 actions.AddAttribute(24, "CssClass", "pdm-filter-btn");
                 actions.AddAttribute(25, "IconCssClass", "ph-thin ph-funnel pdm-filter-btn-icon");
                 actions.AddAttribute(26, "RenderStyle", ButtonRenderStyle.Secondary);
+                actions.AddAttribute(200, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, () => _isStatusFilterVisible = !_isStatusFilterVisible));
                 actions.CloseComponent();
+                RenderStatusFilter(actions);
                 actions.CloseElement();
 
                 actions.OpenElement(28, "div");

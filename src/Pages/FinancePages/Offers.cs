@@ -19,6 +19,7 @@ namespace DorlaBex.Pages.FinancePages
     using DorlaBex.Shared.Reactive;
     using DorlaBex.Shared.Services;
     using DorlaBex.Shared.Utils;
+    using DorlaBex.Shared.Components.Filter;
 
     public class Offers : Microsoft.AspNetCore.Components.ComponentBase
     {
@@ -57,7 +58,9 @@ namespace DorlaBex.Pages.FinancePages
             __builder2.AddComponentParameter(23, "CssClass", "pdm-filter-btn");
             __builder2.AddComponentParameter(24, "IconCssClass", "ph-thin ph-funnel pdm-filter-btn-icon");
             __builder2.AddComponentParameter(25, "RenderStyle", global::DevExpress.Blazor.ButtonRenderStyle.Secondary);
+            __builder2.AddComponentParameter(200, "Click", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<global::Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, () => _isStatusFilterVisible = !_isStatusFilterVisible));
             __builder2.CloseComponent();
+            RenderStatusFilter(__builder2);
             __builder2.CloseElement();
             __builder2.AddMarkupContent(26, "\r\n\r\n\t\t\t");
             __builder2.OpenElement(27, "div");
@@ -308,6 +311,24 @@ namespace DorlaBex.Pages.FinancePages
     private int FocusedRowVisibleIndex { get; set; }
     #endregion
     #region Dropdown - Auswahl von Angeboten
+    private bool _isStatusFilterVisible;
+
+    /// <summary>
+    /// The status filter the funnel button opens, bound to the state properties below.
+    /// </summary>
+    private void RenderStatusFilter(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
+    {
+        if (!_isStatusFilterVisible) return;
+        OfferStatusFilter.Render(builder, this, Localizer,
+            ("All", SelectAllState, value => SelectAllState = value),
+            ("Draft", Draft, value => Draft = value == true),
+            ("InProgress", InProgress, value => InProgress = value == true),
+            ("Received", Received, value => Received = value == true),
+            ("Charged", Charged, value => Charged = value == true),
+            ("PartlyCharged", PartlyCharged, value => PartlyCharged = value == true),
+            ("Rejected", Rejected, value => Rejected = value == true));
+    }
+
     private EOfferStateOptions _options = EOfferStateOptions.All;
 
     /// <summary>
