@@ -73,6 +73,13 @@ public class AppTestContext : BunitContext
         }
     }
 
+    /// <summary>
+    /// Finds an element and clicks it in one step on the renderer's dispatcher, so no render in
+    /// between can take the element's handler away (a grid that focuses a row after its render).
+    /// </summary>
+    public void ClickFound(Func<AngleSharp.Dom.IElement> find) =>
+        Renderer.Dispatcher.InvokeAsync(() => find().Click()).GetAwaiter().GetResult();
+
     public IAccountService Account => Services.GetRequiredService<IAccountService>();
 
     /// <summary>Logs in through the app's own account service against the stub's users.</summary>

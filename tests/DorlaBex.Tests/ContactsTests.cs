@@ -33,16 +33,9 @@ public class ContactsTests : AppTestContext
         cut.FindAll("tr").First(r => r.TextContent.Contains(text));
 
     /// <summary>Clicks the element found afresh, again when a late re-render replaced it in between.</summary>
-    private static void Click(Func<IElement> find)
-    {
-        for (int attempt = 0; ; attempt++)
-        {
-            try { find().Click(); return; }
-            catch (UnknownEventHandlerIdException) when (attempt < 10) { Thread.Sleep(100); }
-        }
-    }
+    private void Click(Func<IElement> find) => ClickFound(find);
 
-    private static void ClickTab<T>(IRenderedComponent<T> cut, string text) where T : IComponent =>
+    private void ClickTab<T>(IRenderedComponent<T> cut, string text) where T : IComponent =>
         Click(() => cut.FindAll(".dxbl-tabs-item").First(t => t.TextContent.Contains(text)));
 
     [Fact]

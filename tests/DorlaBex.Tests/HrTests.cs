@@ -44,9 +44,8 @@ public class HrTests : AppTestContext
         Assert.Contains("Eva Berger", cut.Markup);
         Assert.DoesNotContain("Sabine Hoffmann", cut.Markup);
 
-        // The grid focuses its first row after a render, so a click may meet a handler of the render before: retry it.
-        cut.WaitForAssertion(() => cut.FindAll("tr").First(r => r.TextContent.Contains("Max Muster")).Click());
-        cut.WaitForAssertion(() => cut.FindAll(".dxbl-fl-tab-pages .dxbl-tabs-item")[0].Click());
+        ClickFound(() => cut.FindAll("tr").First(r => r.TextContent.Contains("Max Muster")));
+        ClickFound(() => cut.FindAll(".dxbl-fl-tab-pages .dxbl-tabs-item")[0]);
 
         cut.WaitForAssertion(() => Assert.Contains(cut.FindAll("input"), i => i.GetAttribute("value") == "Muster"));
         Assert.Equal(2, cut.FindAll("input").Count(i => i.GetAttribute("value") is "Muster" or "Max"));
@@ -61,7 +60,7 @@ public class HrTests : AppTestContext
         cut.WaitForAssertion(() => Assert.Contains("Schulte", cut.Markup), Wait);
         Assert.Contains("Interne Stundensätze", cut.Markup);
 
-        cut.WaitForAssertion(() => cut.FindAll("tr").First(r => r.TextContent.Contains("Schulte")).Click());
+        ClickFound(() => cut.FindAll("tr").First(r => r.TextContent.Contains("Schulte")));
 
         cut.WaitForAssertion(() => Assert.Equal("Lukas", cut.FindComponent<HRHourRatesDetails>().Instance.SingleContact?.firstnames));
     }

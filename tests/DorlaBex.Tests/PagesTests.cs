@@ -169,15 +169,15 @@ public class PagesTests
         void Toggle(string tag) => cut.FindAll(".pdm-filter-item").Single(i => i.TextContent.Trim() == tag).QuerySelector("input")!.Change(true);
 
         Toggle("Updates & Releases");
-        Assert.Equal(["Version 0.0.8.52", "Version 0.0.8.51"], Versions(cut));
+        cut.WaitForAssertion(() => Assert.Equal(["Version 0.0.8.52", "Version 0.0.8.51"], Versions(cut)));
         Toggle("Navigation");
-        Assert.Equal(["Version 0.0.8.51"], Versions(cut));
+        cut.WaitForAssertion(() => Assert.Equal(["Version 0.0.8.51"], Versions(cut)));
         Toggle("Routing");
-        Assert.Empty(Versions(cut));
+        cut.WaitForAssertion(() => Assert.Empty(Versions(cut)));
         Toggle("Routing");
         Toggle("Navigation");
         Toggle("Updates & Releases");
-        Assert.Equal(3, Versions(cut).Length);
+        cut.WaitForAssertion(() => Assert.Equal(3, Versions(cut).Length));
     }
 
     // ---------------------------------------------------------------- support and tutorials
