@@ -38,9 +38,10 @@ public class FinanceTests : AppTestContext
     private void SetFilter<TPage>(IRenderedComponent<TPage> cut, string state, bool value) where TPage : IComponent
     {
         if (cut.FindAll(".pdm-status-filter").Count == 0)
-            cut.Find(".pdm-filter-btn").Click();
-        cut.FindAll(".pdm-status-filter label").First(l => l.TextContent.Trim() == Localizer[state].Value)
-            .QuerySelector("input")!.Change(value);
+            ClickFound(() => cut.Find(".pdm-filter-btn"));
+        cut.WaitForAssertion(() => Assert.NotEmpty(cut.FindAll(".pdm-status-filter label")));
+        Renderer.Dispatcher.InvokeAsync(() => cut.FindAll(".pdm-status-filter label")
+            .First(l => l.TextContent.Trim() == Localizer[state].Value).QuerySelector("input")!.Change(value)).GetAwaiter().GetResult();
     }
 
     private static List<string> TabTitles<T>(IRenderedComponent<T> cut) where T : IComponent =>
@@ -49,8 +50,8 @@ public class FinanceTests : AppTestContext
     private static string ActiveTab<T>(IRenderedComponent<T> cut) where T : IComponent =>
         cut.Find(".dxbl-tabs-item[aria-selected=true]").TextContent.Trim();
 
-    private static void ClickRow<T>(IRenderedComponent<T> cut, string subject) where T : IComponent =>
-        cut.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains(subject)).Click();
+    private void ClickRow<T>(IRenderedComponent<T> cut, string subject) where T : IComponent =>
+        ClickFound(() => cut.FindAll("tr.dxbl-grid-data-row").First(r => r.TextContent.Contains(subject)));
 
     // ---- the jobs ----
 
@@ -112,14 +113,15 @@ public class FinanceTests : AppTestContext
         var offerTab = $"{Localizer["Offer"].Value}: Tragwerksplanung Halle 3";
 
         ClickRow(cut, "Tragwerksplanung Halle 3");
-        Assert.Equal(["Finance", offerTab], TabTitles(cut));
+        cut.WaitForAssertion(() => Assert.Equal(["Finance", offerTab], TabTitles(cut)));
         Assert.Equal(offerTab, ActiveTab(cut));
-        cut.FindAll(".dxbl-tabs-item")[0].Click();
-        Assert.Equal("Finance", ActiveTab(cut));
+        ClickFound(() => cut.FindAll(".dxbl-tabs-item")[0]);
+        cut.WaitForAssertion(() => Assert.Equal("Finance", ActiveTab(cut)));
+        cut.WaitForAssertion(() => Assert.Equal(8, cut.FindAll("tr.dxbl-grid-data-row").Count), TimeSpan.FromSeconds(5));
         ClickRow(cut, "Tragwerksplanung Halle 3");
 
+        cut.WaitForAssertion(() => Assert.Equal(offerTab, ActiveTab(cut)));
         Assert.Equal(["Finance", offerTab], TabTitles(cut));
-        Assert.Equal(offerTab, ActiveTab(cut));
     }
 
     [Fact]
