@@ -64,7 +64,7 @@ public class TasksTests : AppTestContext
         drawer.Find(".pdm-drawer textarea").Change("Beschreibung");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich hinzugefügt!");
-        Assert.Equal(before + 1, CardCount(board));
+        board.WaitForAssertion(() => Assert.Equal(before + 1, CardCount(board)));
         Assert.Contains("Neue Aufgabe", Headlines(board, 0)); // NotStarted column
 
         // Edit: open details, Edit, change headline, Accept.
@@ -75,21 +75,21 @@ public class TasksTests : AppTestContext
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Geaenderte Aufgabe");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich bearbeitet!");
-        Assert.Contains("Geaenderte Aufgabe", Headlines(board, 0));
+        board.WaitForAssertion(() => Assert.Contains("Geaenderte Aufgabe", Headlines(board, 0)));
 
         // Change the status from the detail drawer's status menu.
         board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).Click();
         drawer.Find(".pdm-drawer .ph-caret-down").Closest("button")!.Click();
         drawer.FindAll(".pdm-drawer .pdm-menu-item")
             .First(i => i.TextContent.Contains("review", StringComparison.OrdinalIgnoreCase)).Click();
-        Assert.Single(Headlines(board, 2), h => h == "Geaenderte Aufgabe");
+        board.WaitForAssertion(() => Assert.Single(Headlines(board, 2), h => h == "Geaenderte Aufgabe"));
         Assert.Equal(before + 1, CardCount(board));
 
         // Delete it.
         board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).Click();
         await board.InvokeAsync(() => drawer.FindComponent<TaskDetailDrawer>().Instance.OnRemove.InvokeAsync());
         Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich entfernt!");
-        Assert.Equal(before, CardCount(board));
+        board.WaitForAssertion(() => Assert.Equal(before, CardCount(board)));
     }
 
     [Fact]
