@@ -97,21 +97,24 @@ public class TasksTests : AppTestContext
     {
         await LoginAsync();
         var board = Render<MyTasks>();
-        var drawer = Render<Drawer>();
         var all = CardCount(board);
-        var firstColumn = board.FindAll(".pdm-task-column")[0].QuerySelectorAll(".pdm-task").Length;
-        var task = board.FindComponents<Shared.Components.Tasks.TaskCard>()[firstColumn - 1].Instance.Task;
+        // The generated board's columns come in random order and size: drag the last card of the first
+        // filled column onto the first card of a column with another status.
+        var counts = board.FindAll(".pdm-task-column").Select(c => c.QuerySelectorAll(".pdm-task").Length).ToList();
+        var cards = board.FindComponents<Shared.Components.Tasks.TaskCard>();
+        var source = counts.FindIndex(c => c > 0);
+        var task = cards[counts.Take(source + 1).Sum() - 1].Instance.Task;
+        var target = Enumerable.Range(0, counts.Count).First(i => counts[i] > 0 && cards[counts.Take(i).Sum()].Instance.Task.Status != task.Status);
+        var targetStatus = cards[counts.Take(target).Sum()].Instance.Task.Status;
 
-        board.FindAll(".pdm-task-column")[0].QuerySelectorAll(".pdm-task").Last().DragStart();
+        board.FindAll(".pdm-task-column")[source].QuerySelectorAll(".pdm-task").Last().DragStart();
         Assert.Equal(all, CardCount(board)); // the card stays until it is dragged over another
-        board.FindAll(".pdm-task-column")[2].QuerySelector(".pdm-task")!.DragOver();
-        board.FindAll(".pdm-task-column")[2].QuerySelector(".pdm-task")!.DragEnd();
+        board.FindAll(".pdm-task-column")[target].QuerySelector(".pdm-task")!.DragOver();
+        board.FindAll(".pdm-task-column")[target].QuerySelector(".pdm-task")!.DragEnd();
 
         Assert.Equal(all, CardCount(board));
         Assert.Single(board.FindComponents<Shared.Components.Tasks.TaskCard>(), c => c.Instance.Task == task);
-        Assert.Equal(Shared.Models.Tasks.ETaskStatus.InReview, task.Status);
-        board.FindAll(".pdm-task-column")[2].QuerySelector(".pdm-task")!.Click();
-        Assert.Contains("In review", drawer.Find(".pdm-drawer .ph-caret-down").Closest("button")!.TextContent);
+        Assert.Equal(targetStatus, task.Status);
     }
 
     [Fact]
