@@ -314,19 +314,12 @@ namespace DorlaBex.Pages.FinancePages
     private bool _isStatusFilterVisible;
 
     /// <summary>
-    /// The status filter the funnel button opens, bound to the state properties below.
+    /// The status filter the funnel button opens, set through SelectAllState and SetOption below.
     /// </summary>
     private void RenderStatusFilter(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
     {
         if (!_isStatusFilterVisible) return;
-        OfferStatusFilter.Render(builder, this, Localizer,
-            ("All", SelectAllState, value => SelectAllState = value),
-            ("Draft", Draft, value => Draft = value == true),
-            ("InProgress", InProgress, value => InProgress = value == true),
-            ("Received", Received, value => Received = value == true),
-            ("Charged", Charged, value => Charged = value == true),
-            ("PartlyCharged", PartlyCharged, value => PartlyCharged = value == true),
-            ("Rejected", Rejected, value => Rejected = value == true));
+        OfferStatusFilter.Render(builder, this, Localizer, SelectAllState, value => SelectAllState = value, _options, SetOption);
     }
 
     private EOfferStateOptions _options = EOfferStateOptions.All;
