@@ -103,25 +103,22 @@ namespace DorlaBex.Shared.Components.Router
         {
             string preparedActiveRoute = PrepareActiveRoute(route);
             string routePath = GetRoutePath(route);
-            // A last segment written as "{name?}" is optional: the route matches its path alone and
-            // any deeper path under it.
-            if (routePath.EndsWith("?}") && routePath.Contains("/{"))
-            {
-                string basePath = routePath[..routePath.LastIndexOf("/{", StringComparison.Ordinal)];
-                return preparedActiveRoute.Equals(basePath, StringComparison.OrdinalIgnoreCase) || preparedActiveRoute.StartsWith(basePath + "/", StringComparison.OrdinalIgnoreCase);
-            }
             // Matching ignores case, so "/features/list" matches "/Features/list".
             return isNested ? preparedActiveRoute.StartsWith(routePath, StringComparison.OrdinalIgnoreCase) : MatchesTemplate(preparedActiveRoute, routePath);
         }
         /// <summary>
         /// Compares segment by segment; a "{name}" segment of the route matches any segment, a
         /// "{name:int}" segment only a number, so "issues/create" does not match "issues/{id:int}".
+        /// A last segment "{name?}" is optional: the route matches its path alone and any deeper
+        /// path under it.
         /// </summary>
         private static bool MatchesTemplate(string activePath, string routePath)
         {
             var active = activePath.Split('/');
             var route = routePath.Split('/');
-            return active.Length == route.Length && route.Zip(active).All(segment => segment.First.StartsWith('{')
+            bool optionalTail = route[^1].StartsWith('{') && route[^1].EndsWith("?}");
+            if (optionalTail) route = route[..^1];
+            return (optionalTail ? active.Length >= route.Length : active.Length == route.Length) && route.Zip(active).All(segment => segment.First.StartsWith('{')
                 ? (segment.First.EndsWith(":int}") ? int.TryParse(segment.Second, out _) : segment.Second.Length > 0)
                 : segment.First.Equals(segment.Second, StringComparison.OrdinalIgnoreCase));
         }
