@@ -101,6 +101,32 @@ namespace DorlaBex
             // uses it.
             await host.SetDefaultCulture();
 
+            SetConfigurationDefaults();
+
+            
+            //IGlobalService Workaround fuer DataService. Aktuell hier in der Main aktiv. 
+            DataService.NavigationManager = host.Services.GetRequiredService<NavigationManager>();
+            // Scoped services are resolved from the root provider here, so DataService and
+            // UiService hold a single instance for the whole app.
+            DataService.AlertService = host.Services.GetRequiredService<IAlertService>();
+
+            UiService.AlertService = host.Services.GetRequiredService<IAlertService>();
+            UiService.DrawerService = host.Services.GetRequiredService<DrawerService>();
+            UiService.NavigationService = host.Services.GetRequiredService<NavigationService>();
+
+            // The stored session is back before the first route is checked.
+            await InitializeUser(host);
+
+            await host.RunAsync();
+        }
+         
+        
+
+        /// <summary>
+        /// The configuration defaults the app starts with (log-in flags, list and file viewer limits).
+        /// </summary>
+        internal static void SetConfigurationDefaults()
+        {
             IDictionary<string, string> pdmInitialData = new Dictionary<string, string>
             {
                 { "LoginSettings:GraphMail", "False" },
@@ -123,25 +149,7 @@ namespace DorlaBex
             GlobalConfiguration.AddOrUpdateConfiguration("FileViewer:CoordinatesCalculationMode:Stack:WidthPercentageFirstWindow", "55");
             GlobalConfiguration.AddOrUpdateConfiguration("FileViewer:CoordinatesCalculationMode:SideBySide:Gap:Horizontal", "100");
             GlobalConfiguration.AddOrUpdateConfiguration("FileViewer:CoordinatesCalculationMode:SideBySide:Gap:Vertical", "20");
-
-            
-            //IGlobalService Workaround fuer DataService. Aktuell hier in der Main aktiv. 
-            DataService.NavigationManager = host.Services.GetRequiredService<NavigationManager>();
-            // Scoped services are resolved from the root provider here, so DataService and
-            // UiService hold a single instance for the whole app.
-            DataService.AlertService = host.Services.GetRequiredService<IAlertService>();
-
-            UiService.AlertService = host.Services.GetRequiredService<IAlertService>();
-            UiService.DrawerService = host.Services.GetRequiredService<DrawerService>();
-            UiService.NavigationService = host.Services.GetRequiredService<NavigationService>();
-
-            // The stored session is back before the first route is checked.
-            await InitializeUser(host);
-
-            await host.RunAsync();
         }
-         
-        
 
         private static void RegisterLogging(WebAssemblyHostBuilder builder)
         {

@@ -28,7 +28,7 @@ public static class TestServer
 }
 
 /// <summary>
-/// A bUnit context with the services registered as Program registers them, pointed at the stub
+/// A bUnit context with the services registered and the configuration defaults set as Program does, pointed at the stub
 /// server, with the static hooks Program sets after Build, and an empty localStorage.
 /// </summary>
 public class AppTestContext : BunitContext
@@ -51,6 +51,7 @@ public class AppTestContext : BunitContext
             ["GraphCalendarUrl"] = TestServer.Url,
         }).Build());
         Program.RegisterServices(Services);
+        Program.SetConfigurationDefaults();
         Services.AddSingleton(new InMemoryLog());
         Services.AddLocalization();
         Services.AddDevExpressBlazor(_ => { });

@@ -22,13 +22,6 @@ public class CalendarTests : AppTestContext
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
     private static readonly DateTime Monday = DateTime.Today.StartOfWeek(DayOfWeek.Monday);
 
-    public CalendarTests()
-    {
-        // Program seeds the log-in defaults after Build; they are kept for the app session (static), so every
-        // test starts logged out of the calendar service.
-        GlobalConfiguration.AddOrUpdateConfiguration(new Dictionary<string, string> { ["LoginSettings:GraphCalendar"] = "False", ["LoginSettings:GraphCalendarCounter"] = "0" });
-    }
-
     private async Task<IRenderedComponent<CalendarPage>> RenderCalendarAsync(string password)
     {
         await LoginAsync();

@@ -17,13 +17,6 @@ public class MailTests : AppTestContext
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-    public MailTests()
-    {
-        // Program seeds the log-in defaults after Build; they are kept for the app session (static), so every
-        // test starts logged out of the mail service.
-        GlobalConfiguration.AddOrUpdateConfiguration(new Dictionary<string, string> { ["LoginSettings:GraphMail"] = "False", ["LoginSettings:GraphMailCounter"] = "0" });
-    }
-
     /// <summary>Types the mailbox and a password into the open log-in popup and clicks its log-in button.</summary>
     private static void SubmitMailLogin<T>(IRenderedComponent<T> cut, string password) where T : IComponent
     {

@@ -17,19 +17,8 @@ public class ProjectsTests : AppTestContext
 
     public ProjectsTests()
     {
-        // Program.Main puts these into GlobalConfiguration, App.razor the debug flag; the file
-        // viewer reads the browser size through the page's "getDimensions".
-        foreach (var (key, value) in new[]
-        {
-            ("MaxListElements:LastOpendProjects", "14"), ("MaxListElements:FavoritesProjects", "0"),
-            ("FileViewer:MaxWindowsCount", "4"),
-            ("FileViewer:CoordinatesCalculationMode:Stack:FixDistanceWindows:Horizontal", "30"),
-            ("FileViewer:CoordinatesCalculationMode:Stack:FixDistanceWindows:Vertical", "70"),
-            ("FileViewer:CoordinatesCalculationMode:Stack:HeightPercentageFirstWindow", "50"),
-            ("FileViewer:CoordinatesCalculationMode:Stack:WidthPercentageFirstWindow", "55"),
-            ("DebugSettings:IfDefDebug", "False"),
-        })
-            GlobalConfiguration.AddOrUpdateConfiguration(key, value);
+        // App.razor sets the debug flag; the file viewer reads the browser size through the page's "getDimensions".
+        GlobalConfiguration.AddOrUpdateConfiguration("DebugSettings:IfDefDebug", "False");
         SetupWindowSize(1600, 900);
         FileViewerWindowsView.FileViewerWindows.Clear();
     }
