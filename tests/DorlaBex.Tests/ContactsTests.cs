@@ -144,18 +144,18 @@ public class ContactsTests : AppTestContext
 
         cut.Find(".pdm-tabs-add").Click();
         ClickTab(cut, "NewContact");
-        cut.WaitForElement("input[placeholder='Jobfield']").Input("Statik");
+        cut.WaitForElement("input[placeholder='Tätigkeitsfeld']").Input("Statik");
         Assert.Equal("", cut.FindAll("form input")[0].GetAttribute("value") ?? "");
-        IElement Add() => cut.FindAll("button").First(b => b.TextContent.Contains("AddNameAttribute"));
+        IElement Add() => cut.FindAll("button").First(b => b.TextContent.Contains("Attribut hinzufügen"));
         for (int i = 0; i < 5; i++) Add().Click();
         Assert.DoesNotContain(Alerts, a => a.Message == "Maximale Anzahl an Attributen erreicht");
 
         Add().Click();
 
         Assert.Contains(Alerts, a => a.Message == "Maximale Anzahl an Attributen erreicht");
-        Assert.Equal(5, cut.FindAll("button").Count(b => b.TextContent.Contains("RemoveNameAttribute")));
-        cut.FindAll("button").Last(b => b.TextContent.Contains("RemoveNameAttribute")).Click();
-        Assert.Equal(4, cut.FindAll("button").Count(b => b.TextContent.Contains("RemoveNameAttribute")));
+        Assert.Equal(5, cut.FindAll("button").Count(b => b.TextContent.Contains("Attribut entfernen")));
+        cut.FindAll("button").Last(b => b.TextContent.Contains("Attribut entfernen")).Click();
+        Assert.Equal(4, cut.FindAll("button").Count(b => b.TextContent.Contains("Attribut entfernen")));
     }
 
     [Fact]

@@ -122,6 +122,12 @@ public class LoginTests : AppTestContext
         Assert.Equal(["/", "/intergator", "/projects", "/contacts", "/finance", "/mail", "/calendar", "/tasks", "/absence", "/hr",
             "/updates", "/support", "/account", "/config", "/info", "/help"], routes);
 
+        // A count above 0 shows on the item as a badge; the 0 that Updates sends once visited shows none.
+        UiService.InvokeNavigationItem(new NavigationItem { Title = "Updates", Notifications = 2 });
+        layout.WaitForAssertion(() => Assert.Equal("2", layout.Find(".pdm-navigation-badge").TextContent));
+        UiService.InvokeNavigationItem(new NavigationItem { Title = "Updates", Notifications = 0 });
+        layout.WaitForAssertion(() => Assert.Empty(layout.FindAll(".pdm-navigation-badge")));
+
         layout.Find("a.pdm-navigation-logout").Click();
 
         layout.WaitForAssertion(() => Assert.Null(Account.User));

@@ -57,7 +57,7 @@ public class TasksTests : AppTestContext
 
         // Create: required fields empty -> not accepted.
         board.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
-        Assert.Contains("NewTask", drawer.Markup);
+        Assert.Contains("Neue Aufgabe", drawer.Markup);
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.DoesNotContain(Alerts, a => a.Message.Contains("hinzugefügt"));
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Neue Aufgabe");
@@ -199,12 +199,12 @@ public class TasksTests : AppTestContext
 
         board.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
         drawer.Find(".pdm-drag-drop-text").Click();
-        Assert.Contains("AddAttachment", drawer.Markup);
+        Assert.Contains("Anhang hinzufügen", drawer.Markup);
         drawer.FindAll(".pdm-upload-option")[1].Click();
         Assert.Equal("true", drawer.FindAll(".pdm-upload-option")[1].GetAttribute("data-selected"));
         drawer.FindAll("button").First(b => b.TextContent.Contains("Proceed")).Click();
         drawer.FindAll("button").First(b => b.TextContent.Contains("Discard")).Click();
-        Assert.Contains("NewTask", drawer.Markup);
+        Assert.Contains("Neue Aufgabe", drawer.Markup);
     }
 
     [Fact]

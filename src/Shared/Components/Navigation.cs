@@ -106,7 +106,7 @@ public class Navigation : ComponentBase, IDisposable
             builder.OpenElement(sequence + 8, "span");
             builder.AddContent(sequence + 9, Localizer[item.Title]);
             builder.CloseElement();
-            if (item.Notifications != null)
+            if (item.Notifications > 0)
             {
                 builder.OpenElement(sequence + 10, "span");
                 builder.AddAttribute(sequence + 11, "class", "pdm-navigation-badge");
