@@ -11,7 +11,7 @@ public class RealTimeMap : ComponentBase, IAsyncDisposable
     [Parameter] public string height { get; set; }
     [Parameter] public string width { get; set; }
 
-    public LoadParameters Parameters { get; set; } = new();
+    [Parameter] public LoadParameters Parameters { get; set; } = new();
     public GeometricLayer Geometric { get; }
     public MapView View { get; }
 

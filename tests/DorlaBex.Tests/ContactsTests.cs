@@ -85,6 +85,9 @@ public class ContactsTests : AppTestContext
         Assert.DoesNotContain("Sanierung Rathaus Lennestadt", cut.Markup);
         ClickTab(cut, "Karte");
         cut.WaitForAssertion(() => Assert.Matches(@"Breitengrad: 51[.,]15680892150483, Längengrad: 8[.,]292354745368389", cut.Markup), Wait);
+        var point = cut.Find(".leaflet-stand-in-points li");
+        Assert.Equal("51.15680892150483, 8.292354745368389", point.TextContent);
+        Assert.Equal("color:blue", point.GetAttribute("style"));
     }
 
     [Fact]
@@ -99,6 +102,7 @@ public class ContactsTests : AppTestContext
 
         cut.WaitForAssertion(() => Assert.Contains("Adresse 'Feldweg 1, 99999 Nirgendwo' nicht gefunden", cut.Find(".dxbl-tabs-content:not([style]) h5").TextContent), Wait);
         Assert.DoesNotContain("Breitengrad", cut.Markup);
+        Assert.Empty(cut.FindAll(".leaflet-stand-in-points li"));
     }
 
     [Fact]

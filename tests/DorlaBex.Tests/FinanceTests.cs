@@ -220,6 +220,10 @@ public class FinanceTests : AppTestContext
 
         SetFilter(cut, "Draft", false);
         cut.WaitForAssertion(() => Assert.Equal(["Parkhaus Bahnhofstraße"], Subjects(cut)));
+
+        // All again brings back every offer, Pending (0) and status 3 too.
+        SetFilter(cut, "All", true);
+        cut.WaitForAssertion(() => Assert.Equal(8, Subjects(cut).Count));
         await Task.CompletedTask;
     }
 

@@ -59,6 +59,8 @@ public class HrTests : AppTestContext
         var cut = Render<HourRates>();
         cut.WaitForAssertion(() => Assert.Contains("Schulte", cut.Markup), Wait);
         Assert.Contains("Interne Stundensätze", cut.Markup);
+        Assert.NotNull(cut.FindAll("tr").First(r => r.TextContent.Contains("Schulte")).QuerySelector("span[title=Herr]"));
+        Assert.NotNull(cut.FindAll("tr").First(r => r.TextContent.Contains("Berger")).QuerySelector("span[title=Frau]"));
 
         ClickFound(() => cut.FindAll("tr").First(r => r.TextContent.Contains("Schulte")));
 

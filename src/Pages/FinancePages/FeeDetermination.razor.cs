@@ -296,7 +296,8 @@ public partial class FeeDetermination
     private void ApplyOptionFilter(string columnName, EOfferStateOptions options)
     {
         var operands = EnumUtils.GetFilterCriteriaFromEnum(options);
-        var filter = new InOperator(columnName, operands);
+        // With All the grid gets no filter: the IN values would leave out Pending (0) and mixed states.
+        var filter = options == EOfferStateOptions.All ? null : new InOperator(columnName, operands);
         PersonGrid?.SetFilterCriteria(filter);
     }
 

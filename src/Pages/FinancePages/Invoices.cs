@@ -384,7 +384,8 @@ namespace DorlaBex.Pages.FinancePages
             // The selected flags are converted into the values of an IN criterion on the given
             // column.
             var values = EnumUtils.GetFilterCriteriaFromEnum(options);
-            var states = new InOperator(columnName, values);
+            // With All the grid gets no filter: the IN values would leave out Pending (0) and mixed states.
+            var states = options == EOfferStateOptions.All ? null : new InOperator(columnName, values);
             PersonGrid?.SetFilterCriteria(states);
         }
 

@@ -432,7 +432,8 @@ namespace DorlaBex.Pages.FinancePages
         // keeps rows whose status is one of the selected values.
         var strings = DorlaBex.Shared.Utils.EnumUtils.GetFilterCriteriaFromEnum<EOfferStateOptions>(options);
 
-        var filterCriteria = new DevExpress.Data.Filtering.InOperator(columnName, strings);
+        // With All the grid gets no filter: the IN values would leave out Pending (0) and mixed states.
+        var filterCriteria = options == EOfferStateOptions.All ? null : new DevExpress.Data.Filtering.InOperator(columnName, strings);
         PersonGrid?.SetFilterCriteria(filterCriteria);
     }
     #endregion

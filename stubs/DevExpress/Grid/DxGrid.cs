@@ -153,12 +153,11 @@ namespace DevExpress.Blazor
         internal void RemoveSummaryItem(DxGridSummaryItem item) => SummaryItems.Remove(item);
         internal void Refresh() => StateHasChanged();
 
+        /// <summary>Filters the criteria's column to its values; null clears the filter of every column.</summary>
         public void SetFilterCriteria(DevExpress.Data.Filtering.InOperator criteria)
         {
-            if (criteria == null)
-                return;
-            foreach (DxGridDataColumn column in DataColumns.Where(c => c.FieldName == criteria.PropertyName))
-                column.FilterValues = new HashSet<string>(criteria.Values.Select(v => ValueReader.Format(v, null)));
+            foreach (DxGridDataColumn column in DataColumns.Where(c => criteria == null || c.FieldName == criteria.PropertyName))
+                column.FilterValues = criteria?.Values.Select(v => ValueReader.Format(v, null)).ToHashSet();
             Refresh();
         }
 

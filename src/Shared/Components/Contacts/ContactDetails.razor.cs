@@ -73,6 +73,9 @@ public partial class ContactDetails : ComponentBase
 
     private LeafletForBlazor.RealTimeMap realTimeMap;
 
+    /// <summary>The geocoded address of the contact, null while none is known.</summary>
+    private LeafletForBlazor.RealTimeMap.StreamPoint homePoint;
+
     protected override async Task OnParametersSetAsync()
     {
         Shared.Utils.Logger.ClassInfo(System.Reflection.MethodBase.GetCurrentMethod().Name,
@@ -82,6 +85,7 @@ public partial class ContactDetails : ComponentBase
         // coordinates or error text while the new lookup runs or after it fails.
         addressFound = false;
         addressString = "";
+        homePoint = null;
         // Composed as "street, zipcode town", e.g. "Hauptstr. 1, 12345 Musterstadt". An empty
         // field still leaves its separator in the string.
         string address = $"{SingleContact.street}, {SingleContact.zipcode} {SingleContact.town_name}";
@@ -109,28 +113,12 @@ public partial class ContactDetails : ComponentBase
             // This text is rendered as the heading of the "Karte" tab.
             addressString = "Breitengrad: " + latitude + ", Längengrad: " + longitude;
 
-            LeafletForBlazor.RealTimeMap.StreamPoint homePoint = new LeafletForBlazor.RealTimeMap.StreamPoint();
+            homePoint = new LeafletForBlazor.RealTimeMap.StreamPoint();
             homePoint.guid = System.Guid.NewGuid();
             homePoint.type = "homeaddress";
             homePoint.latitude = latitude;
             homePoint.longitude = longitude;
-            await realTimeMap.Geometric.Points.add(homePoint);
-
-            // The filter matches on the type string set on homePoint, so both literals must stay
-            // identical or the symbol will not apply.
-            realTimeMap.Geometric.Points.Appearance(item => item.type == "homeaddress", false).pattern =
-                new LeafletForBlazor.RealTimeMap.PointSymbol
-                {
-                    radius = 25,
-                    color = "blue",
-                    weight = 4,
-                    opacity = 0.9,
-                    fillColor = "red",
-                    fillOpacity = 0.3
-                };
-
-            // Zooms out from the initial level of 13 to 10 once a marker is placed.
-            realTimeMap.Parameters.zoom_level = 10;
+            await AddHomePoint();
         }
         catch (InvalidOperationException ex)
         {
@@ -142,6 +130,33 @@ public partial class ContactDetails : ComponentBase
         {
             Shared.Utils.Logger.Info("--- Still to handle ;-( ---");
         }
+    }
+
+    /// <summary>
+    /// Puts the home point on the map of the "Karte" tab. The map exists only while that tab is
+    /// open, so this runs after the lookup and again when the map is created.
+    /// </summary>
+    private async Task AddHomePoint()
+    {
+        if (realTimeMap == null || homePoint == null)
+            return;
+        await realTimeMap.Geometric.Points.add(homePoint);
+
+        // The filter matches on the type string set on homePoint, so both literals must stay
+        // identical or the symbol will not apply.
+        realTimeMap.Geometric.Points.Appearance(item => item.type == "homeaddress", false).pattern =
+            new LeafletForBlazor.RealTimeMap.PointSymbol
+            {
+                radius = 25,
+                color = "blue",
+                weight = 4,
+                opacity = 0.9,
+                fillColor = "red",
+                fillOpacity = 0.3
+            };
+
+        // Zooms out from the initial level of 13 to 10 once a marker is placed.
+        realTimeMap.Parameters.zoom_level = 10;
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -252,6 +267,17 @@ public partial class ContactDetails : ComponentBase
                 content.OpenElement(0, "h5");
                 content.AddContent(1, addressString);
                 content.CloseElement();
+                content.OpenComponent<LeafletForBlazor.RealTimeMap>(2);
+                content.AddComponentParameter(3, "Parameters", loadParameters);
+                content.AddComponentParameter(4, "height", "460px");
+                content.AddComponentParameter(5, "width", "100%");
+                // A new map (the tab opened again) gets the home point of the finished lookup.
+                content.AddComponentReferenceCapture(6, async value =>
+                {
+                    realTimeMap = (LeafletForBlazor.RealTimeMap)value;
+                    await AddHomePoint();
+                });
+                content.CloseComponent();
             });
             AddTabPage(tabs, 3, "Besprechungsnotiz", content => AddGrid(content, 0, columns =>
             {
