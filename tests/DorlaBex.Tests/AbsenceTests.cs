@@ -83,13 +83,20 @@ public class AbsenceTests : AppTestContext
         Assert.NotEqual(first, view.FindAll(".pdm-absence-entry-center-text")[0].TextContent);
         Assert.Equal(DayTotal(view), SelectedTotal(view));
 
-        // Add an entry through the drawer: it gets an Id and stays once.
+        // Add an entry through the drawer, choosing the last customer, project and ticket: it gets an Id and stays once.
         view.FindAll(".pdm-absence-add")[0].Click();
         Assert.Contains("Add entry", drawer.Markup);
+        for (var i = 0; i < 3; i++)
+        {
+            drawer.FindAll(".pdm-drawer .dxbl-combobox-dropdown-btn")[i].Click();
+            drawer.FindAll(".pdm-drawer .dxbl-list-item").Last().Click();
+        }
         drawer.FindAll(".pdm-drawer input[inputmode]")[0].Change("1");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         var added = view.FindAll(".pdm-absence-entry-center-text").Count;
         Assert.Equal(entries + 1, added);
+        var entry = view.FindAll(".pdm-absence-section")[0].QuerySelectorAll(".pdm-absence-entry").Last().TextContent;
+        Assert.All(new[] { "Sample Customer", "Project 3", "Ticket2" }, s => Assert.Contains(s, entry));
         Assert.Equal(DayTotal(view), SelectedTotal(view));
 
         // Add a pause: it stays after clicking another day and back.

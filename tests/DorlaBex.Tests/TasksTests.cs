@@ -23,8 +23,9 @@ public class TasksTests : AppTestContext
 
     private static int CardCount(IRenderedComponent<MyTasks> board) => board.FindAll(".pdm-task").Count;
 
-    private static string[] Headlines(IRenderedComponent<MyTasks> board, int column) =>
-        board.FindAll(".pdm-task-column")[column].QuerySelectorAll(".pdm-task-title").Select(e => e.TextContent.Trim()).ToArray();
+    private static string[] Headlines(IRenderedComponent<MyTasks> board, ETaskStatus status) =>
+        board.FindAll(".pdm-task-column").Single(c => c.QuerySelector(".pdm-task-status")!.TextContent.Contains(status.ToString()))
+            .QuerySelectorAll(".pdm-task-title").Select(e => e.TextContent.Trim()).ToArray();
 
     [Fact]
     public async Task Tasks_hub_shows_its_sub_navigation_and_each_view_opens_with_its_tasks()
@@ -65,7 +66,7 @@ public class TasksTests : AppTestContext
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich hinzugefügt!");
         board.WaitForAssertion(() => Assert.Equal(before + 1, CardCount(board)));
-        Assert.Contains("Neue Aufgabe", Headlines(board, 0)); // NotStarted column
+        Assert.Contains("Neue Aufgabe", Headlines(board, ETaskStatus.NotStarted));
 
         // Edit: open details, Edit, change headline, Accept.
         board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Neue Aufgabe")).Click();
@@ -75,14 +76,14 @@ public class TasksTests : AppTestContext
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Geaenderte Aufgabe");
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.Contains(Alerts, a => a.Message == "Aufgabe wurde erfolgreich bearbeitet!");
-        board.WaitForAssertion(() => Assert.Contains("Geaenderte Aufgabe", Headlines(board, 0)));
+        board.WaitForAssertion(() => Assert.Contains("Geaenderte Aufgabe", Headlines(board, ETaskStatus.NotStarted)));
 
         // Change the status from the detail drawer's status menu.
         board.FindAll(".pdm-task").First(c => c.TextContent.Contains("Geaenderte Aufgabe")).Click();
         drawer.Find(".pdm-drawer .ph-caret-down").Closest("button")!.Click();
         drawer.FindAll(".pdm-drawer .pdm-menu-item")
             .First(i => i.TextContent.Contains("review", StringComparison.OrdinalIgnoreCase)).Click();
-        board.WaitForAssertion(() => Assert.Single(Headlines(board, 2), h => h == "Geaenderte Aufgabe"));
+        board.WaitForAssertion(() => Assert.Single(Headlines(board, ETaskStatus.InReview), h => h == "Geaenderte Aufgabe"));
         Assert.Equal(before + 1, CardCount(board));
 
         // Delete it.
@@ -106,11 +107,14 @@ public class TasksTests : AppTestContext
         var task = cards[counts.Take(source + 1).Sum() - 1].Instance.Task;
         var target = Enumerable.Range(0, counts.Count).First(i => counts[i] > 0 && cards[counts.Take(i).Sum()].Instance.Task.Status != task.Status);
         var targetStatus = cards[counts.Take(target).Sum()].Instance.Task.Status;
+        // Every headline holds the term, so the search shows copies of the same board; the move lasts.
+        board.Find("input.dxbl-text-edit-input").Input("Kurztext");
 
         board.FindAll(".pdm-task-column")[source].QuerySelectorAll(".pdm-task").Last().DragStart();
         Assert.Equal(all, CardCount(board)); // the card stays until it is dragged over another
         board.FindAll(".pdm-task-column")[target].QuerySelector(".pdm-task")!.DragOver();
         board.FindAll(".pdm-task-column")[target].QuerySelector(".pdm-task")!.DragEnd();
+        board.Find("input.dxbl-text-edit-input").Input("");
 
         Assert.Equal(all, CardCount(board));
         Assert.Single(board.FindComponents<Shared.Components.Tasks.TaskCard>(), c => c.Instance.Task == task);
@@ -122,8 +126,11 @@ public class TasksTests : AppTestContext
     {
         await LoginAsync();
         var board = Render<MyTasks>();
+        var drawer = Render<Drawer>();
         var all = CardCount(board);
-        var term = board.FindComponents<Shared.Components.Tasks.TaskCard>()[0].Instance.Task.Id.ToString();
+        // A task's Id (a Guid) stands in no other card's text; its status has a column on every board.
+        var task = board.FindComponents<Shared.Components.Tasks.TaskCard>()[0].Instance.Task;
+        var term = task.Id.ToString();
         board.Find("input.dxbl-text-edit-input").Input(term);
         var inReview = CardCount(board);
         Assert.Equal(1, inReview);
@@ -137,11 +144,21 @@ public class TasksTests : AppTestContext
         }
 
         board.Find(".pdm-filter-btn").Click();
-        board.FindAll(".pdm-filter-item input")[3].Change(true); // Done
-        var done = board.FindAll(".pdm-task-column").Single();
-        Assert.Contains("Done", done.TextContent);
-        board.FindAll(".pdm-filter-item input")[3].Change(false);
+        board.FindAll(".pdm-filter-item input")[(int)task.Status].Change(true); // filters in status order
+        Assert.Contains(task.Status.ToString(), board.FindAll(".pdm-task-column").Single().TextContent);
+        board.FindAll(".pdm-filter-item input")[(int)task.Status].Change(false);
         Assert.Equal(all, CardCount(board));
+
+        // A status change during a search keeps the task's comments and lasts when the search is cleared.
+        var comments = task.Comments.Count;
+        board.Find("input.dxbl-text-edit-input").Input(term);
+        board.Find(".pdm-task").Click();
+        drawer.Find(".pdm-drawer .ph-caret-down").Closest("button")!.Click();
+        drawer.FindAll(".pdm-drawer .pdm-menu-item").First(i => i.TextContent.Contains("Aborted")).Click();
+        board.Find("input.dxbl-text-edit-input").Input("");
+        var shown = board.FindComponents<Shared.Components.Tasks.TaskCard>().Single(c => c.Instance.Task.Id == task.Id).Instance.Task;
+        Assert.Equal(ETaskStatus.Aborted, shown.Status);
+        Assert.Equal(comments, shown.Comments.Count);
     }
 
     [Fact]
@@ -197,7 +214,9 @@ public class TasksTests : AppTestContext
         drawer.WaitForAssertion(() => Assert.Contains(Alerts, a => a.Message == "Task-Link was copied"));
         Assert.Equal(["after-projects", task.Id.ToString()], JSInterop.Invocations["copyToClipboard"].Last().Arguments);
 
+        // Create after viewing a task starts a new one.
         board.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
+        Assert.NotEqual(task.Id, drawer.FindComponent<TasksAddDrawer>().Instance.SelectedEntry.Id);
         drawer.Find(".pdm-drag-drop-text").Click();
         Assert.Contains("AddAttachment", drawer.Markup);
         drawer.FindAll(".pdm-upload-option")[1].Click();
@@ -230,6 +249,7 @@ public class TasksTests : AppTestContext
         await LoginAsync();
         var persons = Render<AllPersons>();
         var drawer = Render<Drawer>();
+        await A_status_change_keeps_the_task_in_its_group(persons, drawer);
         var grid = persons.FindAll(".pdm-task-group-container tbody tr");
         grid[0].Click();
         var entry = drawer.FindComponent<TaskDetailDrawer>().Instance.SelectedEntry;
@@ -239,10 +259,21 @@ public class TasksTests : AppTestContext
         Assert.Contains("Zora Neu", persons.Markup);
 
         var projects = Render<AfterProjects>();
+        await A_status_change_keeps_the_task_in_its_group(projects, drawer);
         projects.FindAll(".pdm-task-group-container tbody tr")[0].Click();
         var task = drawer.FindComponent<TaskDetailDrawer>().Instance.SelectedEntry;
         task.Project = new() { Name = "Projekt Neu" };
         await projects.InvokeAsync(() => drawer.FindComponent<TaskDetailDrawer>().Instance.OnAccept.InvokeAsync());
         Assert.Contains("Projekt Neu", projects.Markup);
+    }
+
+    // The first group's header, with its task count, stays after a status change of its first task.
+    private static async Task A_status_change_keeps_the_task_in_its_group<T>(IRenderedComponent<T> view, IRenderedComponent<Drawer> drawer) where T : IComponent
+    {
+        var group = view.Find(".pdm-accordion-header").TextContent;
+        view.FindAll(".pdm-task-group-container tbody tr")[0].Click();
+        drawer.FindComponent<TaskDetailDrawer>().Instance.SelectedEntry.Status = ETaskStatus.Aborted;
+        await view.InvokeAsync(() => drawer.FindComponent<TaskDetailDrawer>().Instance.OnAccept.InvokeAsync());
+        Assert.Equal(group, view.Find(".pdm-accordion-header").TextContent);
     }
 }

@@ -21,7 +21,7 @@ public partial class AfterProjects : ComponentBase
 
 	/// <summary>
 	/// This one instance is handed to whichever drawer is open and edited there. It is replaced
-	/// with a fresh entry after accept or remove so the next add starts empty.
+	/// with a fresh entry after accept or remove, and when the add drawer opens.
 	/// </summary>
 	private TaskEntry _taskEntry = new();
 	public string SearchStringText = string.Empty;
@@ -32,6 +32,9 @@ public partial class AfterProjects : ComponentBase
 	protected override async Task OnInitializedAsync()
 	{
 		_projectTaskEntries = _projectTaskEntries.GenerateTestData(10, 1, 5, 2);
+		// The generated tasks get random projects; each takes its group's project, so an edit
+		// keeps it in that group.
+		_projectTaskEntries.ForEach(p => p.Tasks.ForEach(t => t.Project = p.Project));
 		// This assigns the same list instance, so until a search or filter replaces
 		// _projectTaskEntries, both fields change together.
 		_projectTaskEntriesBackUp = _projectTaskEntries;
@@ -48,6 +51,8 @@ public partial class AfterProjects : ComponentBase
 
 	public void OnOpenAddDrawer()
 	{
+		// The detail drawer leaves the viewed task in _taskEntry; a new task starts empty.
+		_taskEntry = new TaskEntry();
 		UiService.InvokeDrawer(
 			new DrawerOptions
 			{
@@ -65,8 +70,8 @@ public partial class AfterProjects : ComponentBase
 	public void OnOpenDetailDrawer(GridRowClickEventArgs rowClick)
 	{
 		var rowData = rowClick.Grid.GetDataItem(rowClick.VisibleIndex) as TaskEntry;
-		// The as cast yields null for a row that is not a TaskEntry.
-		_taskEntry = rowData!;
+		// A search shows copies; the drawer edits the task of the backup with the row's Id.
+		_taskEntry = _projectTaskEntriesBackUp.SelectMany(p => p.Tasks).First(t => t.Id == rowData!.Id);
 
 		UiService.InvokeDrawer(
 			new DrawerOptions

@@ -29,6 +29,9 @@ public partial class AllPersons
     protected override async Task OnInitializedAsync()
     {
         _userTaskEntries = _userTaskEntries.GenerateTestData<UserTaskEntry>(20, 1, 5, 2);
+        // The generated tasks get random assignees; each takes its group's user, so an edit keeps
+        // it in that group.
+        _userTaskEntries.ForEach(u => u.Tasks.ForEach(t => t.AssignedTo = u.User));
 
         // Both fields point to the same list here, so adds and edits made while no search or
         // filter is active also change the backup.
@@ -47,6 +50,8 @@ public partial class AllPersons
 
     public void OnOpenAddDrawer()
     {
+        // The detail drawer leaves the viewed task in _taskEntry; a new task starts empty.
+        _taskEntry = new TaskEntry();
         UiService.InvokeDrawer(new()
         {
             Component = typeof(Shared.Components.Drawers.TasksAddDrawer),
@@ -61,8 +66,9 @@ public partial class AllPersons
 
     public void OnOpenDetailDrawer(GridRowClickEventArgs rowClick)
     {
-        // The as cast yields null if the clicked row's item is not a TaskEntry.
-        _taskEntry = rowClick.Grid.GetDataItem(rowClick.VisibleIndex) as TaskEntry;
+        // A search shows copies; the drawer edits the task of the backup with the clicked row's Id.
+        var row = (TaskEntry)rowClick.Grid.GetDataItem(rowClick.VisibleIndex);
+        _taskEntry = _userTaskEntriesBackUp.SelectMany(u => u.Tasks).First(t => t.Id == row.Id);
 
         UiService.InvokeDrawer(new()
         {

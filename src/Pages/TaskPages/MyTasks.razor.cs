@@ -41,9 +41,8 @@ public partial class MyTasks : ComponentBase
 		// The generated tasks get random statuses; each takes the status of the column it stands
 		// in, so drag, edit and the status menu find it there.
 		_taskColumnList.ForEach(c => c.Tasks.ForEach(t => t.Status = c.Status));
-		// The backup holds the merged columns of the view, so in-place changes to column task
-		// lists (drag) also show up in the backup; the backup is what search and filter always
-		// start from.
+		// The backup holds the merged columns of the view; drag, add and edit change it, and it
+		// is what search and filter always start from.
 		_taskColumnListBackUp = _taskColumnList;
 		StateHasChanged();
 		await base.OnInitializedAsync();
@@ -51,6 +50,8 @@ public partial class MyTasks : ComponentBase
 
 	public void OnOpenAddDrawer()
 	{
+		// The detail drawer leaves the viewed task in _taskEntry; a new task starts empty.
+		_taskEntry = new TaskEntry();
 		UiService.InvokeDrawer(new DrawerOptions
 		{
 			Component = typeof(TasksAddDrawer),
@@ -64,7 +65,8 @@ public partial class MyTasks : ComponentBase
 	}
 	public void OnOpenDetailDrawer(TaskEntry task)
 	{
-		_taskEntry = task;
+		// A search shows copies; the drawer edits the task in the backup.
+		_taskEntry = FindInBackUp(task);
 		UiService.InvokeDrawer(new DrawerOptions
 		{
 			Component = typeof(TaskDetailDrawer),
@@ -78,6 +80,8 @@ public partial class MyTasks : ComponentBase
 			}
 		});
 	}
+
+	private TaskEntry FindInBackUp(TaskEntry task) => _taskColumnListBackUp.SelectMany(c => c.Tasks).First(t => t.Id == task.Id);
 
 	private void GenerateFilters()
 	{
@@ -127,8 +131,9 @@ public partial class MyTasks : ComponentBase
 	public void OnDragStart((DragEventArgs args, TaskEntry draggedTask) dragData)
 	{
 		// The task stays in its column until it is dragged over a card: a browser ends the drag at
-		// once when the dragged element leaves the page during dragstart.
-		_draggedTask = dragData.draggedTask;
+		// once when the dragged element leaves the page during dragstart. A search shows copies, so
+		// the task in the backup is dragged.
+		_draggedTask = FindInBackUp(dragData.draggedTask);
 	}
 
 	public void OnDrag((DragEventArgs args, TaskEntry draggedTask) dragData)
@@ -142,28 +147,31 @@ public partial class MyTasks : ComponentBase
 	public void OnDragOver((DragEventArgs args, TaskEntry draggedTask) dragData)
 	{
 		// Drag-over fires repeatedly over the same card (and over the inserted dragged task);
-		// returning early keeps the dragged task from being inserted more than once.
-		if (_draggedOverTask == dragData.draggedTask || _draggedTask == dragData.draggedTask) return;
+		// returning early keeps the dragged task from being inserted more than once. Cards are
+		// compared by Id, as a search renders new copies after each move.
+		if (_draggedOverTask?.Id == dragData.draggedTask.Id || _draggedTask.Id == dragData.draggedTask.Id) return;
 		
 		Console.WriteLine("_draggedTask: " + _draggedTask.Id);
 		Console.WriteLine("_draggedOverTask: " + _draggedOverTask?.Id);
 		
 		// Reached when the pointer moves onto a different card: the dragged task is taken out of
-		// the column of its status (its own column first, later the one it was inserted into).
-		_taskColumnList.Find(t => t.Status == _draggedTask.Status)?.Tasks.Remove(_draggedTask);
+		// the backup column of its status (its own column first, later the one it was inserted into).
+		_taskColumnListBackUp.Find(t => t.Status == _draggedTask.Status)?.Tasks.Remove(_draggedTask);
 
 		{
 			// The dragged task is inserted at the hovered card's index, so the hovered card moves
 			// down one place, and takes the status of that card's column.
-			_draggedOverTask = dragData.draggedTask;
+			_draggedOverTask = FindInBackUp(dragData.draggedTask);
 			_draggedTask.Status = _draggedOverTask.Status;
 
-			var draggedOverTaskStatusIndex = _taskColumnList.FindIndex(t => t.Status == _draggedOverTask.Status);
+			var draggedOverTaskStatusIndex = _taskColumnListBackUp.FindIndex(t => t.Status == _draggedOverTask.Status);
 			var draggedOverTaskColumnEntryIndex =
-				_taskColumnList[draggedOverTaskStatusIndex].Tasks.FindIndex(t => t.Id == _draggedOverTask.Id);
+				_taskColumnListBackUp[draggedOverTaskStatusIndex].Tasks.FindIndex(t => t.Id == _draggedOverTask.Id);
 
-			_taskColumnList[draggedOverTaskStatusIndex].Tasks
+			_taskColumnListBackUp[draggedOverTaskStatusIndex].Tasks
 				.Insert(draggedOverTaskColumnEntryIndex, _draggedTask);
+			// The move went into the backup; search and filter are applied to it again.
+			OnSearch();
 			StateHasChanged();
 		}
 	}

@@ -32,6 +32,9 @@ namespace DorlaBex.Pages.TaskPages
 			// Merge before taking the backup so that search and filter results regroup from single
 			// columns.
 			MergeByStatus();
+			// The generated tasks get random statuses; each takes the status of the column it
+			// stands in, so an edit keeps it there.
+			_taskColumnList.ForEach(c => c.Tasks.ForEach(t => t.Status = c.Status));
 			
 			// Later searches and filters start from this merged list, so every status appears in
 			// only one column.
@@ -43,6 +46,8 @@ namespace DorlaBex.Pages.TaskPages
 
 		public void OnOpenAddDrawer()
 		{
+			// The detail drawer leaves the viewed task in _taskEntry; a new task starts empty.
+			_taskEntry = new TaskEntry();
 			UiService.InvokeDrawer(new DrawerOptions
 			{
 				Component = typeof(TasksAddDrawer),
@@ -56,11 +61,12 @@ namespace DorlaBex.Pages.TaskPages
 		}
 
 		/// <summary>
-		/// The drawer receives this same entry object, so its edits reach it before OnAccept runs.
+		/// The drawer receives the task of the backup with this Id (a search shows copies), so its
+		/// edits reach it before OnAccept runs.
 		/// </summary>
 		public void OnOpenDetailDrawer(TaskEntry task)
 		{
-			_taskEntry = task;
+			_taskEntry = _taskColumnListBackUp.SelectMany(c => c.Tasks).First(t => t.Id == task.Id);
 			UiService.InvokeDrawer(new DrawerOptions
 			{
 				Component = typeof(TaskDetailDrawer),

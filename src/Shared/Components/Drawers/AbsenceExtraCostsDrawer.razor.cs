@@ -164,6 +164,9 @@ namespace DorlaBex.Shared.Components.Drawers
                         EventCallback.Factory.Create<string>(this, value => SelectedEntry.ProjectTitle = value));
                     form.AddAttribute(51, "ValueExpression",
                         (Expression<Func<string>>)(() => SelectedEntry.ProjectTitle));
+                    // The box shows each project's name and stores it as the value.
+                    form.AddAttribute(171, "TextFieldName", nameof(Project.Name));
+                    form.AddAttribute(172, "ValueFieldName", nameof(Project.Name));
                     form.CloseComponent();
                     form.CloseElement();
 

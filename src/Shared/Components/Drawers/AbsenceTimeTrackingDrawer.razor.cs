@@ -22,9 +22,14 @@ public partial class AbsenceTimeTrackingDrawer
     public EventCallback OnAccept { get; set; }
 
     /// <summary>
-    /// Null until filled; each combo box binds to these lists as its Data source.
+    /// The view's lists; each combo box binds to one of them as its Data source.
     /// </summary>
-    private List<Company>? _customers;
-    private List<AbsenceEntry.AbsenceTicket>? _tickets;
-    private List<string>? _projects;
+    [Parameter]
+    public List<Company>? Customers { get; set; }
+
+    [Parameter]
+    public List<AbsenceEntry.AbsenceTicket>? Tickets { get; set; }
+
+    [Parameter]
+    public List<Project>? Projects { get; set; }
 }

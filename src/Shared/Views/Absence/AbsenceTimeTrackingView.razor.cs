@@ -54,7 +54,7 @@ namespace DorlaBex.Shared.Views.Absence
             new AbsenceEntry.AbsenceTicket { Link = "URL", Title = "Ticket2", Id = "321" }
         ];
 
-        private List<string> _projects = ["Project 1", "Project 2", "Project 3"];
+        private List<Project> _projects = [new() { Name = "Project 1" }, new() { Name = "Project 2" }, new() { Name = "Project 3" }];
         private DateTime _selectedDate;
         protected override async Task OnInitializedAsync()
         {
@@ -90,7 +90,10 @@ namespace DorlaBex.Shared.Views.Absence
                         {
                             { nameof(AbsenceTimeTrackingDrawer.SelectedEntry), _selectedEntry },
                             { nameof(AbsenceTimeTrackingDrawer.OnAccept), EventCallback.Factory.Create(this, OnAccept) },
-                            { nameof(AbsenceTimeTrackingDrawer.OnCancel), EventCallback.Factory.Create(this, OnDrawerClose) }
+                            { nameof(AbsenceTimeTrackingDrawer.OnCancel), EventCallback.Factory.Create(this, OnDrawerClose) },
+                            { nameof(AbsenceTimeTrackingDrawer.Customers), _customers },
+                            { nameof(AbsenceTimeTrackingDrawer.Projects), _projects },
+                            { nameof(AbsenceTimeTrackingDrawer.Tickets), _tickets }
                         }
                     });
                 },
@@ -228,7 +231,10 @@ namespace DorlaBex.Shared.Views.Absence
                 {
                     { nameof(AbsenceTimeTrackingDrawer.SelectedEntry), _selectedEntry },
                     { nameof(AbsenceTimeTrackingDrawer.OnAccept), EventCallback.Factory.Create(this, OnAccept) },
-                    { nameof(AbsenceTimeTrackingDrawer.OnCancel), EventCallback.Factory.Create(this, OnDrawerClose) }
+                    { nameof(AbsenceTimeTrackingDrawer.OnCancel), EventCallback.Factory.Create(this, OnDrawerClose) },
+                    { nameof(AbsenceTimeTrackingDrawer.Customers), _customers },
+                    { nameof(AbsenceTimeTrackingDrawer.Projects), _projects },
+                    { nameof(AbsenceTimeTrackingDrawer.Tickets), _tickets }
                 }
             });
             StateHasChanged();
@@ -367,10 +373,7 @@ namespace DorlaBex.Shared.Views.Absence
                         WorkedMinutes = minutes,
                         WorkedHours = hours,
                         Description = "Lorem ipsum dolor sit amet, consetetur sadipscing elitr, sed diam nonumy eirmod tempor invidunt ut labore et dolore magna aliquyam erat, sed diam voluptua",
-                        Project = new Project()
-                        {
-                            Name = "Project 1"
-                        },
+                        Project = _projects[0],
                         Ticket = _tickets[0],
                         
                     });
