@@ -54,7 +54,7 @@ public partial class Calendar : ComponentBase, IDisposable
     private bool _bCalendarLoggedIn = GlobalConfiguration.GetConfiguration<bool>("LoginSettings:GraphCalendar");
     private int _calendarLoggedInCount = GlobalConfiguration.GetConfiguration<int>("LoginSettings:GraphCalendarCounter");
     List<MailServiceModels.CalendarModel> _calendarList = new List<MailServiceModels.CalendarModel>();
-    MailServiceModels.CalendarModel? _selectedCalendar;
+    List<MailServiceModels.CalendarModel> _checkedCalendars = new List<MailServiceModels.CalendarModel>();
 
     DxTreeView _calendarListReference;
 
@@ -154,6 +154,11 @@ public partial class Calendar : ComponentBase, IDisposable
 		_workTime = new DevExpress.Blazor.DxSchedulerTimeSpanRange(_workTimeFrom, _workTimeTo);
 		VisibleTime = new DevExpress.Blazor.DxSchedulerTimeSpanRange(_visibleTimeFrom, _visibleTimeTo);
 
+		if (_bCalendarLoggedIn)
+		{
+			await GetCalendarListData();
+			await CheckAllCalendars();
+		}
 		await base.OnInitializedAsync();
 	}
 
@@ -176,9 +181,9 @@ public partial class Calendar : ComponentBase, IDisposable
 	/// <summary>
 	/// Keeps the selected day of month when the mini calendar moves to another month, clamped to
 	/// that month's length. Example: on 31 January, moving to February gives 28 February, or 29 in
-	/// a leap year; moving to April gives 30 April.
+	/// a leap year; moving to April gives 30 April. Then loads the appointments of that date's range.
 	/// </summary>
-	void OnVisibleDateChanged(DateTime visibleDate)
+	async Task OnVisibleDateChanged(DateTime visibleDate)
 	{
 		int dayOriginal = this.CurrentDate.Day;
 		int day = this.CurrentDate.Day;
@@ -212,6 +217,7 @@ public partial class Calendar : ComponentBase, IDisposable
 		// The result is always a valid date, because day was clamped above for every month that is
 		// shorter than the original day.
 		this.CurrentDate = new(year, month, day);
+		await LoadAppointments();
 	}
 
 	async Task SelectedViewChanged(SchedulerViewTypeEntry view) {
@@ -276,10 +282,12 @@ public partial class Calendar : ComponentBase, IDisposable
 		await this.LoadAppointments();
 	}
 	
+	/// <summary>
+	/// The scheduler's own view buttons set the view box too.
+	/// </summary>
 	public async Task OnActiveViewTypeChanged(SchedulerViewType newView)
 	{
-		this.ActiveType = newView;
-		await this.LoadAppointments();
+		await SelectedViewChanged(_schedulerViewTypes.First(view => view.Value == newView));
 	}
 
 	private async Task LoadBaseResources()
@@ -291,24 +299,19 @@ public partial class Calendar : ComponentBase, IDisposable
 	{
 		return Task.CompletedTask;
 	}
+	/// <summary>
+	/// The checked calendars are the ones whose appointments show.
+	/// </summary>
 	public async Task CheckedChanged(TreeViewCheckedChangedEventArgs e)
 	{
-		await LoadAppointments();
-	}
-
-	/// <summary>
-	/// Selecting a calendar in the tree shows its appointments only.
-	/// </summary>
-	private async Task CalendarSelected(TreeViewNodeEventArgs e)
-	{
-		_selectedCalendar = e.NodeInfo.DataItem as MailServiceModels.CalendarModel;
+		_checkedCalendars = e.CheckedItems.Select(node => (MailServiceModels.CalendarModel)node.DataItem).ToList();
 		await LoadAppointments();
 	}
 
 	/// <summary>
 	/// Loads the appointments of the visible range (the day, the week or work week from Monday, or
-	/// the month of CurrentDate) from the selected calendar, or from all calendars while none is
-	/// selected, and hands them to the scheduler in local time.
+	/// the month of CurrentDate) from each checked calendar, and hands them to the scheduler in
+	/// local time.
 	/// </summary>
 	private async Task LoadAppointments()
 	{
@@ -325,14 +328,18 @@ public partial class Calendar : ComponentBase, IDisposable
 			SchedulerViewType.Week => start.AddDays(7),
 			_ => start.AddMonths(1)
 		};
-		var calendar = _selectedCalendar == null ? null : new Microsoft.Graph.Models.Calendar { Id = _selectedCalendar.Id };
-		(bool appointmentsGotten, List<CalendarEventDTO> appointmentsRead, string errorMessage) =
-			await MailApi.WebApiGetAppointmentsRange("", "", start.ToUniversalTime(), end.ToUniversalTime(), _calendarApiUrl, calendar);
-		_errorMessage = errorMessage;
-		if (appointmentsGotten)
+		var appointments = new List<CalendarEventDTO>();
+		foreach (var checkedCalendar in _checkedCalendars)
 		{
-			_dataStorage.AppointmentsSource = MailApiUtils.ConvertGivenTimeZoneToCurrentTimeZone(appointmentsRead);
+			(bool appointmentsGotten, List<CalendarEventDTO> appointmentsRead, string errorMessage) =
+				await MailApi.WebApiGetAppointmentsRange("", "", start.ToUniversalTime(), end.ToUniversalTime(), _calendarApiUrl, new Microsoft.Graph.Models.Calendar { Id = checkedCalendar.Id });
+			_errorMessage = errorMessage;
+			if (appointmentsGotten)
+			{
+				appointments.AddRange(appointmentsRead);
+			}
 		}
+		_dataStorage.AppointmentsSource = MailApiUtils.ConvertGivenTimeZoneToCurrentTimeZone(appointments);
 		StateHasChanged();
 	}
 
@@ -351,8 +358,17 @@ public partial class Calendar : ComponentBase, IDisposable
 		GlobalConfiguration.AddOrUpdateConfiguration("LoginSettings:GraphCalendar", this._bCalendarLoggedIn.ToString());
 		_calendarLoggedInCount++;
 		GlobalConfiguration.AddOrUpdateConfiguration("LoginSettings:GraphCalendarCounter", this._calendarLoggedInCount.ToString());
-		// The delay gives the tree view time to render the newly loaded calendars before CheckAll
-		// runs; without it there may be no nodes to check.
+		await CheckAllCalendars();
+	}
+
+	/// <summary>
+	/// Renders the tree with the loaded calendars and checks them all, which loads their
+	/// appointments. The delay gives the tree view time to render the new calendars before
+	/// CheckAll runs; a tree not yet rendered with them has no nodes to check.
+	/// </summary>
+	private async Task CheckAllCalendars()
+	{
+		StateHasChanged();
 		await Task.Delay(1000);
 		_calendarListReference.CheckAll();
 	}

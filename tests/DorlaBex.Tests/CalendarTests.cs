@@ -72,13 +72,19 @@ public class CalendarTests : AppTestContext
         }, Wait);
 
     [Fact]
-    public async Task Wrong_password_is_refused_with_the_services_message()
+    public async Task Wrong_password_or_empty_mailbox_is_refused_with_the_services_message()
     {
         var cut = await RenderCalendarAsync("wrong");
 
         cut.WaitForAssertion(() => Assert.Contains("refused the user name or password", cut.Find("#tbError").GetAttribute("value")), Wait);
         Assert.NotEmpty(cut.FindAll(".dxbl-popup"));
         Assert.DoesNotContain("Projekttermine", cut.Markup);
+
+        cut.Find("#tbUserid").Change("");
+        cut.Find(".dxbl-popup-body button").Click();
+
+        cut.WaitForAssertion(() => Assert.Contains("user name is missing", cut.Find("#tbError").GetAttribute("value")), Wait);
+        Assert.NotEmpty(cut.FindAll(".dxbl-popup"));
     }
 
     [Fact]
@@ -90,6 +96,18 @@ public class CalendarTests : AppTestContext
         Assert.Equal(["Kalender", "Projekttermine"], cut.FindAll(".dxbl-treeview-item-text").Select(n => n.TextContent));
         AssertShows(cut, ["Messe BAU", "Teambesprechung", "Statik-Abstimmung", "Baustellenbegehung Nordhafen"], ["Planungsrunde", "Jahresabschluss"]);
         Assert.Equal("Week", cut.Find(".pdm-scheduler-selector input").GetAttribute("value"));
+    }
+
+    [Fact]
+    public async Task Coming_back_shows_the_calendars_and_this_weeks_appointments_without_the_popup()
+    {
+        await RenderCalendarLoggedInAsync();
+
+        var cut = Render<CalendarPage>();
+
+        cut.WaitForAssertion(() => Assert.Contains("Teambesprechung", Scheduler(cut)), Wait);
+        Assert.Empty(cut.FindAll(".dxbl-popup"));
+        Assert.Equal(["Kalender", "Projekttermine"], cut.FindAll(".dxbl-treeview-item-text").Select(n => n.TextContent));
     }
 
     [Fact]
@@ -118,6 +136,9 @@ public class CalendarTests : AppTestContext
         AssertShows(cut,
             ["Baustellenbegehung Nordhafen", .. others.Where(o => o.Value >= month && o.Value < month.AddMonths(1)).Select(o => o.Key)],
             others.Where(o => o.Value < month || o.Value >= month.AddMonths(1)).Select(o => o.Key).ToArray());
+
+        Click(cut, () => cut.Find(".dxbl-scheduler-view-switcher button[title='Week']"));
+        cut.WaitForAssertion(() => Assert.Equal("Week", cut.Find(".pdm-scheduler-selector input").GetAttribute("value")), Wait);
     }
 
     [Fact]
@@ -134,13 +155,29 @@ public class CalendarTests : AppTestContext
     }
 
     [Fact]
-    public async Task Switching_calendar_shows_its_appointments()
+    public async Task Log_in_checks_all_calendars_and_unchecking_one_hides_its_appointments()
     {
         var cut = await RenderCalendarLoggedInAsync();
+        IElement Box(string calendar) => cut.FindAll(".dxbl-treeview-item-content").First(n => n.TextContent.Contains(calendar)).QuerySelector("input")!;
+        cut.WaitForAssertion(() => Assert.All(cut.FindAll(".dxbl-treeview-checkbox"), box => Assert.True(box.HasAttribute("checked"))), Wait);
 
-        Click(cut, () => cut.FindAll(".dxbl-treeview-item-content").First(n => n.TextContent.Contains("Projekttermine")));
+        cut.InvokeAsync(() => Box("Kalender").Change(false)).GetAwaiter().GetResult();
 
         AssertShows(cut, ["Statik-Abstimmung"], ["Teambesprechung", "Messe BAU"]);
+        Assert.False(Box("Kalender").HasAttribute("checked"));
+    }
+
+    [Fact]
+    public async Task Moving_the_mini_calendar_from_31_January_to_February_goes_to_the_last_day_of_February()
+    {
+        var cut = await RenderCalendarLoggedInAsync();
+        ChooseView(cut, "Day");
+        var calendar = cut.FindComponent<DevExpress.Blazor.DxCalendar<DateTime>>();
+        await cut.InvokeAsync(() => calendar.Instance.ValueChanged.InvokeAsync(new DateTime(2027, 1, 31)));
+
+        Click(cut, () => cut.Find(".pdm-calendar-container .dxbl-calendar-nav-btn[aria-label='Next month']"));
+
+        cut.WaitForAssertion(() => Assert.Contains(new DateTime(2027, 2, 28).ToString("dd. MMMM"), cut.Find(".pdm-date-btn-text").TextContent), Wait);
     }
 
     [Theory]
@@ -151,7 +188,7 @@ public class CalendarTests : AppTestContext
     {
         string url = TestServer.Url;
         Assert.True(await MailApi.WebApiLoginRestSharp("", "", url));
-        Assert.True(await MailApi.WebApiAccountCreation("max.muster@dorlabex.example", "Postfach2026", url, EApiAccountType.Calendar));
+        Assert.True((await MailApi.WebApiAccountCreation("max.muster@dorlabex.example", "Postfach2026", url, EApiAccountType.Calendar)).Item1);
 
         var (gotten, events, error) = await MailApi.WebApiGetAppointmentsRange("", "", Monday.AddDays(fromDay), Monday.AddDays(toDay), url);
 

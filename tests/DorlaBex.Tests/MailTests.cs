@@ -40,8 +40,9 @@ public class MailTests : AppTestContext
     private static void OpenFolder(IRenderedComponent<Mail> cut, string name) =>
         cut.FindAll(".pdm-mail-tree-list-item").First(item => item.TextContent.Trim() == name).Click();
 
-    private static void SelectMail<T>(IRenderedComponent<T> cut, string subject) where T : IComponent =>
-        cut.FindAll("tr.dxbl-grid-data-row").First(row => row.TextContent.Contains(subject)).Click();
+    /// <summary>Clicks the mail's row on the renderer's dispatcher, so a render of the list still under way cannot replace it in between.</summary>
+    private void SelectMail<T>(IRenderedComponent<T> cut, string subject) where T : IComponent =>
+        ClickFound(() => cut.FindAll("tr.dxbl-grid-data-row").First(row => row.TextContent.Contains(subject)));
 
     [Fact]
     public async Task Wrong_mailbox_password_keeps_the_popup_open_with_the_services_message()

@@ -84,10 +84,11 @@ namespace DorlaBex.Shared.Services
             return retValue;
         }
         /// <summary>
-        /// Unlike the login, this method has no try/catch, so network, parse or missing-"Id"
-        /// failures reach the caller as exceptions.
+        /// Unlike the login, this method has no try/catch, so network or parse failures reach the
+        /// caller as exceptions. A reply without "Id" (the service's error reply) gives false and
+        /// the service's error text.
         /// </summary>
-        public static async Task<bool> WebApiAccountCreation(string user, string password, string url, EApiAccountType accountType)
+        public static async Task<(bool, string)> WebApiAccountCreation(string user, string password, string url, EApiAccountType accountType)
         {
             var client = new RestClient(url);
             // The empty path for unknown types is only a placeholder, because the switch below
@@ -118,6 +119,7 @@ namespace DorlaBex.Shared.Services
             }
             var createUserResponse = await client.ExecuteAsync(createUserRequest);
             var retValue = false;
+            string errorMessage = "";
             if (createUserResponse.Content == null)
             {
                 retValue = false;
@@ -125,11 +127,17 @@ namespace DorlaBex.Shared.Services
             else
             {
                 var loginResult = JsonDocument.Parse(createUserResponse.Content);
-                userId = loginResult.RootElement.GetProperty("Id").GetString();
-
-                retValue = true;
+                if (loginResult.RootElement.TryGetProperty("Id", out JsonElement jsonId))
+                {
+                    userId = jsonId.GetString();
+                    retValue = true;
+                }
+                else if (loginResult.RootElement.TryGetProperty("error", out JsonElement jsonError))
+                {
+                    errorMessage = $"Fehler: {jsonError.GetProperty("code")} - {jsonError.GetProperty("message")}";
+                }
             }
-            return retValue;
+            return (retValue, errorMessage);
         }
         /// <summary>
         /// The user and password parameters are not used; the request is scoped only by the stored

@@ -1,5 +1,6 @@
 // Stand-in for the DevExpress DxCalendar<T> component, written from the app's callers (T is DateTime there).
-// A month view; clicking a day sets Value and raises ValueChanged. HeaderCssClass styles the month header.
+// A month view; clicking a day sets Value and raises ValueChanged, moving to another month raises VisibleDateChanged
+// with its first day. HeaderCssClass styles the month header.
 using System.Linq.Expressions;
 using DevExpress.Blazor.Internal;
 using Microsoft.AspNetCore.Components;
@@ -13,6 +14,7 @@ public class DxCalendar<T> : EditorBase
     [Parameter] public T Value { get; set; }
     [Parameter] public EventCallback<T> ValueChanged { get; set; }
     [Parameter] public Expression<Func<T>> ValueExpression { get; set; }
+    [Parameter] public EventCallback<DateTime> VisibleDateChanged { get; set; }
 
     protected override void OnParametersSet() => UpdateField(ValueExpression);
 
@@ -24,6 +26,7 @@ public class DxCalendar<T> : EditorBase
         builder.AddComponentParameter(5, nameof(CalendarView.Selected), DateValue<T>.ToDateTime(Value));
         builder.AddComponentParameter(6, nameof(CalendarView.HeaderCssClass), HeaderCssClass);
         builder.AddComponentParameter(7, nameof(CalendarView.OnPick), EventCallback.Factory.Create<DateTime>(this, OnPickAsync));
+        builder.AddComponentParameter(8, nameof(CalendarView.OnMonthChanged), VisibleDateChanged);
         builder.CloseComponent();
         builder.CloseElement();
     }

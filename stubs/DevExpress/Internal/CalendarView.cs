@@ -1,6 +1,7 @@
 // Stand-in plumbing: the month view shared by DxCalendar and the drop-down of DxDateEdit: a header with
 // the month and previous/next buttons over a six-week grid of days (weeks start on the current culture's
-// first day of week). Clicking a day raises OnPick; days after Max cannot be picked.
+// first day of week). Clicking a day raises OnPick; days after Max cannot be picked. The previous/next buttons
+// raise OnMonthChanged with the first day of the month they show.
 // Written for the stand-in; not DevExpress code.
 using System.Globalization;
 using Microsoft.AspNetCore.Components;
@@ -19,6 +20,7 @@ internal sealed class CalendarView : ComponentBase
     [Parameter] public DateTime? Max { get; set; }
     [Parameter] public string HeaderCssClass { get; set; }
     [Parameter] public EventCallback<DateTime> OnPick { get; set; }
+    [Parameter] public EventCallback<DateTime> OnMonthChanged { get; set; }
 
     protected override void OnParametersSet()
     {
@@ -111,7 +113,11 @@ internal sealed class CalendarView : ComponentBase
         builder.AddAttribute(seq + 1, "type", "button");
         builder.AddAttribute(seq + 2, "class", "dxbl-calendar-nav-btn");
         builder.AddAttribute(seq + 3, "aria-label", label);
-        builder.AddAttribute(seq + 4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => _month = _month.AddMonths(months)));
+        builder.AddAttribute(seq + 4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () =>
+        {
+            _month = _month.AddMonths(months);
+            return OnMonthChanged.InvokeAsync(_month);
+        }));
         builder.AddContent(seq + 5, glyph);
         builder.CloseElement();
     }

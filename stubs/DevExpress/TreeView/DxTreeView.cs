@@ -40,10 +40,14 @@ namespace DevExpress.Blazor
             {
                 foreach (TreeViewNode node in AllNodes(BuildNodes()))
                     Checked.Add(node.DataItem);
-                await CheckedChanged.InvokeAsync(new TreeViewCheckedChangedEventArgs());
+                await RaiseCheckedChanged();
                 StateHasChanged();
             });
         }
+
+        /// <summary>Raises CheckedChanged with the checked nodes of the current tree.</summary>
+        internal Task RaiseCheckedChanged() =>
+            CheckedChanged.InvokeAsync(new TreeViewCheckedChangedEventArgs(AllNodes(Roots).Where(n => Checked.Contains(n.DataItem)).ToList<ITreeViewNodeInfo>()));
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {

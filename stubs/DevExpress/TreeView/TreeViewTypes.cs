@@ -24,9 +24,11 @@ namespace DevExpress.Blazor
         public ITreeViewNodeInfo NodeInfo { get; }
     }
 
-    /// <summary>Raised by DxTreeView.CheckedChanged when nodes are checked or unchecked (the app reads nothing from it).</summary>
+    /// <summary>Raised by DxTreeView.CheckedChanged when nodes are checked or unchecked, with the nodes checked now.</summary>
     public class TreeViewCheckedChangedEventArgs : EventArgs
     {
-        internal TreeViewCheckedChangedEventArgs() { }
+        internal TreeViewCheckedChangedEventArgs(IReadOnlyList<ITreeViewNodeInfo> checkedItems) => CheckedItems = checkedItems;
+
+        public IReadOnlyList<ITreeViewNodeInfo> CheckedItems { get; }
     }
 }

@@ -37,7 +37,7 @@ namespace DevExpress.Blazor
                         else
                             t.Checked.Remove(node.DataItem);
                     }
-                    await t.CheckedChanged.InvokeAsync(new TreeViewCheckedChangedEventArgs());
+                    await t.RaiseCheckedChanged();
                 }));
                 b.CloseElement();
                 b.AddContent(12, t.CheckAllText);
@@ -146,7 +146,7 @@ namespace DevExpress.Blazor
                 else
                     t.Checked.Remove(n.DataItem);
             }
-            await t.CheckedChanged.InvokeAsync(new TreeViewCheckedChangedEventArgs());
+            await t.RaiseCheckedChanged();
         }
     }
 }

@@ -100,15 +100,15 @@ namespace DorlaBex.Shared.Components.Calendar
 
 			if (loggedIn)
 			{
-				bool accountCreated = await MailApi.WebApiAccountCreation(_loginInfo.Email, _loginInfo.Password, calendarApiUrl, Enums.EApiAccountType.Calendar);
+				(bool accountCreated, _errorMessage) = await MailApi.WebApiAccountCreation(_loginInfo.Email, _loginInfo.Password, calendarApiUrl, Enums.EApiAccountType.Calendar);
 
 				if (accountCreated)
 				{
 					var calendarsTupel = await MailApi.WebApiGetCalendars(_loginInfo.Email, _loginInfo.Password, calendarApiUrl);
 					bool calendarsGotten = calendarsTupel.Item1;
 					var calendarsRead = calendarsTupel.Item2;
-					// The error text is taken only when account creation succeeded. Earlier
-					// failures leave the previous message unchanged.
+					// The calendar read's error text replaces that of the account creation. A
+					// failed login leaves the previous message unchanged.
 					_errorMessage = calendarsTupel.Item3;
 
 					if (calendarsGotten)

@@ -74,7 +74,7 @@ namespace DorlaBex.Shared.Components.Mail
             bool loggedIn = await DorlaBex.Shared.Services.MailApi.WebApiLoginRestSharp(TextValueUid, TextValuePwd, MailApiUrl);
             if (loggedIn)
             {
-                bool accountCreated = await DorlaBex.Shared.Services.MailApi.WebApiAccountCreation(TextValueUid, TextValuePwd, MailApiUrl, EApiAccountType.Mail);
+                (bool accountCreated, errorMessage) = await DorlaBex.Shared.Services.MailApi.WebApiAccountCreation(TextValueUid, TextValuePwd, MailApiUrl, EApiAccountType.Mail);
                 if (accountCreated)
                 {
                     (bool mailsGotten, var mailsRead, errorMessage) = await DorlaBex.Shared.Services.MailApi.WebApiGetMails(TextValueUid, TextValuePwd, MailApiUrl);

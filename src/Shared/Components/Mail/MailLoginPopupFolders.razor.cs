@@ -96,15 +96,15 @@ namespace DorlaBex.Shared.Components.Mail
             // open with nothing reported to the caller.
             if (loggedIn)
             {
-                bool accountCreated =  await MailApi.WebApiAccountCreation(LoginInfo.email, LoginInfo.password, MailApiUrl, EApiAccountType.Mail);
+                (bool accountCreated, _errorMessage) = await MailApi.WebApiAccountCreation(LoginInfo.email, LoginInfo.password, MailApiUrl, EApiAccountType.Mail);
                 if (accountCreated)
                 {
                     // 7. if account created then get folders 
                     var foldersResult = await MailApi.WebApiGetFolders(LoginInfo.email, LoginInfo.password, MailApiUrl);
                     bool foldersGotten = foldersResult.Item1;
                     List<MailServiceFolderBase> foldersRead = foldersResult.Item2;
-                    // Holds the error text of the folder read only; login and account creation
-                    // failures set no message.
+                    // Holds the error text of the account creation, then of the folder read; a
+                    // failed login sets no message.
                     _errorMessage = foldersResult.Item3;
 
                     if (foldersGotten == true)
