@@ -83,19 +83,7 @@ namespace DorlaBex.Shared.Views.Absence
                     _selectedEntry = entry;
                     // A copy of the entry as it was, so Discard can put it back.
                     _backupSelectedEntry = Newtonsoft.Json.JsonConvert.DeserializeObject<AbsenceEntry>(Newtonsoft.Json.JsonConvert.SerializeObject(entry));
-                    DrawerService.DrawerSubject.Next(new DrawerOptions()
-                    {
-                        Component = typeof(AbsenceTimeTrackingDrawer),
-                        Parameters = new Dictionary<string, object>()
-                        {
-                            { nameof(AbsenceTimeTrackingDrawer.SelectedEntry), _selectedEntry },
-                            { nameof(AbsenceTimeTrackingDrawer.OnAccept), EventCallback.Factory.Create(this, OnAccept) },
-                            { nameof(AbsenceTimeTrackingDrawer.OnCancel), EventCallback.Factory.Create(this, OnDrawerClose) },
-                            { nameof(AbsenceTimeTrackingDrawer.Customers), _customers },
-                            { nameof(AbsenceTimeTrackingDrawer.Projects), _projects },
-                            { nameof(AbsenceTimeTrackingDrawer.Tickets), _tickets }
-                        }
-                    });
+                    OpenDrawer();
                 },
                 Title = "Edit"
             },
@@ -224,6 +212,15 @@ namespace DorlaBex.Shared.Views.Absence
                 WorkedHours = 0,
                 WorkedMinutes = 0
             };
+            OpenDrawer();
+            StateHasChanged();
+        }
+
+        /// <summary>
+        /// Opens the add/edit drawer on _selectedEntry, with the view's lists to choose from.
+        /// </summary>
+        private void OpenDrawer()
+        {
             DrawerService.DrawerSubject.Next(new DrawerOptions()
             {
                 Component = typeof(AbsenceTimeTrackingDrawer),
@@ -237,7 +234,6 @@ namespace DorlaBex.Shared.Views.Absence
                     { nameof(AbsenceTimeTrackingDrawer.Tickets), _tickets }
                 }
             });
-            StateHasChanged();
         }
 
         /// <summary>
