@@ -148,18 +148,18 @@ public class ContactsTests : AppTestContext
 
         cut.Find(".pdm-tabs-add").Click();
         ClickTab(cut, "NewContact");
-        cut.WaitForElement("input[placeholder='Tätigkeitsfeld']").Input("Statik");
+        cut.WaitForElement("input[placeholder='Job field']").Input("Statik");
         Assert.Equal("", cut.FindAll("form input")[0].GetAttribute("value") ?? "");
-        IElement Add() => cut.FindAll("button").First(b => b.TextContent.Contains("Attribut hinzufügen"));
+        IElement Add() => cut.FindAll("button").First(b => b.TextContent.Contains("Add attribute"));
         for (int i = 0; i < 5; i++) Add().Click();
         Assert.DoesNotContain(Alerts, a => a.Message == "Maximale Anzahl an Attributen erreicht");
 
         Add().Click();
 
         Assert.Contains(Alerts, a => a.Message == "Maximale Anzahl an Attributen erreicht");
-        Assert.Equal(5, cut.FindAll("button").Count(b => b.TextContent.Contains("Attribut entfernen")));
-        cut.FindAll("button").Last(b => b.TextContent.Contains("Attribut entfernen")).Click();
-        Assert.Equal(4, cut.FindAll("button").Count(b => b.TextContent.Contains("Attribut entfernen")));
+        Assert.Equal(5, cut.FindAll("button").Count(b => b.TextContent.Contains("Remove attribute")));
+        cut.FindAll("button").Last(b => b.TextContent.Contains("Remove attribute")).Click();
+        Assert.Equal(4, cut.FindAll("button").Count(b => b.TextContent.Contains("Remove attribute")));
     }
 
     [Fact]

@@ -84,7 +84,7 @@ public class PagesTests
         // Picking a mode clears the results; mode All groups them.
         cut.Find(".dxbl-combobox-dropdown-btn").Click();
         cut.FindAll(".dxbl-list-item").Single(i => i.TextContent.Trim() == "All").Click();
-        Assert.Equal("Keine Ergebnisse", cut.Find(".pdm-global-search-no-results").TextContent);
+        Assert.Equal("No results", cut.Find(".pdm-global-search-no-results").TextContent);
         cut.Find(".pdm-search-btn").Click();
         Assert.Equal(20, cut.FindAll(".pdm-global-search-result-group-header").Count);
 

@@ -58,7 +58,7 @@ public class TasksTests : AppTestContext
 
         // Create: required fields empty -> not accepted.
         board.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
-        Assert.Contains("Neue Aufgabe", drawer.Markup);
+        Assert.Contains("New task", drawer.Markup);
         drawer.FindAll("button").First(b => b.TextContent.Contains("Accept")).Click();
         Assert.DoesNotContain(Alerts, a => a.Message.Contains("hinzugefügt"));
         drawer.Find(".pdm-drawer input.dxbl-text-edit-input").Input("Neue Aufgabe");
@@ -218,12 +218,12 @@ public class TasksTests : AppTestContext
         board.FindAll("button").First(b => b.TextContent.Contains("Create new Task")).Click();
         Assert.NotEqual(task.Id, drawer.FindComponent<TasksAddDrawer>().Instance.SelectedEntry.Id);
         drawer.Find(".pdm-drag-drop-text").Click();
-        Assert.Contains("Anhang hinzufügen", drawer.Markup);
+        Assert.Contains("Add attachment", drawer.Markup);
         drawer.FindAll(".pdm-upload-option")[1].Click();
         Assert.Equal("true", drawer.FindAll(".pdm-upload-option")[1].GetAttribute("data-selected"));
         drawer.FindAll("button").First(b => b.TextContent.Contains("Proceed")).Click();
         drawer.FindAll("button").First(b => b.TextContent.Contains("Discard")).Click();
-        Assert.Contains("Neue Aufgabe", drawer.Markup);
+        Assert.Contains("New task", drawer.Markup);
     }
 
     [Fact]
