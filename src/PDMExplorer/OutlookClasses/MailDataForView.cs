@@ -59,9 +59,8 @@ namespace PDMExplorer.OutlookClasses
         /// </value>
         public bool? HasAttachments { 
             get { return hasAttachments; } 
-            // The getter casts the bool? to bool, so assigning null throws
-            // InvalidOperationException; the getter never returns null.
-            set { hasAttachments = (bool)value; }
+            // The setter stores null as false; the getter never returns null.
+            set { hasAttachments = value ?? false; }
         }
 
         private List<Recipient> toRecipients;
