@@ -444,7 +444,7 @@ public partial class Calendar : ComponentBase, IDisposable
 		var resultString = $"--current-time: \"{e.SignalTime.ToString("HH:mm")}\"";
 		if (_currentTime == resultString) return;
 		_currentTime = resultString;
-		StateHasChanged();
+		_ = InvokeAsync(StateHasChanged);
 	}
 
 	/// <summary>
