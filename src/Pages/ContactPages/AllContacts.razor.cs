@@ -30,13 +30,13 @@ public class AllContacts : ComponentBase
     {
         isLoading = true;
         AddressData = new List<pdmBusinessLogic.Views.Projects.ProjectAdress>();
-        // The list is replaced by whatever the web API returns, so the empty list assigned just
-        // before it only lasts until the call completes.
-        AddressData = await DataService.GetDataFromWebApiWithParams<List<pdmBusinessLogic.Views.Projects.ProjectAdress>>("/project/addresses"); ;
+        // The list is replaced by whatever the web API returns, or by an empty list when the call
+        // returns null.
+        AddressData = await DataService.GetDataFromWebApiWithParams<List<pdmBusinessLogic.Views.Projects.ProjectAdress>>("/project/addresses") ?? new List<pdmBusinessLogic.Views.Projects.ProjectAdress>(); ;
         Logger.Info("------> OnInitializedAsync Contacts.razor (before checking AddressData on null and > 0): " + AddressData.Count.ToString());
 
-        // The loading panel is cleared only when at least one address came back; with an empty or
-        // null result isLoading stays true and the panel keeps blocking the grid.
+        // The loading panel is cleared here when at least one address came back; otherwise it is
+        // cleared after this block.
         if (AddressData is not null && AddressData.Count > 0)
         {
             Logger.Info("------> OnInitializedAsync Contacts.razor (before trying to select row): " + AddressData.Count.ToString());
@@ -49,6 +49,8 @@ public class AllContacts : ComponentBase
             // this re-render hides it.
             StateHasChanged();
         }
+
+        isLoading = false;
 
         await base.OnInitializedAsync();
     }
