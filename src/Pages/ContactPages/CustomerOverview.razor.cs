@@ -27,13 +27,13 @@ public class CustomerOverview : ComponentBase
     {
         isLoading = true;
         AddressData = new List<pdmBusinessLogic.Views.Projects.ProjectAdress>();
-        // Overwrites the empty placeholder list. If the call yields null, the Count read on the
-        // log line below throws before the null check.
-        AddressData = await DataService.GetDataFromWebApiWithParams<List<pdmBusinessLogic.Views.Projects.ProjectAdress>>("/project/addresses"); ;
+        // Overwrites the empty placeholder list. If the call yields null, an empty list is kept
+        // instead.
+        AddressData = await DataService.GetDataFromWebApiWithParams<List<pdmBusinessLogic.Views.Projects.ProjectAdress>>("/project/addresses") ?? new List<pdmBusinessLogic.Views.Projects.ProjectAdress>(); ;
         Logger.Info("------> OnInitializedAsync Contacts.razor (before checking AddressData on null and > 0): " + AddressData.Count.ToString());
 
-        // The spinner only goes away when addresses exist; with zero results the grid stays
-        // blocked behind the panel.
+        // The delayed hide only runs when addresses exist; with zero results the panel is hidden
+        // at once.
         if (AddressData is not null && AddressData.Count>0)
         {
             Logger.Info("------> OnInitializedAsync Contacts.razor (before trying to select row): " + AddressData.Count.ToString());
@@ -44,6 +44,10 @@ public class CustomerOverview : ComponentBase
             // Forces the render that hides the panel, since the first render happened during the
             // await.
             StateHasChanged();
+        }
+        else
+        {
+            isLoading = false;
         }
 
         await base.OnInitializedAsync();
