@@ -49,8 +49,8 @@ namespace DorlaBex.Pages.ContactPages
 
             Logger.Info("------> OnInitializedAsync Contacts.razor (before checking AddressData on null and > 0): " + AddressData?.Count.ToString());
 
-            // On a null or empty result isLoading stays true, so the loading panel keeps blocking
-            // the grid with no way out on this path.
+            // On a null or empty result the loading panel is lifted at once, leaving the grid
+            // empty but usable.
             if (AddressData is not null && AddressData.Count > 0)
             {
                 Logger.Info("------> OnInitializedAsync Contacts.razor (before trying to select row): " + AddressData.Count.ToString());
@@ -61,6 +61,10 @@ namespace DorlaBex.Pages.ContactPages
                 // Needed because isLoading changes mid-lifecycle; without it the panel would stay
                 // until the next render.
                 StateHasChanged();
+            }
+            else
+            {
+                isLoading = false;
             }
 
             await base.OnInitializedAsync();
