@@ -20,8 +20,8 @@ namespace DorlaBex.Pages.ContactPages
         [Inject] public ContactService ContactService { get; set; } = null!;
 
         /// <summary>
-        /// Shown from the first render and cleared only when rows arrive, so an empty or null
-        /// result leaves the panel up.
+        /// Shown from the first render and cleared once the address request completes, whether
+        /// or not rows arrive.
         /// </summary>
         bool isLoading = true;
 
@@ -38,6 +38,8 @@ namespace DorlaBex.Pages.ContactPages
 
             // Replaces the empty list set above; the result may be null.
             AddressData = await DataService.GetDataFromWebApiWithParams<List<ProjectAdress>>("/project/addresses");
+
+            isLoading = false;
 
             if (AddressData is not null && AddressData.Count > 0)
             {
