@@ -124,9 +124,9 @@ public partial class FeeDetermination
     public void CloseCallbackFooter()
     {
         Selection ss = richSelection;
-        // Unlike the header, the footer close leaves windowVisibleFooter as it is, and the
-        // selection it reads may still be null.
+        // The selection it reads may still be null.
         documentFooterContent = Encoding.UTF8.GetBytes(SelectedFooterSnippet.Text);
+        windowVisibleFooter = false;
     }
 
     private Selection? richSelection { get; set; } = null;
