@@ -290,7 +290,7 @@ namespace DorlaBex.Pages.FinancePages
 			CountryList.Add(new CCCountry("AT", 1363));
 			CountryList.Add(new CCCountry("FR", 1368));
 
-			SalesTaxData = new List<SalesTax>();
+			SalesTaxData = null;
 
             // An empty array is passed rather than null, for the call below.
             DataService.DataServiceParameter[] dataServiceParamArr = new DataService.DataServiceParameter[0];
