@@ -98,13 +98,13 @@ namespace DorlaBex.Pages
                 // result is the same as with ||.
                 if (type.HasFlag(EServiceListType.Medium) | type.HasFlag(EServiceListType.Long)) sb.Append($"<td>{service.ServiceType?.FullName}</td>");
                 sb.Append($"<td>{service.Lifetime}</td>");
-                if (type.HasFlag(EServiceListType.Short)) sb.Append($"<td>{service.ImplementationType?.Name}</td>");
-                if (type.HasFlag(EServiceListType.Medium) | type.HasFlag(EServiceListType.Long)) sb.Append($"<td>{service.ImplementationType?.FullName}</td>");
+                if (type.HasFlag(EServiceListType.Short)) sb.Append($"<td>{(service.IsKeyedService ? service.KeyedImplementationType : service.ImplementationType)?.Name}</td>");
+                if (type.HasFlag(EServiceListType.Medium) | type.HasFlag(EServiceListType.Long)) sb.Append($"<td>{(service.IsKeyedService ? service.KeyedImplementationType : service.ImplementationType)?.FullName}</td>");
                 if (type.HasFlag(EServiceListType.Medium) | type.HasFlag(EServiceListType.Long))
                 {
                     // Medium adds the factory column, and Long adds the instance column as well,
                     // so a Long row has two more cells than a Short row.
-                    sb.Append($"<td>{service.ImplementationFactory?.ToString()}</td>");
+                    sb.Append($"<td>{(service.IsKeyedService ? service.KeyedImplementationFactory?.ToString() : service.ImplementationFactory?.ToString())}</td>");
                     // Keyed instance can't be easily accessed, not with typical DI registration and the IServiceProvider
                     // see: https://learn.microsoft.com/en-us/dotnet/core/extensions/dependency-injection-usage
                     if (type.HasFlag(EServiceListType.Long))
@@ -112,7 +112,7 @@ namespace DorlaBex.Pages
                         sb.Append($"<td>");
                         // A null instance is written as the placeholder text rather than an empty
                         // cell.
-                        string result2 = service.ImplementationInstance?.ToString() ?? "=== not keyed ===";
+                        string result2 = (service.IsKeyedService ? service.KeyedImplementationInstance : service.ImplementationInstance)?.ToString() ?? "=== not keyed ===";
                         sb.Append(result2);
                         sb.Append($"</td>");
                     }
