@@ -153,7 +153,7 @@ namespace DorlaBex.Pages.MailPages
         DxGridLayout GridLayoutRef = new DxGridLayout();
 
         int startColumnContent = 2;
-        int spanColumnContent = 3;
+        int spanColumnContent = 2;
 
         int startColumnSubNavBar = 1;
         int spanColumnSubNavBar = 1;
@@ -241,6 +241,7 @@ namespace DorlaBex.Pages.MailPages
         public void MailAccountLoggedIn(MailResultObject mailResultObject)
         {
             MailData = mailResultObject.mailDataForView;
+            MailLoggedIn = true;
 
 
             ToModalRender = false;
@@ -261,10 +262,11 @@ namespace DorlaBex.Pages.MailPages
                 onChangeRegistered = true;
             }
 
-            // Together with OnParametersSetAsync this alternates the popup: the first init gives
+            // Until a mail login has happened the popup is always shown. After that, together with
+            // OnParametersSetAsync this alternates the popup: the first init gives
             // counter 1 and shows it, the next gives 2 and hides it, then the counter is reset to
             // 0, so the third init is 1 again and shows it.
-            if (OnInitializedAsync_counterIB == 1)
+            if (OnInitializedAsync_counterIB == 1 || !MailLoggedIn)
             {
                 ToModalRender = true;
             }
