@@ -43,8 +43,10 @@ public partial class Favourites
 
 	    _bLoadingVisible = false;
 
-		// Runs after the load, so the icons it sets replace the ones the server returned.
+		// In debug builds this runs after the load, so the icons it sets replace the ones the server returned.
+#if DEBUG
 		ApplyFakeSettingsForTesting();
+#endif
 
     	StateHasChanged();
 
@@ -127,8 +129,9 @@ public partial class Favourites
 		
 		var project = await GetDataFromWebApiWithParams<List<Project>>(
 			"/project/allnodesforccrootneo", selectParam, countParam, dataServiceParam, ignoreTrashcanParam);
+		project ??= new List<Project>();
 
-		// Only the first Wastebasket node counts; if there is none, or project is null, this is
+		// Only the first Wastebasket node counts; if there is none, this is
 		// null, and then nodes whose parentkey is also null match below.
 		var wastebasketParentId = project?.Where(x => x.ccnodetypeid == (int) ECCNodeType.Wastebasket)
 		                                 .Select(x => x.parentkey)
