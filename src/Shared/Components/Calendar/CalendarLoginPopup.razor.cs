@@ -41,7 +41,7 @@ namespace DorlaBex.Shared.Components.Calendar
 		/// </summary>
 		private int CalendarLoggedInCount = GlobalConfiguration.GetConfiguration<int>("LoginSettings:GraphCalendarCounter");
 		private string _errorMessage = "";
-		private readonly Login _loginInfo = new Login() { Email = "calendaruser@sample.example", Password = "PASSWORD_PLACEHOLDER" };
+		private readonly Login _loginInfo = new Login() { Email = "", Password = "" };
 		/// <summary>
 		/// Set by the reference capture in BuildRenderTree. It stays unassigned until the popup has
 		/// rendered once with LoginVisible true, so the popup methods must not run before that.
