@@ -52,11 +52,12 @@ namespace DorlaBex.Shared.Components.Contacts
 
 			Logger.ClassInfo(MethodBase.GetCurrentMethod().Name, MethodBase.GetCurrentMethod().DeclaringType.Name, $"+++ShowEcontactsAsync+++ Person: {personId.ToString()}!!");
 
-			// An id of 0 skips the request and keeps the previous list, which is empty on the
-			// first render but stale after switching from a real contact to id 0.
+			// An id of 0 skips the request and shows an empty list.
 			if (personId != 0)
 				o_econtacts = await DataService.GetDataFromWebApi<List<ProjectEcontact>, long>(
 					"/project/econtacts", personId, "ci_id");
+			else
+				o_econtacts = new List<ProjectEcontact>();
 
 			// Blazor renders again after this task completes, so the grid shows the list fetched
 			// above.
