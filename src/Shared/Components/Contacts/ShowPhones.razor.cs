@@ -52,11 +52,12 @@ namespace DorlaBex.Shared.Components.Contacts
 
 			Logger.ClassInfo(MethodBase.GetCurrentMethod().Name, MethodBase.GetCurrentMethod().DeclaringType.Name, $"+++ShowPhonesAsync+++ Person: {personId.ToString()}!!");
 
-			// An id of 0 skips the request and keeps the previous list, which is empty on the
-			// first render but stale after switching from a real contact to id 0.
+			// An id of 0 skips the request and shows an empty list.
 			if (personId != 0)
 				o_phones = await DataService.GetDataFromWebApi<List<ProjectPhone>, long>(
 					"/project/phones", personId, "ci_id");
+			else
+				o_phones = new List<ProjectPhone>();
 
 			await base.OnParametersSetAsync();
 		}
