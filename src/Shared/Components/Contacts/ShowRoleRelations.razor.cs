@@ -51,10 +51,12 @@ namespace DorlaBex.Shared.Components.Contacts
 			// SingleContact must be set by the parent; a null value throws here.
 			long personId = SingleContact.ci_id;
 
-			// An id of 0 skips the request and keeps whatever list was loaded before.
+			// An id of 0 skips the request and shows an empty list.
 			if (personId != 0)
 				o_RoleRelations = await DataService.GetDataFromWebApi<List<ProjectRoleRelation>, long>(
 					"/project/rolerelationsforsource", personId, "src_id");
+			else
+				o_RoleRelations = new List<ProjectRoleRelation>();
 
 			await base.OnParametersSetAsync();
 		}
