@@ -22,6 +22,7 @@ namespace DorlaBex.Shared.Components
         [Inject] private IStringLocalizer<Resource> Localizer { get; set; } = null!;
 
         [Parameter] public bool DataCancellationVisible { get; set; }
+        [Parameter] public EventCallback<bool> DataCancellationVisibleChanged { get; set; }
         [Parameter] public string? DataCancellationPopupWidth { get; set; }
         [Parameter] public string? CssClassParam { get; set; }
 
@@ -99,9 +100,12 @@ namespace DorlaBex.Shared.Components
             builder.AddComponentParameter(4, "ShowFooter", true);
             builder.AddComponentParameter(5, "Width", DataCancellationPopupWidth);
             builder.AddComponentParameter(6, "Visible", DataCancellationVisible);
-            // Writes only this component's copy of the flag and raises nothing to the parent. The
-            // parent's value wins again on its next render.
-            builder.AddComponentParameter(7, "VisibleChanged", EventCallback.Factory.Create<bool>(this, value => DataCancellationVisible = value));
+            // Writes this component's copy of the flag and raises the change to the parent.
+            builder.AddComponentParameter(7, "VisibleChanged", EventCallback.Factory.Create<bool>(this, async value =>
+            {
+                DataCancellationVisible = value;
+                await DataCancellationVisibleChanged.InvokeAsync(value);
+            }));
 
             builder.AddAttribute(8, "HeaderContentTemplate", (RenderFragment<IPopupElementInfo>)(context => header =>
             {
