@@ -138,10 +138,11 @@ namespace DorlaBex.Shared.Components.Mail
                     groupBuilder.AddComponentParameter(55, "Caption", "Email Content");
                     groupBuilder.AddAttribute(56, "ChildContent", (RenderFragment<object>)(context => itemBuilder =>
                     {
-                        itemBuilder.OpenElement(57, "div");
+                        itemBuilder.OpenElement(57, "iframe");
+                        itemBuilder.AddAttribute(58, "sandbox", "");
                         if (SelectedMail.HtmlBody != null)
                         {
-                            itemBuilder.AddContent(58, (MarkupString)SelectedMail.HtmlBody);
+                            itemBuilder.AddAttribute(59, "srcdoc", SelectedMail.HtmlBody);
                         }
                         itemBuilder.CloseElement();
                     }));
