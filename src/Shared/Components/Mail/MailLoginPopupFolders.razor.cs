@@ -75,7 +75,7 @@ namespace DorlaBex.Shared.Components.Mail
         {
             // Popup is set through @ref only while MailLoginVisible is true, so it can be null
             // before the first render.
-            if (Popup.IsInitialized)
+            if (Popup != null && Popup.IsInitialized)
                 await Popup.ShowAsync();
             else await JsRuntime.InvokeVoidAsync("Alert", "The component has not been initialized yet. Please try later.");
         }
@@ -160,11 +160,10 @@ namespace DorlaBex.Shared.Components.Mail
 
         protected async override Task OnInitializedAsync()
         {
-                // Fills the form fields with fixed account values before the first render, so the
-                // popup opens already holding credentials; whatever the user types replaces them
-                // through the text box bindings.
-                LoginInfo.email = "mailuser@mail.example";
-                LoginInfo.password = "PASSWORD_PLACEHOLDER";
+                // Clears the form fields before the first render, so the popup opens empty;
+                // whatever the user types fills them through the text box bindings.
+                LoginInfo.email = "";
+                LoginInfo.password = "";
             
             OnInitializedAsync_counter = OnInitializedAsync_counter + 1;
 
