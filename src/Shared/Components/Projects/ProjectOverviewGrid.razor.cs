@@ -319,12 +319,12 @@ namespace DorlaBex.Shared.Components.Projects
 			// await ReadProjectNodes -> set tab.ProjectNodes
 			List<Project> newProject = await ReadProjectNodes(item.ccrootid);
 			projectTab.ProjectNodes = newProject;
-			ActiveTabIndex = ProjectTabs.Count + 1;
+			ActiveTabIndex = ProjectTabs.Count;
 			// Both indices are set before the new tab is appended, so they are computed from the
 			// count of the existing tabs, not including the new one. With 3 tabs open,
-			// ActiveTabIndex becomes 4 and TabsRef.ActiveTabIndex becomes 1, while the new tab
-			// lands at index 3.
-			TabsRef.ActiveTabIndex = ProjectTabs.Count - 2;
+			// both indices become 3, which is where the new tab
+			// lands.
+			TabsRef.ActiveTabIndex = ProjectTabs.Count;
 			ProjectTabs.Add(projectTab);
 
 		}
