@@ -54,6 +54,7 @@ public class ContactsTests : AppTestContext
     [InlineData("contacts/customer-overview")]
     [InlineData("contacts/favourites")]
     [InlineData("contacts/last-searched")]
+    [InlineData("contacts/all-contacts?view=list#top")]   // query and fragment are not part of the route
     public async Task Each_list_of_the_sub_navigation_shows_the_stubs_contacts(string path)
     {
         var cut = await OpenContactsAsync(path);

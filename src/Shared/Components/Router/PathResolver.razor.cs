@@ -25,13 +25,13 @@ namespace DorlaBex.Shared.Components.Router
         protected override async Task OnInitializedAsync()
         {
             NavigationManager.LocationChanged += OnLocationChanged;
-            _activeRoute = NavigationManager.ToBaseRelativePath(NavigationManager.Uri);
+            _activeRoute = NavigationManager.ToBaseRelativePath(NavigationManager.Uri).Split('?', '#')[0];
             WrapperCanActivate();
             await base.OnInitializedAsync();
         }
         private void OnLocationChanged(object? sender, LocationChangedEventArgs e)
         {
-            _activeRoute = NavigationManager.ToBaseRelativePath(NavigationManager.Uri);
+            _activeRoute = NavigationManager.ToBaseRelativePath(NavigationManager.Uri).Split('?', '#')[0];
             WrapperCanActivate();
         }
         /// <summary>
@@ -157,14 +157,26 @@ namespace DorlaBex.Shared.Components.Router
         private async void TriggerCanActivateAsync(Route route)
         {
             ResetCancellationTokenSource();
-            CreateCancellationTokenSource();
+            _cancellationTokenSource = CreateCancellationTokenSource();
+            CancellationToken token = _cancellationTokenSource.Token;
             // Resetting to null hides guarded content while the new checks run.
             _canActivate = null;
             StateHasChanged();
-            bool canActivate = await CanActivate(route.CanActivate ?? []);
-            // Inherited child guards run after the route's own guards. Access needs both to pass.
-            bool canActivateChild = await CanActivateChild(CanActivateChildFns ?? []);
-            _canActivate = canActivate && canActivateChild;
+            try
+            {
+                bool canActivate = await CanActivate(route.CanActivate ?? []);
+                if (token.IsCancellationRequested) return;
+                // Inherited child guards run after the route's own guards. Access needs both to pass.
+                bool canActivateChild = await CanActivateChild(CanActivateChildFns ?? []);
+                if (token.IsCancellationRequested) return;
+                _canActivate = canActivate && canActivateChild;
+            }
+            catch (Exception e)
+            {
+                if (token.IsCancellationRequested) return;
+                Console.WriteLine(e.Message ?? "");
+                _canActivate = false;
+            }
             StateHasChanged();
         }
         private async Task<bool> CanActivate(List<CanActivateFn> functions)
@@ -188,6 +200,7 @@ namespace DorlaBex.Shared.Components.Router
             {
                 // CancellationTokenSource can be null by the time the catch block executes
                 Console.WriteLine(e.Message ?? "");
+                return false;
             }
             return canActivate;
         }
@@ -209,6 +222,7 @@ namespace DorlaBex.Shared.Components.Router
             {
                 // CancellationTokenSource can be null by the time the catch block executes
                 Console.WriteLine(e.Message ?? "");
+                return false;
             }
             return canActivateChild;
         }
