@@ -233,7 +233,7 @@ namespace DorlaBex.Shared.Extensions
                     // the copy.
                     if (elementType == null) continue;
 
-                    if (typeof(System.Collections.IList).IsAssignableFrom(property.PropertyType))
+                    if (typeof(System.Collections.IList).IsAssignableFrom(property.PropertyType) && !property.PropertyType.IsArray)
                     {
                         Type listType = typeof(List<>).MakeGenericType(elementType);
                         var newList = (System.Collections.IList)Activator.CreateInstance(listType);
