@@ -28,7 +28,7 @@ public abstract class Observable<T>
     
     public virtual Observable<T> Next(T data)
     {
-        foreach (var observer in Observers)
+        foreach (var observer in Observers.ToArray())
         {
             observer.OnNext(data);
         }
