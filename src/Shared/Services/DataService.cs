@@ -202,7 +202,7 @@ namespace DorlaBex.Shared.Services
         }
 
         /// <summary>
-        /// Sends paraForGet as a header named fieldToMapParaTo, except when it is a string. Returns
+        /// Sends paraForGet as a header named fieldToMapParaTo. Returns
         /// default(T) when there is no User, on a non-success status, or on bad JSON.
         /// </summary>
         public static async Task<T?> GetDataFromWebApi<T, TInPara>(string endpoint, TInPara paraForGet, string fieldToMapParaTo)
@@ -214,8 +214,8 @@ namespace DorlaBex.Shared.Services
                 {
                     var getRequest = new HttpRequestMessage(HttpMethod.Get, SWebServerUrl + endpoint);
                     getRequest.Headers.Add("token", User.Token);
-                    // A null paraForGet throws here, because GetType is called on it.
-                    if (paraForGet.GetType() != typeof(String))
+                    // A null paraForGet is not sent as a header.
+                    if (paraForGet != null)
                     {
                         getRequest.Headers.Add(fieldToMapParaTo, paraForGet.ToString());
                     }
@@ -377,7 +377,7 @@ namespace DorlaBex.Shared.Services
                             case DataServiceParameterOperator.And:
                                 cumulatedUrLstring.Append(getParameters[i].UrlParaToMapParaTo);
                                 cumulatedUrLstring.Append('=');
-                                cumulatedUrLstring.Append(getParameters[i].VariableWhichHoldsValue.ToString());
+                                cumulatedUrLstring.Append(Uri.EscapeDataString(getParameters[i].VariableWhichHoldsValue.ToString()));
                                 // The '&' is added only when this is not the last parameter, so a
                                 // trailing Or or Nothing parameter can leave a dangling '&'.
                                 if (i < (getParameters.Length - 1))
