@@ -403,8 +403,8 @@ namespace DorlaBex.Shared.Services
         }
         
         /// <summary>
-        /// Always returns false; the response is read but never used, and the body carries fixed
-        /// credentials instead of the arguments.
+        /// Always returns false; the response is read but never used, and the body carries the
+        /// given user and password.
         /// </summary>
         public static async Task<bool> WebApiLoginHttp(string user, string password, string url)
         {
@@ -412,7 +412,7 @@ namespace DorlaBex.Shared.Services
             using HttpClient httpClient = new HttpClient();
             var postRequest = new HttpRequestMessage(HttpMethod.Post, loginurl);
 
-            postRequest.Content = new StringContent("{\"loginName\": \"demo.user\", \"password\": \"<PASSWORD>\"}", Encoding.UTF8, "application/json");
+            postRequest.Content = new StringContent(JsonSerializer.Serialize(new { loginName = user, password = password }), Encoding.UTF8, "application/json");
             try
             {
                 HttpResponseMessage oResponseMessage = await httpClient.SendAsync(postRequest);
