@@ -13,11 +13,11 @@ public class EnumUtils
         string[] selectedFlags = new string[totalFlags];
         int count = 0;
         
-        // Index 0 is skipped. A zero-valued member sorts there, and HasFlag reports it for every
+        // Zero-valued members are skipped, since HasFlag reports them for every
         // input.
-        for (int i = 1; i < totalFlags; i++)
+        for (int i = 0; i < totalFlags; i++)
         {
-            if (options.HasFlag(flags[i]))
+            if (Convert.ToInt32(flags[i]) != 0 && options.HasFlag(flags[i]))
             {
                 selectedFlags[count] = Convert.ToInt32(flags[i]).ToString();
                 count++;
