@@ -132,6 +132,19 @@ public class ProjectsTests : AppTestContext
     }
 
     [Fact]
+    public async Task Closing_a_tab_left_of_the_active_one_keeps_the_active_tab()
+    {
+        var cut = await OpenProjectAsync("Rathaus");
+        Click(cut, () => cut.Find(".pdm-tabs-add"));
+        Wait(cut, () => Assert.StartsWith(Resource.AddProject, cut.Find(".dxbl-tabs-item.dxbl-active").TextContent.Trim()));
+
+        Click(cut, () => cut.FindAll(".dxbl-tabs-item").First(t => t.TextContent.Contains("Rathaus")).QuerySelector(".pdm-tabs-page-close")!);
+
+        Wait(cut, () => Assert.DoesNotContain(cut.FindAll(".pdm-tabs-page-title"), t => t.TextContent.Contains("Rathaus")));
+        Assert.StartsWith(Resource.AddProject, cut.Find(".dxbl-tabs-item.dxbl-active").TextContent.Trim());
+    }
+
+    [Fact]
     public async Task Files_open_viewer_windows_and_the_fifth_window_raises_the_limit_alert()
     {
         var cut = await OpenProjectAsync("Rathaus");

@@ -43,6 +43,10 @@ public static class TabUtils
             activeTabIndex = Math.Max(0, removeIndex - 1);
             stateHasChanged();
         }
+        else if (removeIndex < activeTabIndex)
+        {
+            activeTabIndex--;
+        }
 
         tabs.RemoveAt(removeIndex);
         stateHasChanged();
