@@ -84,7 +84,10 @@ namespace DorlaBex.Shared.Views.Contact.Person
 		private void OnLocationChanged(UserLocation newLocation)
 		{
 			_selectedUserLocation = newLocation;
-			UpdateMapView();
+			if (newLocation?.Location != null)
+			{
+				UpdateMapView();
+			}
 			StateHasChanged();
 		}
 
