@@ -122,8 +122,8 @@ namespace DorlaBex.Shared.Components.Mail
         static int OnInitializedAsync_counter = 0;
         protected override async Task OnInitializedAsync()
         {
-            TextValueUid = "mailuser@mail.example";
-            TextValuePwd = "<password>";
+            TextValueUid = "";
+            TextValuePwd = "";
             OnInitializedAsync_counter++;
         }
 
