@@ -433,8 +433,7 @@ public partial class FeeDetermination
         // returns.
         OfferData = await DataService.GetDataFromWebApiWithParams<List<Offer_Web>>("/finance/offers", parameters);
 
-        // The loading panel stays up when the call returns null, because _isLoading only drops on
-        // a non-null result.
+        // The loading panel is lifted whether or not a list arrived.
         if (OfferData == null)
         {
             Logger.Info("noch null");
@@ -442,8 +441,8 @@ public partial class FeeDetermination
         else
         {
             Logger.Info("OnParametersSetAsync OfferData.Count: " + OfferData.Count.ToString());
-            _isLoading = false;
         }
+        _isLoading = false;
 
         await base.OnInitializedAsync();
     }

@@ -544,8 +544,7 @@ namespace DorlaBex.Pages.FinancePages
 
             OfferData = await DataService.GetDataFromWebApiWithParams<List<Offer_Web>>("/finance/offers", parameterList);
 
-            // If the request yields null, _isLoading stays true. The loading panel then keeps the
-            // grid blocked and shaded.
+            // The loading panel is lifted whether or not a list arrived.
             if(OfferData == null)
             {
                 Logger.Info("noch null");
@@ -553,8 +552,8 @@ namespace DorlaBex.Pages.FinancePages
             else
             {
                 Logger.Info("OnParametersSetAsync OfferData.Count: " + OfferData.Count.ToString());
-                _isLoading = false;
             }
+            _isLoading = false;
             await base.OnInitializedAsync();
         }
 

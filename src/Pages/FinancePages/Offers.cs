@@ -477,17 +477,15 @@ namespace DorlaBex.Pages.FinancePages
         // An empty parameter array asks for all offers from the endpoint, with no filter.
         DataService.DataServiceParameter[] param = Array.Empty<DataService.DataServiceParameter>();
         OfferData = await DataService.GetDataFromWebApiWithParams<List<Offer_Web>>("/finance/offers", param);
-        // When the service returns null, _isLoading stays true, so the loading panel keeps
-        // blocking the grid and OfferData is null for the render.
+        // When the service returns null, OfferData is null for the render.
         if (OfferData == null)
             Logger.Info("noch null");
         else
         {
-            // _isLoading is cleared only when a list arrives, even an empty one; an empty list
-            // shows the empty-data template instead.
+            // An empty list shows the empty-data template.
             Logger.Info("OnParametersSetAsync OfferData.Count: " + OfferData.Count);
-            _isLoading = false;
         }
+        _isLoading = false;
 
         await base.OnInitializedAsync();
     }
