@@ -141,7 +141,7 @@ public class AllProjects : ComponentBase
 
 
 
-		List<Project> project = await DataService.GetDataFromWebApiWithParams<List<Project>>($"/project/allnodesforccrootneo", arDataServiceParam);
+		List<Project> project = await DataService.GetDataFromWebApiWithParams<List<Project>>($"/project/allnodesforccrootneo", arDataServiceParam) ?? new List<Project>();
 
 		// The node whose ccnodetypeid is 1200 is the trash node; its parentkey is taken so that
 		// every sibling of it can be lifted to the top level below. With no such node this is

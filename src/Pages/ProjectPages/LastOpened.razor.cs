@@ -127,7 +127,7 @@ namespace DorlaBex.Pages.ProjectPages
 
 			// The query asks for an explicit column list, a total count and one ccroot, and sets
 			// IgnoreTrashcan to false.
-			List<Project> project = await DataService.GetDataFromWebApiWithParams<List<Project>>("/project/allnodesforccrootneo", parameters);
+			List<Project> project = await DataService.GetDataFromWebApiWithParams<List<Project>>("/project/allnodesforccrootneo", parameters) ?? new List<Project>();
             // Only the first node with ccnodetypeid 1200 counts; its parentkey is the key against
             // which every node is compared below. With no such node this is null, so nodes whose
             // parentkey is null also match.

@@ -121,7 +121,7 @@ namespace DorlaBex.Pages.ProjectPages
                         Operator = DataServiceParameterOperator.And
                     }
                 }
-                );
+                ) ?? new List<Project>();
             
             // fetching the id of the wastebasket allows for adding the ability to restore deleted nodes to the tree view
             // 1200 is the ccnodetypeid for the wastebasket node

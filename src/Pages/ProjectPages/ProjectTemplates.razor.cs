@@ -104,7 +104,7 @@ public class ProjectTemplates : ComponentBase
                     Operator = DataService.DataServiceParameterOperator.And
                 }
             ]
-        );
+        ) ?? new List<Project>();
         // The parent key of the first node whose ccnodetypeid is 1200 is taken as the level whose
         // children become tree roots; null when no such node exists, in which case only nodes with
         // a null parentkey match it below.

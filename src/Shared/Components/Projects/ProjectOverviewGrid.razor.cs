@@ -360,7 +360,7 @@ namespace DorlaBex.Shared.Components.Projects
 			myPara.Operator = DataService.DataServiceParameterOperator.And;
 			para1[2] = myPara;
 
-			project = await DataService.GetDataFromWebApiWithParams<List<Project>>("/project/allnodesforccrootneo", para1);
+			project = await DataService.GetDataFromWebApiWithParams<List<Project>>("/project/allnodesforccrootneo", para1) ?? new List<Project>();
 
 			// workaround for papierkorb nodes - papierkorb-node has parentid 0
 			// DevExpress does not work correctly with it
