@@ -147,7 +147,7 @@ public class AllProjects : ComponentBase
 		// every sibling of it can be lifted to the top level below. With no such node this is
 		// null, and then only nodes whose parentkey is null match the test further down.
 		string wastebasketParentId = project
-			.Where(x => x.ccnodetypeid == 1200)
+			.Where(x => x.ccnodetypeid == (int) ECCNodeType.Wastebasket)
 			.Select(x => x.parentkey)
 			.FirstOrDefault();
 
@@ -269,36 +269,35 @@ public class AllProjects : ComponentBase
 					break;
 				default:
 					// A filetypeid of 0 is read as a special node, so the icon is chosen by
-					// ccnodetypeid instead; 1200 is the same id used above to find the trash node,
-					// so both places must change together.
+					// ccnodetypeid instead.
 					if (filetypeid == 0)
 					{ 
 						// no filetypeid -> it's a specialnode?
 						switch (item.ccnodetypeid)
 						{
-							case 1200:
+							case (int) ECCNodeType.Wastebasket:
 								item.icon = "/images/trash 1.png";
 								break;
-							case 1201:
-							case 1202:
+							case (int) ECCNodeType.PDMRoot:
+							case (int) ECCNodeType.COOLRoot:
 								item.icon = "/images/Folder Closed 1.png";
 								break;
-							case 1203:
+							case (int) ECCNodeType.FullListDefinition:
 								item.icon = "/images/template.svg";
 								break;
-							case 1204:
+							case (int) ECCNodeType.FileCategoryDefinition:
 								item.icon = "/images/category.svg";
 								break;
-							case 1205:
+							case (int) ECCNodeType.CreateNewFilesHolder:
 								item.icon = "/images/file.svg";
 								break;
-							case 1206:
+							case (int) ECCNodeType.WriteNewFileDefinition:
 								item.icon = "/images/fileplus.svg";
 								break;
-							case 1207:
+							case (int) ECCNodeType.EmailHolder:
 								item.icon = "/images/email.svg";
 								break;
-							case 1208:
+							case (int) ECCNodeType.NodeHolder:
 								item.icon = "/images/fillist.svg";
 								break;
 

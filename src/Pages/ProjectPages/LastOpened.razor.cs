@@ -131,7 +131,7 @@ namespace DorlaBex.Pages.ProjectPages
             // Only the first node with ccnodetypeid 1200 counts; its parentkey is the key against
             // which every node is compared below. With no such node this is null, so nodes whose
             // parentkey is null also match.
-            string wastebasketParentId = project.Where(x => x.ccnodetypeid == 1200).Select(x => x.parentkey).FirstOrDefault();
+            string wastebasketParentId = project.Where(x => x.ccnodetypeid == (int) ECCNodeType.Wastebasket).Select(x => x.parentkey).FirstOrDefault();
 			foreach (var item in project)
 			{
                 // Each filetypeid maps to one icon path; several ids share the same path, and
@@ -331,29 +331,29 @@ namespace DorlaBex.Pages.ProjectPages
 						// type that has no case above falls back to the generic file icon.
 						if (item.filetypeid == 0) {
 							switch (item.ccnodetypeid) {
-								case 1200:
+								case (int) ECCNodeType.Wastebasket:
 									item.icon = "/images/trash 1.png";
 									break;
-								case 1201:
-								case 1202:
+								case (int) ECCNodeType.PDMRoot:
+								case (int) ECCNodeType.COOLRoot:
 									item.icon = "/images/Folder Closed 1.png";
 									break;
-								case 1203:
+								case (int) ECCNodeType.FullListDefinition:
 									item.icon = "/images/template.svg";
 									break;
-								case 1204:
+								case (int) ECCNodeType.FileCategoryDefinition:
 									item.icon = "/images/category.svg";
 									break;
-								case 1205:
+								case (int) ECCNodeType.CreateNewFilesHolder:
 									item.icon = "/images/file.svg";
 									break;
-								case 1206:
+								case (int) ECCNodeType.WriteNewFileDefinition:
 									item.icon = "/images/fileplus.svg";
 									break;
-								case 1207:
+								case (int) ECCNodeType.EmailHolder:
 									item.icon = "/images/email.svg";
 									break;
-								case 1208:
+								case (int) ECCNodeType.NodeHolder:
 									item.icon = "/images/fillist.svg";
 									break;
 								default:

@@ -66,7 +66,7 @@ public class ProjectExplorer : ComponentBase
 		{
 			// Node types 1200 to 1205 are tree nodes rather than files, so a row click on them
 			// returns here without opening a viewer and without an alert.
-			case var expression when ccnodetypeid >= 1200 && ccnodetypeid <= 1205 :
+			case var expression when ccnodetypeid >= (int) ECCNodeType.Wastebasket && ccnodetypeid <= (int) ECCNodeType.CreateNewFilesHolder :
 				Console.WriteLine(ccnodetypeid);
 				return;
 			default:
@@ -202,7 +202,7 @@ public class ProjectExplorer : ComponentBase
 		viewItem.MenuItems = GenerateMenuItems(viewItem);
 		// Only node types 1201 and 1202 reach the folder tree; every other node is dropped from
 		// the list.
-		if (!(project.ccnodetypeid == 1201 || project.ccnodetypeid == 1202))
+		if (!(project.ccnodetypeid == (int) ECCNodeType.PDMRoot || project.ccnodetypeid == (int) ECCNodeType.COOLRoot))
 			return;
 
 		viewItem.ccnodetypeid = project.ccnodetypeid;

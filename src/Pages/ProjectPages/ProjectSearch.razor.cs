@@ -125,7 +125,7 @@ namespace DorlaBex.Pages.ProjectPages
             
             // fetching the id of the wastebasket allows for adding the ability to restore deleted nodes to the tree view
             // 1200 is the ccnodetypeid for the wastebasket node
-            var wastebasketParentId = project.Where(x => x.ccnodetypeid == 1200).Select(x => x.parentkey).FirstOrDefault();
+            var wastebasketParentId = project.Where(x => x.ccnodetypeid == (int) ECCNodeType.Wastebasket).Select(x => x.parentkey).FirstOrDefault();
 
             // Icons and tree parents are set on the same objects that are returned, so the tab
             // receives the nodes already decorated.
@@ -284,36 +284,36 @@ namespace DorlaBex.Pages.ProjectPages
                             // type.
                             switch (item.ccnodetypeid)
                             {
-                                case 1200: // Papierkorb
+                                case (int) ECCNodeType.Wastebasket: // Papierkorb
                                     item.icon = "/images/trash 1.png";
                                     break;
 
-                                case 1201: // Ordner
-                                case 1202: // Ordner2
+                                case (int) ECCNodeType.PDMRoot: // Ordner
+                                case (int) ECCNodeType.COOLRoot: // Ordner2
                                     item.icon = "/images/Folder Closed 1.png";
                                     break;
 
-                                case 1203: // Vorlage
+                                case (int) ECCNodeType.FullListDefinition: // Vorlage
                                     item.icon = "/images/template.svg";
                                     break;
 
-                                case 1204: // Mail-Vorlage
+                                case (int) ECCNodeType.FileCategoryDefinition: // Mail-Vorlage
                                     item.icon = "/images/category.svg";
                                     break;
 
-                                case 1205: // Datei
+                                case (int) ECCNodeType.CreateNewFilesHolder: // Datei
                                     item.icon = "/images/file.svg";
                                     break;
 
-                                case 1206: // Plandatei
+                                case (int) ECCNodeType.WriteNewFileDefinition: // Plandatei
                                     item.icon = "/images/fileplus.svg";
                                     break;
 
-                                case 1207: // Mail
+                                case (int) ECCNodeType.EmailHolder: // Mail
                                     item.icon = "/images/email.svg";
                                     break;
 
-                                case 1208: // Wasserzeichenordner
+                                case (int) ECCNodeType.NodeHolder: // Wasserzeichenordner
                                     item.icon = "/images/fillist.svg";
                                     break;
 

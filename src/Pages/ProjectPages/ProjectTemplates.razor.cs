@@ -108,7 +108,7 @@ public class ProjectTemplates : ComponentBase
         // The parent key of the first node whose ccnodetypeid is 1200 is taken as the level whose
         // children become tree roots; null when no such node exists, in which case only nodes with
         // a null parentkey match it below.
-        string? wastebasketParentId = project.Where(x => x.ccnodetypeid == 1200).Select(x => x.parentkey).FirstOrDefault();
+        string? wastebasketParentId = project.Where(x => x.ccnodetypeid == (int) ECCNodeType.Wastebasket).Select(x => x.parentkey).FirstOrDefault();
 
         foreach (var item in project)
         {
@@ -312,31 +312,31 @@ public class ProjectTemplates : ComponentBase
                     {
                         switch (item.ccnodetypeid)
                         {
-                            case 1200:
+                            case (int) ECCNodeType.Wastebasket:
                                 item.icon = "/images/trash 1.png";
                                 break;
-                            case 1201:
+                            case (int) ECCNodeType.PDMRoot:
                                 item.icon = "/images/Folder Closed 1.png";
                                 break;
-                            case 1202:
+                            case (int) ECCNodeType.COOLRoot:
                                 item.icon = "/images/Folder Closed 1.png";
                                 break;
-                            case 1203:
+                            case (int) ECCNodeType.FullListDefinition:
                                 item.icon = "/images/template.svg";
                                 break;
-                            case 1204:
+                            case (int) ECCNodeType.FileCategoryDefinition:
                                 item.icon = "/images/category.svg";
                                 break;
-                            case 1205:
+                            case (int) ECCNodeType.CreateNewFilesHolder:
                                 item.icon = "/images/file.svg";
                                 break;
-                            case 1206:
+                            case (int) ECCNodeType.WriteNewFileDefinition:
                                 item.icon = "/images/fileplus.svg";
                                 break;
-                            case 1207:
+                            case (int) ECCNodeType.EmailHolder:
                                 item.icon = "/images/email.svg";
                                 break;
-                            case 1208:
+                            case (int) ECCNodeType.NodeHolder:
                                 item.icon = "/images/fillist.svg";
                                 break;
                             default:

@@ -366,7 +366,7 @@ namespace DorlaBex.Shared.Components.Projects
 			// DevExpress does not work correctly with it
 			// = parent-node-id of wastebasket is null
 			string wastebasketParentId = (from x in project
-										  where x.ccnodetypeid == 1200
+										  where x.ccnodetypeid == (int) ECCNodeType.Wastebasket
 										  select x.parentkey).FirstOrDefault();
 
 			foreach (Project x in project)
@@ -569,30 +569,30 @@ namespace DorlaBex.Shared.Components.Projects
 						{
 							switch (x.ccnodetypeid)
 							{
-								case 1200:
+								case (int) ECCNodeType.Wastebasket:
 									x.icon = "/images/trash 1.png";
 									break;
 								// == Directory (Standard= folder and HomeFolder= 1202) with icon
-								case 1201:
-								case 1202:
+								case (int) ECCNodeType.PDMRoot:
+								case (int) ECCNodeType.COOLRoot:
 									x.icon = "/images/Folder Closed 1.png";
 									break;
-								case 1203:
+								case (int) ECCNodeType.FullListDefinition:
 									x.icon = "/images/template.svg";
 									break;
-								case 1204:
+								case (int) ECCNodeType.FileCategoryDefinition:
 									x.icon = "/images/category.svg";
 									break;
-								case 1205:
+								case (int) ECCNodeType.CreateNewFilesHolder:
 									x.icon = "/images/file.svg";
 									break;
-								case 1206:
+								case (int) ECCNodeType.WriteNewFileDefinition:
 									x.icon = "/images/fileplus.svg";
 									break;
-								case 1207:
+								case (int) ECCNodeType.EmailHolder:
 									x.icon = "/images/email.svg";
 									break;
-								case 1208:
+								case (int) ECCNodeType.NodeHolder:
 									x.icon = "/images/fillist.svg";
 									break;
 								default:
