@@ -97,9 +97,8 @@ namespace DorlaBex.Shared.Views.Contact.Person
 		/// </summary>
 		private async void UpdateMapView()
 		{
-			// The zoom is set both before and after repositioning. The value 20 matches
-			// DefaultZoomLevel and MaxZoomLevel, but the constants are not used here.
-			RealTimeMapReference.View.setZoomLevel = 20;
+			// The zoom is set both before and after repositioning.
+			RealTimeMapReference.View.setZoomLevel = DefaultZoomLevel;
 
 			// All points are deleted first, so only one marker exists at a time.
 			await RealTimeMapReference.Geometric.Points.delete();
@@ -114,7 +113,7 @@ namespace DorlaBex.Shared.Views.Contact.Person
 			RealTimeMapReference.View.setCenter = _selectedUserLocation.Location;
 			RealTimeMapReference.Parameters.location = _selectedUserLocation.Location;
 
-			RealTimeMapReference.View.setZoomLevel = 20;
+			RealTimeMapReference.View.setZoomLevel = DefaultZoomLevel;
 		}
 
 		protected override void BuildRenderTree(RenderTreeBuilder builder)
