@@ -69,7 +69,7 @@ public class Absence : ComponentBase
         builder.AddAttribute(1, "SubNavigation", (RenderFragment)(navigationBuilder =>
         {
             navigationBuilder.OpenComponent<SubNavigationLayout>(2);
-            navigationBuilder.AddComponentParameter(3, "Items", (IEnumerable<SubNavigationItem>)Subnavigation);
+            navigationBuilder.AddComponentParameter(3, "Items", Subnavigation);
             navigationBuilder.AddComponentParameter(4, "Style", "--offset-y: 0px");
             navigationBuilder.CloseComponent();
         }));

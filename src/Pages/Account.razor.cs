@@ -43,7 +43,7 @@ public class Account : ComponentBase
         builder.AddAttribute(1, "SubNavigation", (RenderFragment)(navigationBuilder =>
         {
             navigationBuilder.OpenComponent<SubNavigationLayout>(2);
-            navigationBuilder.AddComponentParameter(3, "Items", (IEnumerable<SubNavigationItem>)_subNavigationItems);
+            navigationBuilder.AddComponentParameter(3, "Items", _subNavigationItems);
             // Unlike Absence, this style string ends with a semicolon; both set the offset to
             // zero.
             navigationBuilder.AddComponentParameter(4, "Style", "--offset-y: 0px;");

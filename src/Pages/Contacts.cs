@@ -210,7 +210,7 @@ public class Contacts : ComponentBase, IDisposable
 		{
 			navigation.OpenComponent<SubNavigationLayout>(13);
 			navigation.AddAttribute(14, "IsOverview", true);
-			navigation.AddAttribute(15, "Items", (IEnumerable<SubNavigationItem>)_subNavigationItems);
+			navigation.AddAttribute(15, "Items", _subNavigationItems);
 			navigation.AddAttribute(16, "HeaderContent", (RenderFragment)RenderSearchHeader);
 			navigation.CloseComponent();
 		}));

@@ -153,7 +153,7 @@ public class Finance : ComponentBase, IDisposable
 	    builder.AddAttribute(12, "SubNavigation", (RenderFragment)(navigation =>
 	    {
 		    navigation.OpenComponent<SubNavigationLayout>(13);
-		    navigation.AddAttribute(14, "Items", (IEnumerable<SubNavigationItem>)_subNavigationItems);
+		    navigation.AddAttribute(14, "Items", _subNavigationItems);
 		    navigation.CloseComponent();
 	    }));
 	    builder.AddAttribute(15, "View", (RenderFragment)(view =>

@@ -69,7 +69,7 @@ public class HR : ComponentBase
 		builder.AddAttribute(1, "SubNavigation", (RenderFragment)(navigation =>
 		{
 			navigation.OpenComponent<SubNavigationLayout>(2);
-			navigation.AddAttribute(3, "Items", (IEnumerable<SubNavigationItem>)Subnavigation);
+			navigation.AddAttribute(3, "Items", Subnavigation);
 			// Sets the offset to zero for this page's sub-navigation.
 			navigation.AddAttribute(4, "Style", "--offset-y: 0px");
 			navigation.CloseComponent();

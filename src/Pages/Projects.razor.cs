@@ -287,7 +287,7 @@ public class Projects : ComponentBase, IDisposable
 				navigationBuilder.OpenComponent<SubNavigationLayout>(13);
 				navigationBuilder.AddComponentParameter(14, nameof(SubNavigationLayout.IsOverview), true);
 				navigationBuilder.AddComponentParameter(15, nameof(SubNavigationLayout.Items),
-					(IEnumerable<SubNavigationItem>)_overviewSubNavigationItems);
+					_overviewSubNavigationItems);
 				navigationBuilder.AddAttribute(16, nameof(SubNavigationLayout.HeaderContent), (RenderFragment)RenderSearchHeader);
 				// The numbering jumps to 33 because 17 to 32 are used inside RenderSearchHeader.
 				// Fragments share this component's sequence space.

@@ -682,7 +682,7 @@ public class ProjectTemplates : ComponentBase
             {
                 footer.AddContent(121, (string)Localizer["LastOpenedAt"]);
                 footer.AddContent(122, " ");
-                footer.AddContent(123, (object)item.lastedopened);
+                footer.AddContent(123, item.lastedopened);
             }));
             builder.CloseComponent();
         }

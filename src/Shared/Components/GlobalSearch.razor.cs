@@ -189,7 +189,7 @@ public class GlobalSearch : ComponentBase, IDisposable
 
 		builder.OpenComponent<DxComboBox<EGlobalSearchMode, EGlobalSearchMode>>(14);
 		builder.AddComponentParameter(15, "CssClass", "pdm-global-search-mode");
-		builder.AddComponentParameter(16, "Data", (IEnumerable<EGlobalSearchMode>)_modes);
+		builder.AddComponentParameter(16, "Data", _modes);
 		builder.AddComponentParameter(17, "Value", _globalSearch.Mode);
 		builder.AddComponentParameter(18, "ValueChanged", EventCallback.Factory.Create<EGlobalSearchMode>(this, OnValueChanged));
 		builder.AddAttribute(19, "EditBoxTemplate", (RenderFragment<EGlobalSearchMode>)(item => templateBuilder =>

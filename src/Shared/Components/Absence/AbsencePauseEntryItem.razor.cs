@@ -85,7 +85,7 @@ namespace DorlaBex.Shared.Components.Absence
 				builder.OpenComponent<DxComboBox<string, string>>(10);
 				builder.AddComponentParameter(11, "AllowUserInput", true);
 				builder.AddComponentParameter(12, "CssClass", "pdm-form-item");
-				builder.AddComponentParameter(13, "Data", (IEnumerable<string>)_types);
+				builder.AddComponentParameter(13, "Data", _types);
 				builder.AddComponentParameter(14, "NullText", (string)Localizer["PleaseSelect"]);
 				builder.AddComponentParameter(15, "SearchMode", ListSearchMode.AutoSearch);
 				builder.AddComponentParameter(16, "Value", Item.Title);

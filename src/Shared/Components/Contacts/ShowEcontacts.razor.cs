@@ -89,7 +89,7 @@ namespace DorlaBex.Shared.Components.Contacts
 			builder.AddComponentParameter(2, "CssClass", "PDM-Grid-Height-Low");
 			// Cast to object so the generic AddComponentParameter overload matches the grid's Data
 			// parameter; the grid is given a new list reference after each load.
-			builder.AddComponentParameter(3, "Data", (object)o_econtacts);
+			builder.AddComponentParameter(3, "Data", o_econtacts);
 			builder.AddComponentParameter(4, "FilterMenuButtonDisplayMode", GridFilterMenuButtonDisplayMode.Always);
 			builder.AddComponentParameter(5, "SelectionMode", GridSelectionMode.Single);
 			builder.AddComponentParameter(6, "ShowGroupPanel", true);

@@ -88,7 +88,7 @@ namespace DorlaBex.Shared.Components.Contacts
 			builder.OpenComponent<DxGrid>(1);
 			builder.AddComponentParameter(2, "AllowSelectRowByClick", true);
 			builder.AddComponentParameter(3, "CssClass", "PDM-Grid-Height-Low");
-			builder.AddComponentParameter(4, "Data", (object)o_phones);
+			builder.AddComponentParameter(4, "Data", o_phones);
 			builder.AddComponentParameter(5, "FilterMenuButtonDisplayMode", GridFilterMenuButtonDisplayMode.Always);
 			builder.AddComponentParameter(6, "SelectionMode", GridSelectionMode.Single);
 			builder.AddComponentParameter(7, "ShowGroupPanel", true);

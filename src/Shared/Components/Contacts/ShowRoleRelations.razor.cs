@@ -82,7 +82,7 @@ namespace DorlaBex.Shared.Components.Contacts
 		protected override void BuildRenderTree(RenderTreeBuilder builder)
 		{
 			builder.OpenComponent<DxGrid>(0);
-			builder.AddComponentParameter(1, "Data", (object)o_RoleRelations);
+			builder.AddComponentParameter(1, "Data", o_RoleRelations);
 			builder.AddComponentParameter(2, "VirtualScrollingEnabled", true);
 			builder.AddComponentParameter(3, "ShowGroupPanel", true);
 			builder.AddComponentParameter(4, "AllowSelectRowByClick", true);

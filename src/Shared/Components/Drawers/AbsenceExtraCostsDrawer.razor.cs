@@ -99,7 +99,7 @@ namespace DorlaBex.Shared.Components.Drawers
                 body.AddAttribute(5, "class", "pdm-form");
                 // The form model is the entry itself, so every editor below writes straight into
                 // SelectedEntry.
-                body.AddAttribute(6, "Model", (object)SelectedEntry);
+                body.AddAttribute(6, "Model", SelectedEntry);
                 body.AddAttribute(7, "ChildContent", (RenderFragment<EditContext>)(context => form =>
                 {
                     // Date

@@ -70,7 +70,7 @@ public class HRDetails : ComponentBase
         builder.OpenElement(14, "b");
         // The cast selects the object overload, so the date is shown through its ToString under
         // the current culture.
-        builder.AddContent(15, (object)BirthDate);
+        builder.AddContent(15, BirthDate);
         builder.CloseElement();
         builder.CloseElement();
         builder.CloseElement();
@@ -85,7 +85,7 @@ public class HRDetails : ComponentBase
         builder.CloseElement();
         builder.AddContent(23, ", HireDate= ");
         builder.OpenElement(24, "b");
-        builder.AddContent(25, (object)HireDate);
+        builder.AddContent(25, HireDate);
         builder.CloseElement();
         builder.AddContent(26, ", Notes= ");
         builder.OpenElement(27, "b");

@@ -128,7 +128,7 @@ namespace DorlaBex.Shared.Views.Absence
                 bodyBuilder.AddComponentParameter(17, "CssClass", "pdm-grid");
                 // The grid is bound to the list instance itself, so rows added or replaced in
                 // OnAccept show up after the next render.
-                bodyBuilder.AddComponentParameter(18, "Data", (object)ExtraCosts);
+                bodyBuilder.AddComponentParameter(18, "Data", ExtraCosts);
                 bodyBuilder.AddComponentParameter(19, "PageSize", 10);
                 bodyBuilder.AddComponentParameter(20, "RowClick", EventCallback.Factory.Create<GridRowClickEventArgs>(this, OpenExtraCostDrawer));
                 bodyBuilder.AddComponentParameter(21, "SkeletonRowsEnabled", (bool?)true);

@@ -202,7 +202,7 @@ namespace DorlaBex.Shared.Views.Contact.Person
 						footerBuilder.AddContent(1, " ");
 						// The cast to object picks the general AddContent overload, so the value
 						// is rendered through its ToString.
-						footerBuilder.AddContent(2, (object)item.lastedopened);
+						footerBuilder.AddContent(2, item.lastedopened);
 					}));
 					builder.CloseComponent();
 				}

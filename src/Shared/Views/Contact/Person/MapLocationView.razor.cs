@@ -133,7 +133,7 @@ namespace DorlaBex.Shared.Views.Contact.Person
 			builder.OpenComponent<DxComboBox<UserLocation, UserLocation>>(0);
 			builder.AddComponentParameter(1, "AllowUserInput", true);
 			builder.AddComponentParameter(2, "CssClass", "pdm-form-item w-auto");
-			builder.AddComponentParameter(3, "Data", (IEnumerable<UserLocation>)_userLocations);
+			builder.AddComponentParameter(3, "Data", _userLocations);
 			builder.AddComponentParameter(4, "NullText", Localizer["PleaseSelect"].Value);
 			builder.AddComponentParameter(5, "SearchMode", ListSearchMode.AutoSearch);
 			builder.AddComponentParameter(6, "Value", _selectedUserLocation);
