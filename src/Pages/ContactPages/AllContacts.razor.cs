@@ -24,7 +24,7 @@ public class AllContacts : ComponentBase
     public ContactService ContactService { get; set; } = null!;
 
     private CancellationTokenSource cancellationTokenSource = new();
-    private ProjectAdress SingelContactReference = new ProjectAdress();
+    private ProjectAdress SingleContactReference = new ProjectAdress();
 
     protected override async Task OnInitializedAsync()
     {
@@ -75,7 +75,7 @@ public class AllContacts : ComponentBase
     private List<pdmBusinessLogic.Views.Projects.ProjectAdress> AddressData { get; set; }
 
     /// <summary>
-    /// The as-cast leaves SingelContactReference null when the focused item is not a ProjectAdress,
+    /// The as-cast leaves SingleContactReference null when the focused item is not a ProjectAdress,
     /// and the log line below then dereferences it.
     /// </summary>
     private void OnFocusedRowChanged(GridFocusedRowChangedEventArgs e)
@@ -83,9 +83,9 @@ public class AllContacts : ComponentBase
         Logger.Info("------> OnFocusedRowChanged:  before if ");
         if (e is not null && e.DataItem is not null)
         {
-            SingelContactReference = e.DataItem as ProjectAdress;
+            SingleContactReference = e.DataItem as ProjectAdress;
 
-            Logger.Info("------> OnFocusedRowChanged:  e.DataItem" + SingelContactReference.ci_namestring + "================++++++++++++++++++++++++");
+            Logger.Info("------> OnFocusedRowChanged:  e.DataItem" + SingleContactReference.ci_namestring + "================++++++++++++++++++++++++");
         }
     }
 
@@ -164,7 +164,7 @@ public class AllContacts : ComponentBase
             body.CloseComponent();
             // The focused contact's details show beside the list.
             body.OpenComponent<ContactDetails>(45);
-            body.AddComponentParameter(46, "SingleContact", SingelContactReference);
+            body.AddComponentParameter(46, "SingleContact", SingleContactReference);
             body.CloseComponent();
         };
 

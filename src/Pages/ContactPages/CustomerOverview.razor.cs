@@ -21,7 +21,7 @@ public class CustomerOverview : ComponentBase
     public ContactService ContactService { get; set; } = null!;
 
     private CancellationTokenSource cancellationTokenSource = new();
-    private ProjectAdress SingelContactReference = new ProjectAdress();
+    private ProjectAdress SingleContactReference = new ProjectAdress();
 
     protected override async Task OnInitializedAsync()
     {
@@ -64,9 +64,9 @@ public class CustomerOverview : ComponentBase
         {
             // If DataItem is not a ProjectAdress the cast yields null, and the following log line
             // throws.
-            SingelContactReference = e.DataItem as ProjectAdress;
+            SingleContactReference = e.DataItem as ProjectAdress;
 
-            Logger.Info("------> OnFocusedRowChanged:  e.DataItem" + SingelContactReference.ci_namestring +"================++++++++++++++++++++++++");
+            Logger.Info("------> OnFocusedRowChanged:  e.DataItem" + SingleContactReference.ci_namestring +"================++++++++++++++++++++++++");
         } 
     }
 
@@ -141,7 +141,7 @@ public class CustomerOverview : ComponentBase
             body.CloseComponent();
             // The focused contact's details show beside the list.
             body.OpenComponent<ContactDetails>(45);
-            body.AddComponentParameter(46, "SingleContact", SingelContactReference);
+            body.AddComponentParameter(46, "SingleContact", SingleContactReference);
             body.CloseComponent();
         };
 

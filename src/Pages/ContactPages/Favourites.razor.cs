@@ -30,7 +30,7 @@ namespace DorlaBex.Pages.ContactPages
         bool isLoading = true;
         CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
 
-        ProjectAdress SingelContactReference = new ProjectAdress();
+        ProjectAdress SingleContactReference = new ProjectAdress();
 
         [Inject] private IStringLocalizer<DorlaBex.Dalrevo.Resource> Localizer { get; set; } = null!;
         IGrid? GridReference { get; set; }
@@ -82,8 +82,8 @@ namespace DorlaBex.Pages.ContactPages
              {
                 // The "as" cast yields null for an item that is not a ProjectAdress, and the log
                 // line below would then throw on the member access.
-                SingelContactReference = e.DataItem as ProjectAdress;
-                 Logger.Info("------> OnFocusedRowChanged:  e.DataItem" + SingelContactReference.ci_namestring + "================++++++++++++++++++++++++");
+                SingleContactReference = e.DataItem as ProjectAdress;
+                 Logger.Info("------> OnFocusedRowChanged:  e.DataItem" + SingleContactReference.ci_namestring + "================++++++++++++++++++++++++");
              }
          }
 
@@ -161,7 +161,7 @@ namespace DorlaBex.Pages.ContactPages
                 body.CloseComponent();
                 // The focused contact's details show beside the list.
                 body.OpenComponent<ContactDetails>(45);
-                body.AddComponentParameter(46, "SingleContact", SingelContactReference);
+                body.AddComponentParameter(46, "SingleContact", SingleContactReference);
                 body.CloseComponent();
             }));
             builder.CloseComponent();

@@ -58,10 +58,10 @@ public static class TabUtils
     public static void OnNew<TTab>(List<TTab> tabs, ref int activeTabIndex, Action stateHasChanged, Func<TTab> createNewTab)
         where TTab : class
     {
-        var newTap = createNewTab();
-        tabs.Add(newTap);
+        var newTab = createNewTab();
+        tabs.Add(newTab);
         stateHasChanged();
-        activeTabIndex = FindIndex(tabs, newTap);
+        activeTabIndex = FindIndex(tabs, newTab);
         stateHasChanged();
     }
 
