@@ -123,7 +123,6 @@ public partial class FeeDetermination
 
     public void CloseCallbackFooter()
     {
-        Selection ss = richSelection;
         // The selection it reads may still be null.
         documentFooterContent = Encoding.UTF8.GetBytes(SelectedFooterSnippet.Text);
         windowVisibleFooter = false;

@@ -269,7 +269,6 @@ namespace DorlaBex.Pages.FinancePages
     public void CancelCallbackHeader() { _windowVisibleHeader = false; }
     public void CloseCallbackFooter()
     {
-        DevExpress.Blazor.RichEdit.Selection? currentSelection = RichSelection;
         // The footer content is replaced by the selected footer snippet's text encoded as UTF-8.
         DocumentFooterContent = System.Text.Encoding.UTF8.GetBytes(_selectedFooterSnippet.Text);
     }

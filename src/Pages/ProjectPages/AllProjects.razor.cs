@@ -42,7 +42,6 @@ public class AllProjects : ComponentBase
 	protected override async Task OnInitializedAsync()
 	{
 		_bLoadingVisible = true;
-		string userid = DataService.User?.Username;
 
 		StateHasChanged();
 		// An empty search string is passed to ReadSearchedProjects to list all projects.
@@ -333,7 +332,6 @@ public class AllProjects : ComponentBase
 
 	public async Task OnFocusedRowChanged(GridFocusedRowChangedEventArgs e)
 	{
-		ProjectListEntry chosenProject = e.DataItem as ProjectListEntry;
 	}
 
 	private void AddProject()

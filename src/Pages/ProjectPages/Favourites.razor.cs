@@ -269,7 +269,6 @@ public partial class Favourites
 
 	public async Task OnFocusedRowChanged(GridFocusedRowChangedEventArgs e)
 	{
-		var chosenProject = e.DataItem as ProjectListEntry;
 	}
 
 	#endregion

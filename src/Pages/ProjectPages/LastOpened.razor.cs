@@ -381,7 +381,6 @@ namespace DorlaBex.Pages.ProjectPages
 
 		public async Task OnFocusedRowChanged(GridFocusedRowChangedEventArgs e)
 		{
-			ProjectListEntry chosenProject = e.DataItem as ProjectListEntry;
 		}
 		#endregion
 

@@ -45,7 +45,6 @@ namespace DorlaBex.Pages.ProjectPages
             _title = $"{Localizer["SearchResultFor"]} \"{SearchTerm}\"";
 
             _bLoadingVisible = true;
-            var userid = DataService.User?.Username;
             // This renders once before the await, so the loading panel is visible during the
             // search request.
             StateHasChanged();
@@ -356,7 +355,6 @@ namespace DorlaBex.Pages.ProjectPages
 
         public async Task OnFocusedRowChanged(GridFocusedRowChangedEventArgs e)
         {
-            var chosenProject = e.DataItem as ProjectListEntry;
         }
        
         /// <summary>

@@ -371,9 +371,6 @@ public class ProjectTemplates : ComponentBase
 
     public async Task OnFocusedRowChanged(GridFocusedRowChangedEventArgs e)
     {
-        // The focused row is cast to ProjectListEntry; the null-forgiving operator only silences
-        // the compiler, so a different row type yields null here.
-        var chosenProject = (e.DataItem as ProjectListEntry)!;
     }
 
 

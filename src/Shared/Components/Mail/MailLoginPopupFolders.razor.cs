@@ -116,7 +116,6 @@ namespace DorlaBex.Shared.Components.Mail
                         resultobject.outlookMailFolder = mailFolderForViewList;
 
 
-                        List<MailFolderHierarchical> foldershieracical = new List<MailFolderHierarchical>();
                         FolderTreeBuilder builder = new FolderTreeBuilder();
                         // The tree is built from the raw service folders, not from the converted
                         // list, so the flat list and the tree come from the same read.
