@@ -43,7 +43,6 @@ namespace DorlaBex.Pages.ContactPages
 
             if (AddressData is not null && AddressData.Count > 0)
             {
-                isLoading = false;
                 // Without this the cleared flag would not reach the screen until some later
                 // render.
                 StateHasChanged();

@@ -133,7 +133,7 @@ public partial class Favourites
 
 		// Only the first Wastebasket node counts; if there is none, this is
 		// null, and then nodes whose parentkey is also null match below.
-		var wastebasketParentId = project?.Where(x => x.ccnodetypeid == (int) ECCNodeType.Wastebasket)
+		var wastebasketParentId = project.Where(x => x.ccnodetypeid == (int) ECCNodeType.Wastebasket)
 		                                 .Select(x => x.parentkey)
 		                                 .FirstOrDefault();
 
