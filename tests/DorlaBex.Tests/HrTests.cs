@@ -53,6 +53,14 @@ public class HrTests : AppTestContext
     }
 
     [Fact]
+    public void Employee_overview_hides_its_loading_panel_when_no_employees_come_back()
+    {
+        // No user is signed in, so the employee request returns null.
+        var cut = Render<EmployeeOverview>();
+        cut.WaitForAssertion(() => Assert.Equal("false", cut.Find("[aria-busy]").GetAttribute("aria-busy")), Wait);
+    }
+
+    [Fact]
     public async Task Hour_rates_lists_the_employees_and_hands_the_selected_one_to_its_rate_tabs()
     {
         await LoginAsync();

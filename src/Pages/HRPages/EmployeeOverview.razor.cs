@@ -39,13 +39,9 @@ public partial class EmployeeOverview
 		// A null response becomes an empty list so the grid and the Count check never see null.
 		_employeeData = websearchResult ?? new List<Employee_Web>();
 
-		// The loading panel is hidden only when at least one employee arrives; an empty or null
-		// result keeps it visible.
-		if (_employeeData is {Count: > 0})
-		{
-			this._isLoadingVisible = false;
-			StateHasChanged();
-		}
+		// The loading panel is hidden once the request has returned, also when no employee arrives.
+		this._isLoadingVisible = false;
+		StateHasChanged();
 
 		await base.OnInitializedAsync();
 

@@ -207,14 +207,19 @@ namespace DorlaBex.Pages.HRPages
 		{
 		}
 
+		bool _rowPreselected;
+
 		/// <summary>
-		/// PersonGrid is only set by the reference capture during rendering, so preselecting a row
-		/// has to wait until after the first render.
+		/// PersonGrid is only set by the reference capture during rendering, and the first render
+		/// comes before the employees, so the row is preselected after the first render with data.
 		/// </summary>
 		protected override async Task OnAfterRenderAsync(bool firstRender)
 		{
-			if (firstRender)
+			if (!_rowPreselected && EmployeeData != null)
+			{
+				_rowPreselected = true;
 				PersonGrid.SelectRow(3, true);
+			}
 		}
 
 		/// <summary>

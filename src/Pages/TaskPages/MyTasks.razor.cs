@@ -200,8 +200,8 @@ public partial class MyTasks : ComponentBase
 				continue;
 			}
 
-			// AddRange changes the Tasks list of the first column, which can be shared with the
-			// backup, so repeated merges can add the same tasks again.
+			// AddRange changes the Tasks list of the first column. Only the generated columns are
+			// merged this way, before the backup is taken; the backup holds one column per status.
 			newList[index].Tasks.AddRange(taskColumn.Tasks);
 		}
 
@@ -216,9 +216,9 @@ public partial class MyTasks : ComponentBase
 		foreach (var taskColumnEntry in _taskColumnList)
 		{
 			taskColumnEntry.Tasks = taskColumnEntry.Tasks.OrderBy(e => e.OrderId).ToList();
+			newList.Add(taskColumnEntry);
 		}
 
-		// Assigns the new list that was never filled, so calling this empties the board.
 		_taskColumnList = newList;
 	}
 

@@ -2,7 +2,7 @@ using Microsoft.AspNetCore.Components;
 using DorlaBex.Models;
 using pdmBusinessLogicWeb.Models.Mail;
 
-namespace DorlaBex.Shared.Components.DataCancellationPopup;
+namespace DorlaBex.Shared.Components;
 
 public partial class DataCancellation
 {
