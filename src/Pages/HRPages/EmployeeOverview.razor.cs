@@ -36,7 +36,7 @@ public partial class EmployeeOverview
 	protected override async Task OnInitializedAsync()
 	{
 		var websearchResult = await DataService.GetDataFromWebApi<List<Employee_Web>, bool>("/hr/employees", true, "validonly");
-		// A null response becomes an empty list so the grid and the Count check never see null.
+		// A null response becomes an empty list so the grid never sees null.
 		_employeeData = websearchResult ?? new List<Employee_Web>();
 
 		// The loading panel is hidden once the request has returned, also when no employee arrives.
